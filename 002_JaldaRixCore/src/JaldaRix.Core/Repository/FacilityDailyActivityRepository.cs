@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+using JaldaRix.Core.Helpers;
+using JaldaRix.Core.Model;
+using Newtonsoft.Json;
+
+namespace JaldaRix.Core.Repository
+{
+    public class FacilityDailyActivityRepository : BaseRepository
+    {
+        public async Task<List<FacilityDailyActivity>> GetAllByFacility(int facilityId, int day)
+        {
+            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityActivity/GetAllByFacility/" + facilityId + "/" + day);
+            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
+            var data = JsonConvert.DeserializeObject<List<FacilityDailyActivity>>(getResponseJobj);
+            if (getResponseJobj.Contains("error"))
+            {
+                return null;
+            }
+            else
+            {
+                return data;
+            }
+        }
+    }
+}

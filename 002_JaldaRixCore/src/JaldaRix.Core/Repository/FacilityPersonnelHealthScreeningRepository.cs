@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using JaldaRix.Core.Helpers;
+using JaldaRix.Core.Model;
+using Newtonsoft.Json;
+using JaldaRix.Core.Annotations;
+
+namespace JaldaRix.Core.Repository
+{
+    public class FacilityPersonnelHealthScreeningRepository
+    {
+        public async Task<List<FacilityPersonnelHealthScreening>> GetAllByPersonnelId(int page, int pageSize, int personnelId)
+        {
+            try
+            {
+                var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelHealthScreening/GetAllByPersonnelId/" + page + "/" + pageSize + "/" + personnelId);
+                var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
+                var data = JsonConvert.DeserializeObject<List<FacilityPersonnelHealthScreening>>(getResponseJobj);
+                if (getResponseJobj.Contains("error"))
+                {
+                    return null;
+                }
+                else
+                {
+                    return data;
+                }
+            }
+            catch (Exception ex)
+            {
+                return null;
+            }
+        }
+        [ItemNotNull]
+        public async Task<string> Save(FacilityPersonnelHealthScreening f)
+        {
+            var json = JsonConvert.SerializeObject(f);
+            var content = new StringContent(json, Encoding.UTF8, "application/json");
+            var postResponseString = await RestClient.GetClientInstance().PostAsync("api/FacilityPersonnelHealthScreening/Save/", content);
+            var postResponseJobj = await postResponseString.Content.ReadAsStringAsync();
+            var postResponseJsonObj = JsonConvert.DeserializeObject<string>(postResponseJobj);
+            return postResponseJsonObj;
+        }
+
+        public async Task<string> Delete(int facilityPersonnelHealthScreeningId, int updatedById)
+        {
+            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelHealthScreening/GetDelete/" + facilityPersonnelHealthScreeningId + "/" + updatedById);
+            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
+            if (getResponseJobj.Contains("error"))
+            {
+                return "error";
+
+            }
+            return string.Empty;
+        }
+
+        public async Task<string> GetDownload(int facilityPersonnelHealthScreeningId)
+        {
+            try
+            {
+                var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelHealthScreening/GetDownload/" + facilityPersonnelHealthScreeningId);
+                var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
+                var data = JsonConvert.DeserializeObject<string>(getResponseJobj);
+                if (getResponseJobj.Contains("error"))
+                {
+                    return null;
+                }
+                else
+                {
+                    return data;
+                }
+            }catch(Exception Ex)
+            {
+                return null;
+            }
+            
+        }
+    }
+}

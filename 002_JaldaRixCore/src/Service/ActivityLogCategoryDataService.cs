@@ -1,0 +1,22 @@
+using JaldaRix.Core.Helpers;
+using JaldaRix.Core.Model;
+using JaldaRix.Core.Repository;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace JaldaRix.Core.Service
+{
+    public class ActivityLogCategoryDataService
+    {
+        private static ActivityLogCategoryRepository _activityLogCategoryRepository = new ActivityLogCategoryRepository();
+
+
+        public async Task<List<ActivityLogCategory>> GetAllActivityLogCategory()
+        {
+            var list = await _activityLogCategoryRepository.GetAllActivityLogCategory();
+            return list;
+
+        }
+    }
+}

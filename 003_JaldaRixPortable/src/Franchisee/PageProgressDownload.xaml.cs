@@ -1,0 +1,45 @@
+using System;
+using System.Threading.Tasks;
+using JaldaRix.Core.Service;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace JaldaRix.Portable.Franchisee
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PageProgressDownload : ContentPage
+    {
+        private readonly FacilityResidentDataService _residentDataService = new FacilityResidentDataService();
+
+        private int _residentId;
+        public event EventHandler<EventArgs> OperationCompleted;
+
+        public PageProgressDownload(int residentId, string residentName)
+        {
+            InitializeComponent();
+            lblName.Text = residentName;
+            lblDateFrom.Date = DateTime.Now;
+            lblDateTo.Date = DateTime.Now;
+            _residentId = residentId;
+        }
+
+        private async void BtnDownload_Clicked(object sender, EventArgs e)
+        {
+            BusyIndicator.IsBusy = true;
+
+            string lblFrom = lblDateFrom.Date.Value.ToString("d") + " 12:00 AM";
+            string lblTo = lblDateTo.Date.Value.ToString("d") + " 11:59 PM";
+            string url = await Task.Run(() => _residentDataService.GetDownloadProgressNote(_residentId, lblFrom, lblTo, Convert.ToInt32(Application.Current.Properties["FacilityId"])));
+
+            if (url == null)
+            {
+                await this.DisplayAlert("", "error downloading file", "OK");
+                BusyIndicator.IsBusy = false;
+                return;
+            }
+            await ((FlyoutPage)(Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PDFViewer(url));
+
+            BusyIndicator.IsBusy = false;
+        }
+    }
+}

@@ -1,0 +1,116 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using JaldaRix.Core.Model;
+using JaldaRix.Core.Service;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+
+namespace JaldaRix.Portable.Franchisee.ResidentProfile
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PageResidentContact1 : ContentPage
+    {
+        private int _residentId;
+        private string _residentName;
+        private string _strBirthDate;
+        private int _age;
+        private string _strAdmittedDate;
+        private FacilityResidentDataService _dataService = new FacilityResidentDataService();
+        private FacilityDataService _dataServiceFacility = new FacilityDataService();
+        public String _publicImagePath;
+        private bool _firstLoad = true;
+        
+        public PageResidentContact1(int residentId, string strBirthDate, int age, string strAdmittedDate, String publicImagePath, string residentName)
+        {
+            InitializeComponent();
+            
+            _residentName = residentName;
+            lblName.Text = residentName.ToUpper();
+            lblBirthDate.Text = strBirthDate;
+            lblAge.Text = age.ToString();
+            _residentId = residentId;
+            _strBirthDate = strBirthDate;
+            _age = age;
+            _strAdmittedDate = strAdmittedDate;
+            _publicImagePath = publicImagePath;
+            
+            LoadData();
+        }
+
+        private async void LoadData()
+        {
+            BusyIndicator.IsBusy = true;
+            FacilityResident fac = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
+
+            SwitchBill.IsToggled = fac.IsBillSwitch;
+            TxtContactName.Text = fac.Contact1Name;
+            TxtAddress.Text = fac.Contact1Address;
+            TxtCity.Text = fac.Contact1City;
+            TxtZip.Text = fac.Contact1ZipCode;
+            TxtState.Text = fac.Contact1State;
+            TxtEmail.Text = fac.Contact1Email;
+            TxtPhone.Text = fac.Contact1Phone;
+            TxtCellphone.Text = fac.Contact1CellPhone;
+            TxtRelationship.Text = fac.Contact1Relationship;
+
+            
+            BusyIndicator.IsBusy = false;
+        }
+
+        private void SwitchBill_OnToggled(object sender, ToggledEventArgs e)
+        {
+            if(_firstLoad == true)
+            {
+                _firstLoad = false;
+                return;
+            }
+            else
+            {
+                if (SwitchBill.IsToggled == true)
+                {
+                    SwitchBill.OnColor = Color.Green;
+                    SwitchBill.ThumbColor = Color.Green;
+                }
+                else
+                {
+                    SwitchBill.OnColor = Color.Red;
+                    SwitchBill.ThumbColor = Color.Red;
+                }
+            }
+        }
+
+        private async void BtnUpdate_OnClicked(object sender, EventArgs e)
+        {
+            BusyIndicator.IsBusy = true;
+
+            FacilityResident fac = new FacilityResident();
+            fac.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
+            fac.FacilityResidentId = _residentId;
+            fac.IsBillSwitch = SwitchBill.IsToggled;
+            fac.Contact1Name = TxtContactName.Text;
+            fac.Contact1Address = TxtAddress.Text;
+            fac.Contact1City = TxtCity.Text;
+            fac.Contact1ZipCode = TxtZip.Text;
+            fac.Contact1State = TxtState.Text;
+            fac.Contact1Email = TxtEmail.Text;
+            fac.Contact1Phone = TxtPhone.Text;
+            fac.Contact1CellPhone = TxtCellphone.Text;
+            fac.Contact1Relationship = TxtRelationship.Text;
+           
+            string response = await _dataService.PostUpdateResidentContact1(fac); 
+            if (response.Any() == true)
+            {
+                await DisplayAlert("Error!", "Error updating profile - contact 1", "Ok");
+            }
+            else
+            {
+                await DisplayAlert("Success!", "Profile - Contact 1 Updated", "Ok");
+                await Navigation.PopAsync(true);
+            }
+
+            BusyIndicator.IsBusy = false;
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using JaldaRix.Core.Model;
+using JaldaRix.Core.Service;
+using System;
+using System.Threading.Tasks;
+using Telerik.XamarinForms.DataControls.ListView;
+using Telerik.XamarinForms.Common;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace JaldaRix.Portable.Franchisee
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PageFranFacilityChange : ContentPage
+    {
+        private FacilityDataService _service = new FacilityDataService();
+        public PageFranFacilityChange()
+        {
+            InitializeComponent();
+            LoadData();
+
+        }
+
+        private async void LoadData()
+        {
+            BusyIndicator.IsBusy = true;
+
+            var data = await Task.Run(() => _service.GetAllByUser(Convert.ToInt32(Application.Current.Properties["UserId"])));
+            if (data == null)
+            {
+                Application.Current.MainPage = new Login();
+            }
+            listView.ItemsSource = data;
+            BusyIndicator.IsBusy = false;
+        }
+
+        private async void RefreshRequested(object sender, PullToRefreshRequestedEventArgs e)
+        {
+            LoadData();
+            listView.EndRefresh(false);
+        }
+
+        private async void ListView_ItemTapped(object sender, ItemTapEventArgs e)
+        {
+            BusyIndicator.IsBusy = true;
+            lblLoading.Text = "Applying Changes....";
+
+            Facility franchisee = e.Item as Facility;
+            Application.Current.Properties["FacilityName"] = franchisee.FacilityName;
+            Application.Current.Properties["FacilityId"] = franchisee.FacilityId;
+			
+				
+			await Task.Run(() => _service.SetDefaultFacility(franchisee.FacilityId, Convert.ToInt32(Application.Current.Properties["UserId"])));
+
+            Application.Current.MainPage = new MstrPageFranchisee();
+            BusyIndicator.IsBusy = false;
+
+        }
+    }
+}

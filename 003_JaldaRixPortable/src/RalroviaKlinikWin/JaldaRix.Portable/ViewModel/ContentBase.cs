@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace JaldaRix.Portable.ViewModel
+{
+    public class ContentBase : ContentPage
+    {
+        public ContentBase()
+        {
+
+        }
+    }
+}
