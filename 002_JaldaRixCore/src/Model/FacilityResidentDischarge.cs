@@ -1,4 +1,3 @@
-using JaldaRix.Core.Helper;
 using JaldaRix.Core.Service;
 using System;
 using System.Collections.Generic;

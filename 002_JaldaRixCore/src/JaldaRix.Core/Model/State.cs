@@ -1,0 +1,7 @@
+namespace JaldaRix.Core.Model
+{
+    public class State
+    {
+        public string LongName { get; set; }
+    }
+}
