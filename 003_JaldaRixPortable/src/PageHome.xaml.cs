@@ -1,5 +1,4 @@
 using System;
-using JaldaRix.Portable.APIModels.Responses;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

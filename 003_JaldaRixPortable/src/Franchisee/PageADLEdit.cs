@@ -31,7 +31,7 @@ namespace JaldaRix.Portable.Franchisee
         private ActivityLog _ActivityLog { get; set; }
         private bool _firstLoad { get; set; }
 
-        public PageADLEdit(int residentId, string strBirthDate, int age, string strAdmittedDate, string publicImagePath, string residentName,int activityLogId)
+        public PageADLEdit(int residentId, string strBirthDate, int age, string strAdmittedDate, string publicImagePath, string residentName,int activityLogId = 0)
         {
             InitializeComponent();
 

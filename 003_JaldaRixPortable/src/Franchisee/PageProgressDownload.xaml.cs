@@ -37,7 +37,7 @@ namespace JaldaRix.Portable.Franchisee
                 BusyIndicator.IsBusy = false;
                 return;
             }
-            await ((FlyoutPage)(Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PDFViewer(url));
+            await Navigation.PushAsync(new PDFViewer(url));
 
             BusyIndicator.IsBusy = false;
         }

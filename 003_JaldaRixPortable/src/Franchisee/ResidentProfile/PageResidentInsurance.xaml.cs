@@ -2,17 +2,13 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using JaldaRix.Core.Service;
-using JaldaRix.Core.ViewModel;
 using Telerik.XamarinForms.Input;
 using JaldaRix.Core.Model;
-using JaldaRix.Portable.Helper;
 using RestSharp;
-using JaldaRix.Portable.Facility;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using JaldaRix.Core.Helper;
 
 namespace JaldaRix.Portable.Franchisee.ResidentProfile
 {

@@ -68,7 +68,7 @@ namespace JaldaRix.Portable.Franchisee
             this.BusyIndicator.IsBusy = true;
             List<ActivityLog> resultDone = await Task.Run(() =>
             {
-                return _service.GetAllADLByResident(_residentId);
+                return _service.GetAllADLByResident(_residentId, 0);
             });
 
             if (resultDone == null)

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JaldaRix.Portable;
-using JaldaRix.Portable.Utilities;
-using JaldaRix.Core.Const;
 using JaldaRix.Core.Service;
 using JaldaRix.Core;
 using JaldaRix.Core.Model;

@@ -1,6 +1,5 @@
 using JaldaRix.NetFramework.Model;
 using JaldaRix.Portable.Services;
-using Storm.Mvvm;
 using System.Drawing;
 
 namespace JaldaRix.Portable.Models

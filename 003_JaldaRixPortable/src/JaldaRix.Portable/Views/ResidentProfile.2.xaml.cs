@@ -4,21 +4,13 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using RestSharp;
 using Xamarin.Essentials;
-using JaldaRix.Core.Classes;
 using JaldaRix.Core.Model;
-using JaldaRix.Portable.FiltersViewControls;
 using Telerik.XamarinForms.DataControls.ListView;
 
 namespace JaldaRix.Portable.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ResidentProfile : ContentPage
     {
-        public ResidentProfile()
-        {
-            InitializeComponent();
-        }
-
         private static DataTemplate CreateActivityItemTemplate()
         {
             return new DataTemplate(() =>

@@ -1,4 +1,3 @@
-using JaldaRix.Portable.FontAwesome;
 using JaldaRix.Portable.Models;
 using JaldaRix.Portable.Services;
 using System.Collections.Generic;
@@ -10,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaldaRix.Portable.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ResidentProfile : ContentPage
     {
         // Item template of the progress note list: author and date on top, description below.

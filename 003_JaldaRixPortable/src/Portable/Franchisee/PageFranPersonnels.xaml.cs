@@ -1,9 +1,7 @@
 using System;
 using System.Threading.Tasks;
-using JaldaRix.Core.Helper;
 using JaldaRix.Core.Model;
 using JaldaRix.Core.Service;
-using JaldaRix.Portable.Franchisee.Facility;
 using JaldaRix.Portable.Franchisee.PersonnelProfile;
 using Telerik.XamarinForms.DataControls.ListView;
 using Telerik.XamarinForms.Primitives;

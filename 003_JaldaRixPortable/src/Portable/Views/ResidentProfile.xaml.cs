@@ -5,9 +5,7 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using JaldaRix.Core.Model;
 using JaldaRix.Core.Service;
-using JaldaRix.Portable.Caregiver;
 using JaldaRix.Portable.Franchisee;
-using JaldaRix.Portable.ViewModels;
 using Telerik.XamarinForms.Chart;
 using Telerik.XamarinForms.DataControls.ListView;
 using Telerik.XamarinForms.DataVisualization;
@@ -294,7 +292,7 @@ namespace JaldaRix.Portable.Views
         {
             popup.IsOpen = false;
             var currentPage = Application.Current.MainPage;
-            PageCGiverADLDownload page = new PageCGiverADLDownload(_residentId, _residentName);
+            PageADLDownload page = new PageADLDownload(_residentId, _residentName);
             page.OperationCompleted += Download_OperationCompleted;
             await Navigation.PushAsync(page);
         }
@@ -303,16 +301,16 @@ namespace JaldaRix.Portable.Views
         {
             popup.IsOpen = false;
             var currentPage = Application.Current.MainPage;
-            PageCGiverProgressDownload page = new PageCGiverProgressDownload(_residentId, _residentName);
+            PageProgressDownload page = new PageProgressDownload(_residentId, _residentName);
             page.OperationCompleted += Download_OperationCompleted;
             await Navigation.PushAsync(page);
         }
 
         private void Download_OperationCompleted(object sender, EventArgs e)
         {
-            if (sender is PageCGiverADLDownload adlPage)
+            if (sender is PageADLDownload adlPage)
                 adlPage.OperationCompleted -= Download_OperationCompleted;
-            else if (sender is PageCGiverProgressDownload progressPage)
+            else if (sender is PageProgressDownload progressPage)
                 progressPage.OperationCompleted -= Download_OperationCompleted;
         }
 

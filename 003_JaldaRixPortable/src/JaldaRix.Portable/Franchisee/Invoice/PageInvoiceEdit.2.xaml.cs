@@ -1,6 +1,5 @@
 using System.Runtime.Serialization.Json;
 using JaldaRix.Core;
-using JaldaRix.Core.Franchisee;
 using Telerik.XamarinForms.Input;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -8,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaldaRix.Portable.Franchisee.Invoice
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PageInvoiceEdit : ContentPage
     {
         public PageInvoiceEdit()
@@ -17,7 +15,16 @@ namespace JaldaRix.Portable.Franchisee.Invoice
             BusyIndicator.BusyContentTemplate = CreateBusyContentTemplate();
         }
 
-        private static ControlTemplate CreateBusyContentTemplate()
+        // Builds the busy content from the template below.
+        private sealed class BusyContentTemplateLoader
+        {
+            public object[] parentValues;
+            public object root;
+
+            public object LoadDataTemplate() => CreateBusyContentTemplate().CreateContent();
+        }
+
+        internal static ControlTemplate CreateBusyContentTemplate()
         {
             return new ControlTemplate(() =>
             {

@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using JaldaRix.Core.Implementation;
 using JaldaRix.Core.Model;
 using JaldaRix.Core.Service;
-using JaldaRix.Portable.Common;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

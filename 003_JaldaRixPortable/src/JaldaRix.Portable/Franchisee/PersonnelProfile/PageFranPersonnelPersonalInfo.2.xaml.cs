@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaldaRix.Portable.Franchisee.PersonnelProfile
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PageFranPersonnelPersonalInfo : ContentPage
     {
         private static readonly FacilityDataService _facilityDataService = new FacilityDataService();

@@ -7,6 +7,33 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
 {
     public partial class PageFranPersonnelPersonalInfo : ContentPage
     {
+        private Label lblName;
+        private Label lblBirthDate;
+        private Label lblAge;
+        private Label lblPosition;
+        private Image ImgAttached;
+        private Button btnUpdatePic;
+        private RadListPicker DdlPosition;
+        private RadListPicker DdlState;
+        private RadEntry TxtFirstName;
+        private RadEntry TxtMiddleName;
+        private RadEntry TxtLastName;
+        private RadEntry TxtEmail;
+        private RadEntry TxtCellPhoneNo;
+        private RadEntry TxtStreetAddress;
+        private RadEntry TxtCity;
+        private RadEntry TxtZip;
+        private RadEntry TxtSSS;
+        private RadEntry TxtTaxId;
+        private RadEntry TxtDriverNo;
+        private RadEntry TxtAnyIdNo;
+        private RadDateTimePicker lblDateOfBirth;
+        private RadDateTimePicker lblPhysicalDate;
+        private RadDateTimePicker lblTBTestDate;
+        private Switch SwitchCriminal;
+        private RadButton BtnUpdate;
+        private RadBusyIndicator BusyIndicator;
+
         private void InitializeComponent()
         {
             this.Title = "General Information";

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using JaldaRix.Core.Model;
-using JaldaRix.Core.ModelExtend;
 using JaldaRix.Core.Service;
 using Telerik.XamarinForms.Primitives;
 using Telerik.XamarinForms.DataControls.ListView;

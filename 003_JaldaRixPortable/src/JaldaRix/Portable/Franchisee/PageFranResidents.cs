@@ -1,10 +1,8 @@
 using JaldaRix.Core.Model;
 using JaldaRix.Core.Service;
-using JaldaRix.Portable.Shared.Content;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using JaldaRix.Core.Common;
 using Telerik.XamarinForms.DataControls.ListView;
 using Xamarin.Essentials;
 using Xamarin.Forms;

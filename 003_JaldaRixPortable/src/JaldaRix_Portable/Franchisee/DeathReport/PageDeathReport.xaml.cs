@@ -29,7 +29,7 @@ namespace JaldaRix.Portable.Franchisee.DeathReport {
             _strBirthDate = strBirthDate;
             _age = age;
 
-            LoadData();
+            GetData();
         }
 
         private async void BtnDownloadPDF_OnClicked(object sender, EventArgs e) {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using JaldaRix.Core.Model;
 using JaldaRix.Core.Service;
-using JaldaRix.Portable.Statics;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Plugin.Permissions;

@@ -1,5 +1,4 @@
 using JaldaRix.Core.Model;
-using JaldaRix.Portable.Common;
 using FontAwesome;
 using RestSharp;
 using System;
@@ -10,18 +9,31 @@ using Telerik.XamarinForms.PdfViewer;
 using Telerik.XamarinForms.DataControls;
 using Essentials = Xamarin.Essentials;
 using System.Net.Http;
-using JaldaRix.Core.Util;
 using Plugin.Permissions.Abstractions;
 using Plugin.Permissions;
-using JaldaRix.Portable.Util;
 using ImageCircle.Forms.Plugin.Abstractions;
 using iOSSpecific = Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 namespace JaldaRix.Portable.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ResidentProfile : ContentPage
     {
+        private RadBusyIndicator BusyIndicator;
+        private CircleImage imgProfile;
+        private Label lblName;
+        private Label lblBirthDate;
+        private Label lblAge;
+        private Label lblDateAdmitted;
+        private RadPopup popup;
+        private RadTabView tabData;
+        private Label lblNoDataTodo;
+        private Label lblNoDataDone;
+        private Label lblNoDataProgress;
+        private RadListView listTodo;
+        private RadListView listDone;
+        private RadListView listProgressNote;
+        private Image imgAddNote;
+
         public ResidentProfile()
         {
             InitializeComponent();
@@ -42,7 +54,7 @@ namespace JaldaRix.Portable.Views
                 AnimationType = AnimationType.Animation7,
                 IsBusy = false,
                 BusyContent = new Label { Text = "Loading" },
-                BusyContentTemplate = new ControlTemplate(LoadBusyContentTemplate)
+                BusyContentTemplate = Franchisee.Invoice.PageInvoiceEdit.CreateBusyContentTemplate()
             };
 
             var mainGrid = new Grid();
@@ -138,6 +150,7 @@ namespace JaldaRix.Portable.Views
             popupGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(30) });
             popupGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(30) });
             popupGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(30) });
+            popupGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(30) });
 
             Label CreateDownloadLabel(string text, int row, EventHandler onTapped)
             {
@@ -161,6 +174,7 @@ namespace JaldaRix.Portable.Views
             popupGrid.Children.Add(CreateDownloadLabel("DOWNLOAD PROGRESS NOTES", 1, lblDownloadProgressNote_OnTapped));
             popupGrid.Children.Add(CreateDownloadLabel("DOWNLOAD MEDICINE", 2, DownloadEmergency_Clicked));
             popupGrid.Children.Add(CreateDownloadLabel("DOWNLOAD FACESHEET", 3, DownloadFacesheet_Clicked));
+            popupGrid.Children.Add(CreateDownloadLabel("VIEW DONE ADL", 4, ViewDoneADL_Clicked));
 
             popup.Content = new RadBorder
             {
@@ -214,7 +228,7 @@ namespace JaldaRix.Portable.Views
             listTodo = new RadListView
             {
                 BindingContext = new ActivityLog(),
-                ItemTemplate = new DataTemplate(LoadTodoItemTemplate)
+                ItemTemplate = LoadDataTemplate()
             };
             Grid.SetRow(listTodo, 1);
             listTodo.RefreshRequested += RefreshTodo;
@@ -234,7 +248,7 @@ namespace JaldaRix.Portable.Views
             listDone = new RadListView
             {
                 BindingContext = new ActivityLog(),
-                ItemTemplate = new DataTemplate(LoadDoneItemTemplate)
+                ItemTemplate = CreateActivityItemTemplate()
             };
             Grid.SetRow(listDone, 0);
             listDone.RefreshRequested += RefreshDone;
@@ -272,7 +286,7 @@ namespace JaldaRix.Portable.Views
             listProgressNote = new RadListView
             {
                 BindingContext = new ProgressNote(),
-                ItemTemplate = new DataTemplate(LoadProgressNoteItemTemplate)
+                ItemTemplate = new DataTemplate(LoadProgressNoteTemplate)
             };
             Grid.SetRow(listProgressNote, 2);
             listProgressNote.ItemTapped += ListProgressNote_OnItemTapped;
@@ -285,15 +299,6 @@ namespace JaldaRix.Portable.Views
 
             BusyIndicator.Content = mainGrid;
             Content = BusyIndicator;
-        }
-
-        private void ShowPopup(object obj, EventArgs e)
-        {
-            popup.IsOpen = true;
-        }
-
-        private void TabView_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
-        {
         }
     }
 }

@@ -1,4 +1,3 @@
-using JaldaRix.Core.BLL;
 using JaldaRix.Core.Model;
 using JaldaRix.Core.Service;
 using System;
