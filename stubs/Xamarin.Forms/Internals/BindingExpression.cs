@@ -112,7 +112,8 @@ namespace Xamarin.Forms.Internals
                 Apply();
         }
 
-        static PropertyInfo FindProperty(Type type, string name)
+        // A public instance property of the type or its base types (the most derived one), not an indexer.
+        internal static PropertyInfo FindProperty(Type type, string name)
         {
             for (var t = type; t != null; t = t.BaseType)
             {

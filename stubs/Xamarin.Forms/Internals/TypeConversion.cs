@@ -37,7 +37,8 @@ namespace Xamarin.Forms.Internals
             throw new InvalidCastException($"Cannot convert {value.GetType().Name} to {type.Name}");
         }
 
-        static MethodInfo FindImplicit(Type declaring, Type from, Type to)
+        // An implicit operator declared by the type 'declaring' that turns a 'from' into a 'to'.
+        internal static MethodInfo FindImplicit(Type declaring, Type from, Type to)
         {
             return declaring.GetMethods(BindingFlags.Public | BindingFlags.Static)
                 .FirstOrDefault(m => m.Name == "op_Implicit" && to.IsAssignableFrom(m.ReturnType)
