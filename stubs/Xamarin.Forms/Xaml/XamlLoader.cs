@@ -239,8 +239,8 @@ namespace Xamarin.Forms.Xaml
                 if (count == 1 && member.CanWrite && Fits(value, member.Type))
                     Assign(instance, member, value, child.Parent, child);
                 else if (current == null || !TryAdd(current, value))
-                    throw new InvalidOperationException($"{instance.GetType().FullName}.{member.Name} is no {member.Type.Name} collection that takes a {value?.GetType().Name}"
-                        + (count > 1 ? $" and cannot hold {count} elements" : ""));
+                    throw new InvalidOperationException($"{instance.GetType().FullName}.{member.Name} ({member.Type.Name}) cannot take "
+                        + (count > 1 ? $"{count} elements" : $"a {value?.GetType().Name}"));
             });
         }
 
