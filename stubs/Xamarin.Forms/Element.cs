@@ -41,7 +41,8 @@ namespace Xamarin.Forms
             return null;
         }
 
-        protected void AddLogicalChild(Element child)
+        // protected internal: Telerik's RadPopup.Popup makes a popup the logical child of the element it is attached to.
+        protected internal void AddLogicalChild(Element child)
         {
             if (child == null || _logicalChildren.Contains(child))
                 return;
@@ -50,7 +51,7 @@ namespace Xamarin.Forms
             OnChildAdded(child);
         }
 
-        protected void RemoveLogicalChild(Element child)
+        protected internal void RemoveLogicalChild(Element child)
         {
             if (child == null || !_logicalChildren.Remove(child))
                 return;

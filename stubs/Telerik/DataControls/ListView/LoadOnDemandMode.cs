@@ -1,0 +1,8 @@
+// Stand-in for Telerik UI for Xamarin (not the real product): plain, no drawing; see README.md.
+namespace Telerik.XamarinForms.DataControls.ListView
+{
+    public enum LoadOnDemandMode
+    {
+        Automatic
+    }
+}

@@ -1,0 +1,107 @@
+// Stand-in for Telerik UI for Xamarin (not the real product): plain, no drawing; see README.md.
+using System;
+using System.Collections;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Threading.Tasks;
+using Telerik.XamarinForms.DataControls.ListView;
+using Xamarin.Forms;
+
+namespace Telerik.XamarinForms.DataControls
+{
+    // Realizes its rows as on a phone: for each item of ItemsSource, the ItemTemplate's content (a
+    // ListViewTemplateCell, whose View is its child) gets the item as BindingContext and becomes a logical
+    // child, so a test can find and tap the controls inside a row. Rows are made again when ItemsSource
+    // or ItemTemplate is set and when the collection changes.
+    public class RadListView : View
+    {
+        public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(RadListView),
+            propertyChanged: (b, o, n) => ((RadListView)b).OnItemsSourceChanged((IEnumerable)o, (IEnumerable)n));
+        public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(RadListView),
+            propertyChanged: (b, o, n) => ((RadListView)b).RealizeRows());
+        public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(RadListView));
+
+        public IEnumerable ItemsSource
+        {
+            get => (IEnumerable)GetValue(ItemsSourceProperty);
+            set => SetValue(ItemsSourceProperty, value);
+        }
+
+        public DataTemplate ItemTemplate
+        {
+            get => (DataTemplate)GetValue(ItemTemplateProperty);
+            set => SetValue(ItemTemplateProperty, value);
+        }
+
+        public object SelectedItem
+        {
+            get => GetValue(SelectedItemProperty);
+            set => SetValue(SelectedItemProperty, value);
+        }
+
+        public bool IsPullToRefreshEnabled { get; set; }
+        public bool IsLoadOnDemandEnabled { get; set; }
+        public LoadOnDemandMode LoadOnDemandMode { get; set; }
+
+        public event EventHandler<ItemTapEventArgs> ItemTapped;
+        public event EventHandler<PullToRefreshRequestedEventArgs> RefreshRequested;
+
+        // Ends the pull-to-refresh the user started; nothing to hide here.
+        public void EndRefresh()
+        {
+        }
+
+        public void EndRefresh(bool shouldAnimate)
+        {
+        }
+
+        // The user taps the row of an item: it becomes the SelectedItem, then ItemTapped is raised.
+        public void SendItemTapped(object item)
+        {
+            SelectedItem = item;
+            ItemTapped?.Invoke(this, new ItemTapEventArgs(item));
+        }
+
+        // The user pulls the list down to refresh it.
+        public void SendRefreshRequested()
+        {
+            RefreshRequested?.Invoke(this, new PullToRefreshRequestedEventArgs());
+        }
+
+        // The user scrolls to the end of a list whose ItemsSource is a ListViewLoadOnDemandCollection:
+        // the collection loads its next page. True if a page came; false once the app's loader said no more.
+        public Task<bool> SendLoadMore()
+        {
+            if (ItemsSource is ListViewLoadOnDemandCollection collection)
+                return collection.LoadMoreAsync();
+            return Task.FromResult(false);
+        }
+
+        void OnItemsSourceChanged(IEnumerable oldSource, IEnumerable newSource)
+        {
+            if (oldSource is INotifyCollectionChanged oldNotifier)
+                oldNotifier.CollectionChanged -= OnCollectionChanged;
+            if (newSource is INotifyCollectionChanged newNotifier)
+                newNotifier.CollectionChanged += OnCollectionChanged;
+            RealizeRows();
+        }
+
+        void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => RealizeRows();
+
+        void RealizeRows()
+        {
+            foreach (var row in LogicalChildren.ToList())
+                RemoveLogicalChild(row);
+            if (ItemsSource == null || ItemTemplate == null)
+                return;
+            foreach (var item in ItemsSource.Cast<object>().ToList())
+            {
+                if (ItemTemplate.CreateContent() is Element row)
+                {
+                    row.BindingContext = item;
+                    AddLogicalChild(row);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Telerik UI for Xamarin (not the real product): plain, no drawing; see README.md.
+namespace Telerik.XamarinForms.Primitives
+{
+    public enum PlacementMode
+    {
+        Center,
+        Bottom
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for Telerik UI for Xamarin (not the real product): plain, no drawing; see README.md.
+using Xamarin.Forms;
+
+namespace Telerik.XamarinForms.Primitives
+{
+    // Content, Padding and GestureRecognizers come from ContentView; the border only draws.
+    public class RadBorder : ContentView
+    {
+        public Color BorderColor { get; set; }
+        public Thickness BorderThickness { get; set; }
+        public Thickness CornerRadius { get; set; }
+    }
+}
