@@ -68,11 +68,12 @@ namespace Telerik.XamarinForms.DataControls
             RefreshRequested?.Invoke(this, new PullToRefreshRequestedEventArgs());
         }
 
-        // The user scrolls to the end of a list whose ItemsSource is a ListViewLoadOnDemandCollection:
-        // the collection loads its next page. True if a page came; false once the app's loader said no more.
+        // The user scrolls to the end of a list whose ItemsSource is a ListViewLoadOnDemandCollection and
+        // IsLoadOnDemandEnabled: the collection loads its next page. True if a page came; false otherwise,
+        // and always once the app's loader has said there is no more.
         public Task<bool> SendLoadMore()
         {
-            if (ItemsSource is ListViewLoadOnDemandCollection collection)
+            if (IsLoadOnDemandEnabled && ItemsSource is ListViewLoadOnDemandCollection collection)
                 return collection.LoadMoreAsync();
             return Task.FromResult(false);
         }
