@@ -29,7 +29,7 @@ namespace JaldaRix.Portable.Franchisee
 
             string lblFrom = lblDateFrom.Date.Value.ToString("d") + " 12:00 AM";
             string lblTo = lblDateTo.Date.Value.ToString("d") + " 11:59 PM";
-            string url = await Task.Run(() => _residentDataService.GetDownloadProgressNote(_residentId, lblFrom, lblTo, Convert.ToInt32(Application.Current.Properties["FacilityId"])));
+            string url = await Task.Run(() => GetDownload(_residentId, lblFrom, lblTo, Convert.ToInt32(Application.Current.Properties["FacilityId"])));
 
             if (url == null)
             {
@@ -40,6 +40,12 @@ namespace JaldaRix.Portable.Franchisee
             await ((FlyoutPage)(Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PDFViewer(url));
 
             BusyIndicator.IsBusy = false;
+        }
+
+        // The report this page downloads; PageADLDownload asks for the ADL one.
+        protected virtual Task<string> GetDownload(int residentId, string dateFrom, string dateTo, int facilityId)
+        {
+            return _residentDataService.GetDownloadProgressNote(residentId, dateFrom, dateTo, facilityId);
         }
     }
 }
