@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using JaldaRix.Core.Model;
 using JaldaRix.Portable.ViewModel;
 using Telerik.XamarinForms.DataControls.ListView;
@@ -24,15 +25,34 @@ namespace JaldaRix.Portable.HolidayPages
             BindLoadOnDemand();
         }
 
-        // A fresh model each time, so a holiday added or edited meanwhile shows; the list pages it in.
-        private void BindLoadOnDemand()
+        // A fresh model each time, so a holiday added or edited meanwhile shows: its first page is fetched
+        // here, the list asks it for each further page.
+        private async void BindLoadOnDemand()
         {
-            _viewModel = new ListViewModel
+            var viewModel = new ListViewModel
             {
                 FacilityId = Convert.ToInt32(Application.Current.Properties["FacilityId"])
             };
+            _viewModel = viewModel;
 
-            listView.ItemsSource = _viewModel.Source;
+            var holidays = await Task.Run(() => viewModel.GetData());
+
+            if (viewModel != _viewModel)
+            {
+                // A later load has taken over.
+                return;
+            }
+
+            if (holidays != null)
+            {
+                foreach (var holiday in holidays)
+                {
+                    viewModel.Source.Add(holiday);
+                }
+            }
+
+            lblNoRecord.IsVisible = holidays == null;
+            listView.ItemsSource = viewModel.Source;
             listView.EndRefresh(false);
         }
 
