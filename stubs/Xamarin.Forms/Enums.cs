@@ -49,6 +49,18 @@ namespace Xamarin.Forms
         Horizontal
     }
 
+    public enum SeparatorVisibility
+    {
+        Default,
+        None
+    }
+
+    public enum EditorAutoSizeOption
+    {
+        Disabled,
+        TextChanges
+    }
+
     public class Keyboard
     {
         Keyboard()
