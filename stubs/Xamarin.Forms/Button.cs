@@ -44,11 +44,11 @@ namespace Xamarin.Forms
 
         public event EventHandler Clicked;
 
-        // Stand-in: the user clicks the button (a hidden or disabled one cannot be clicked).
+        // Stand-in: the user clicks the button; a hidden or disabled one does nothing, as on a phone.
         public void SendClicked()
         {
-            UserInput.CheckReachable(this);
-            Clicked?.Invoke(this, EventArgs.Empty);
+            if (UserInput.CanReach(this))
+                Clicked?.Invoke(this, EventArgs.Empty);
         }
     }
 }

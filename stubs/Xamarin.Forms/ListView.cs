@@ -56,11 +56,11 @@ namespace Xamarin.Forms
 
         public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;
 
-        // Stand-in: the user taps the row of this item, which selects it.
+        // Stand-in: the user taps the row of this item, which selects it (not in a hidden or disabled list).
         public void SendItemSelected(object item)
         {
-            UserInput.CheckReachable(this);
-            SelectedItem = item;
+            if (UserInput.CanReach(this))
+                SelectedItem = item;
         }
 
         void OnSelectedItemChanged(object item)

@@ -18,12 +18,13 @@ namespace Xamarin.Forms
         // The sender is the view tapped, as the pages expect (they read its BindingContext).
         public event EventHandler Tapped;
 
-        // Stand-in: the user taps the view this recognizer is attached to.
+        // Stand-in: the user taps the view this recognizer is attached to; a hidden or disabled
+        // view does nothing, as on a phone.
         public void SendTapped()
         {
             var view = Parent as View;
-            UserInput.CheckReachable(view);
-            Tapped?.Invoke(view, EventArgs.Empty);
+            if (UserInput.CanReach(view))
+                Tapped?.Invoke(view, EventArgs.Empty);
         }
     }
 }
