@@ -1,6 +1,5 @@
 // Stand-in for Android (not the real product): no device; see README.md.
 using System;
-using Android.Content.PM;
 
 namespace Android.App
 {
@@ -9,9 +8,6 @@ namespace Android.App
     public sealed class ActivityAttribute : Attribute
     {
         public string Label { get; set; }
-        public string Icon { get; set; }
-        public string Theme { get; set; }
         public bool MainLauncher { get; set; }
-        public ConfigChanges ConfigurationChanges { get; set; }
     }
 }
