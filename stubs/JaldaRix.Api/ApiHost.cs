@@ -27,7 +27,11 @@ namespace JaldaRix.Api
         {
             var app = Build(new[] { "--urls", url });
             await app.StartAsync();
-            return new ApiHost(app);
+            var host = new ApiHost(app);
+            // The first request builds every route (seconds on a busy machine): done here, not in a test's wait.
+            using (var http = new HttpClient())
+                await http.GetAsync(host.Url + "api/Facility/GetAllStates");
+            return host;
         }
 
         // A fresh store from the seed file and every route of the backend.

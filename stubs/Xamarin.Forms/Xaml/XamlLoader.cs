@@ -194,6 +194,10 @@ namespace Xamarin.Forms.Xaml
                 {
                     case "Name":
                         _names.RegisterName(attribute.Value, instance);
+                        // As compiled XAML does, the root's field of that name is set before the element's other attributes.
+                        var field = _outerNames == null ? _root.GetType().GetField(attribute.Value, BindingFlags.Instance | BindingFlags.NonPublic) : null;
+                        if (field != null && field.FieldType.IsInstanceOfType(instance))
+                            field.SetValue(_root, instance);
                         return;
                     case "Key":
                     case "Class":

@@ -85,7 +85,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
 
         public void IsLoading(bool isloading)
         {
-            var busyIndicator = (Telerik.XamarinForms.Primitives.RadBusyIndicator)FindByName("BusyIndicator");
+            var busyIndicator = BusyIndicator;
             busyIndicator.IsBusy = isloading;
             busyIndicator.IsVisible = isloading;
         }
