@@ -116,9 +116,10 @@ namespace Xamarin.Forms
 
         void ContextChanged(object oldContext)
         {
-            foreach (var expression in _bindings.Values.ToList())
-                if (expression.UsesBindingContext)
-                    expression.Apply();
+            // A binding of BindingContext itself reads the parent's context, which has not changed.
+            foreach (var binding in _bindings.Where(b => b.Key != BindingContextProperty).ToList())
+                if (binding.Value.UsesBindingContext)
+                    binding.Value.Apply();
             OnBindingContextChanged();
             OnPropertyChanged(nameof(BindingContext));
         }
