@@ -16,6 +16,7 @@ using Plugin.Media.Abstractions;
 using Telerik.XamarinForms.DataControls;
 using Telerik.XamarinForms.Input;
 using Telerik.XamarinForms.PdfViewer;
+using Telerik.XamarinForms.Primitives;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
@@ -62,6 +63,7 @@ namespace JaldaRix.Tests.Pages
                 Assert.IsType(type, page);
                 Assert.Equal("CARLA REYES", page.Named<Label>("lblName").Text);
                 Assert.Equal("06/11/1990", page.Named<Label>("lblBirthDate").Text);
+                // The screenings load as the page appears, past its busy indicator: they are let finish before the page goes.
                 if (page is HealthScreeningList)
                     await Phone.Until(() => page.Named<RadListView>("listView").LogicalChildren.Count == 1, "the screenings");
                 await hub.Navigation.PopAsync();
@@ -159,12 +161,167 @@ namespace JaldaRix.Tests.Pages
             var pdf = await Phone.ShownAs<PDFViewer>();
             Assert.Contains("Shoplifting", await FetchText(((UriDocumentSource)pdf.Named<RadPdfViewer>("pdfViewer").Source).Uri));
             await list.Navigation.PopAsync();
+            await Phone.Settled();
 
             LabelIn(Statement(list, added.FacilityPersonnelCriminalRecordStatementId), "View").Tap();
             (await Phone.ShownAs<PageCriminalAddEdit>()).Named<RadButton>("BtnDelete").SendClicked();
             Assert.Equal("Do you want to delete this record?", (await Phone.AlertAfter(2)).Message);
             await Phone.Until(() => Phone.Shown == list && !list.Texts().Contains("Shoplifting"), "the list without the statement");
             Assert.Equal(new[] { "None declared" }, api.Store.CriminalRecords.Select(c => c.TheOffense));
+        }
+
+        [Fact]
+        public async Task ARequiredDocumentIsUploadedDownloadedAndRemoved()
+        {
+            await using var api = await TestApi.StartAsync();
+            var list = await OpenTile(await OpenHub("Carla Reyes"), "Required Documents");
+            Assert.Equal(new[] { "Employment Application", "Health Screening Report", "Criminal Record Clearance", "First Aid Certificate" },
+                list.Named<RadListView>("listView").ItemsSource.Cast<GenericPersonnelDocument>().Select(d => d.DocumentName));
+
+            var view = await OpenDocument(list, "First Aid Certificate");
+            Assert.Equal("06/11/1990", view.Named<Label>("lblBirthDate").Text);
+            Assert.False(view.Named<RadButton>("BtnDownload").IsVisible || view.Named<RadButton>("BtnDocuSign").IsVisible);
+            var file = Path.Combine(Path.GetTempPath(), "firstaid-" + Guid.NewGuid() + ".pdf");
+            var bytes = System.Text.Encoding.ASCII.GetBytes("%PDF-1.4 first aid");
+            File.WriteAllBytes(file, bytes);
+            FilePicker.FilesToPick.Enqueue(new FileResult(file));
+            view.Named<RadButton>("BtnUpload").SendClicked();
+            Assert.Equal("File uploaded", (await Phone.AlertAfter(0)).Message);
+            await Phone.Until(() => Phone.Shown == list && list.Texts().Contains("File Uploaded"), "the document marked uploaded");
+            Assert.NotNull(api.Store.Docs.Single(d => d.ForPersonnel && d.OwnerId == 104 && d.DocNameId == 14).FileId);
+
+            view = await OpenDocument(list, "First Aid Certificate");
+            view.Named<RadButton>("BtnDownload").SendClicked();
+            await Phone.Until(() => Launcher.OpenedUris.Count == 1, "the download");
+            Assert.Equal(bytes, await Fetch(Launcher.OpenedUris[0]));
+
+            view.Named<RadButton>("BtnRemove").SendClicked();
+            Assert.Equal("Do you want to remove uploaded file?", (await Phone.AlertAfter(1)).Message);
+            await Phone.Until(() => Phone.Shown == list && !list.Texts().Contains("File Uploaded"), "the document without its file");
+            Assert.Null(api.Store.Docs.Single(d => d.ForPersonnel && d.OwnerId == 104 && d.DocNameId == 14).FileId);
+        }
+
+        [Fact]
+        public async Task ADocumentIsSentThroughDocuSignAndTheSignedOneDownloaded()
+        {
+            await using var api = await TestApi.StartAsync();
+            var list = await OpenTile(await OpenHub("Carla Reyes"), "Required Documents");
+
+            (await OpenDocument(list, "Employment Application")).Named<RadButton>("BtnDocuSign").SendClicked();
+            Assert.Equal("DocuSign Sent", (await Phone.AlertAfter(0)).Message);
+            await Phone.Until(() => Phone.Shown == list && list.Texts().Contains("DocuSign Sent"), "the document marked sent");
+
+            (await OpenDocument(list, "Employment Application")).Named<RadButton>("BtnDownloadDocuSign").SendClicked();
+            await Phone.Until(() => Launcher.OpenedUris.Count == 1, "the signed document");
+            Assert.Contains("Signed by: Carla Reyes", await FetchText(Launcher.OpenedUris[0]));
+        }
+
+        [Fact]
+        public async Task AHealthScreeningIsAddedWithItsTestPhysicianEvaluationsAndPersonsServed()
+        {
+            await using var api = await TestApi.StartAsync();
+            var list = await OpenScreenings();
+            Assert.Contains("Adults, Elderly", list.Texts());
+
+            list.Descendants().OfType<Button>().Single(b => b.Text == "Add New").SendClicked();
+            var add = await Phone.ShownAs<HealthScreeningAddEdit>();
+            add.Named<RadDateTimePicker>("lblDate").Date = new DateTime(2025, 3, 4);
+            After<CheckBox>(add, "TB Test Positive?").IsChecked = true;
+            var physicians = add.Named<Picker>("DdlPhysician");
+            physicians.SelectedItem = physicians.ItemsSource.Cast<GenericPersonnel>().Single(p => p.FullName == "Dr. Meera Shah");
+            After<Editor>(add, "Action Taken TB Test:").Text = "Chest X-ray";
+            After<Editor>(add, "Evaluation of General Health:").Text = "Good";
+            After<CheckBox>(add, "Infants").IsChecked = true;
+            After<CheckBox>(add, "Others").IsChecked = true;
+            After<Editor>(add, "Others (Specify):").Text = "Day guests";
+            add.Named<RadButton>("BtnUpdate").SendClicked();
+
+            Assert.Equal("Health Screening Added", (await Phone.AlertAfter(0)).Message);
+            await Phone.Until(() => Phone.Shown == list && list.Texts().Contains("Infants, Others"), "the new screening in the list");
+            var added = api.Store.HealthScreenings.Single(h => h.ActionTakenTBTest == "Chest X-ray");
+            Assert.Equal((503, new DateTime(2025, 3, 4), true, 202, "Good", "Day guests", 1),
+                (added.FacilityPersonnelId, added.DateOfTBTest, added.IsTBPositive, added.GenericPersonnelPhysicianId,
+                    added.EvaluationOfGeneralHealth, added.OthersRemarks, added.UpdatedById));
+        }
+
+        [Fact]
+        public async Task AHealthScreeningIsEditedPrintedAndDeleted()
+        {
+            await using var api = await TestApi.StartAsync();
+            var list = await OpenScreenings();
+            var rows = list.Named<RadListView>("listView");
+
+            rows.SendItemTapped(rows.ItemsSource.Cast<FacilityPersonnelHealthScreening>().Single());
+            var edit = await Phone.ShownAs<HealthScreeningAddEdit>();
+            Assert.Equal("Dr. Alan Grant", ((GenericPersonnel)edit.Named<Picker>("DdlPhysician").SelectedItem).FullName);
+            Assert.Equal("No limits", After<Editor>(edit, "Health Condition:").Text);
+            After<Editor>(edit, "Health Condition:").Text = "Mild asthma";
+            edit.Named<RadButton>("BtnUpdate").SendClicked();
+            Assert.Equal("Health Screening Updated", (await Phone.AlertAfter(0)).Message);
+            await Phone.Until(() => Phone.Shown == list, "the list again");
+            Assert.Equal(("Mild asthma", 201), (api.Store.HealthScreenings[0].HealthCondition, api.Store.HealthScreenings[0].GenericPersonnelPhysicianId));
+
+            LabelIn(rows.LogicalChildren.Single(), "Print").Tap();
+            var pdf = await Phone.ShownAs<PDFViewer>();
+            Assert.Contains("Health condition: Mild asthma", await FetchText(((UriDocumentSource)pdf.Named<RadPdfViewer>("pdfViewer").Source).Uri));
+            await list.Navigation.PopAsync();
+
+            rows.SendItemTapped(rows.ItemsSource.Cast<FacilityPersonnelHealthScreening>().Single());
+            (await Phone.ShownAs<HealthScreeningAddEdit>()).Named<RadButton>("BtnDelete").SendClicked();
+            Assert.Equal("Health Screening Deleted", (await Phone.AlertAfter(1)).Message);
+            await Phone.Until(() => Phone.Shown == list && list.Named<Label>("lblNoRecord").IsVisible, "the list without screenings");
+            Assert.Empty(api.Store.HealthScreenings);
+        }
+
+        [Fact]
+        public async Task AHealthScreeningWithoutATbTestDateIsRefused()
+        {
+            await using var api = await TestApi.StartAsync();
+            var list = await OpenScreenings();
+
+            list.Descendants().OfType<Button>().Single(b => b.Text == "Add New").SendClicked();
+            var add = await Phone.ShownAs<HealthScreeningAddEdit>();
+            add.Named<RadButton>("BtnUpdate").SendClicked();
+
+            Assert.Equal("Please select TB test date", (await Phone.AlertAfter(0)).Message);
+            Assert.Same(add, Phone.Shown);
+            Assert.Single(api.Store.HealthScreenings);
+        }
+
+        [Theory]
+        [InlineData("General Info", "Error updating general information")]
+        [InlineData("Other Info", "Error updating other information")]
+        public async Task AnUpdateTheServerRefusesIsReportedAndThePageStaysUsable(string tile, string message)
+        {
+            await using var api = await TestApi.StartAsync();
+            var page = await OpenTile(await OpenHub("Carla Reyes"), tile);
+
+            api.Store.Fault = true;
+            page.Named<RadButton>("BtnUpdate").SendClicked();
+
+            Assert.Equal(message, (await Phone.AlertAfter(0)).Message);
+            Assert.Same(page, Phone.Shown);
+            Assert.DoesNotContain(page.Descendants().OfType<RadBusyIndicator>(), b => b.IsBusy);
+        }
+
+        [Fact]
+        public async Task AStatementWithoutAnOffenseIsRefusedAndACancelledDeleteKeepsIt()
+        {
+            await using var api = await TestApi.StartAsync();
+            var list = await OpenTile(await OpenHub("Diane Foster"), "Criminal Record Statements");
+            LabelIn(Statement(list, 998), "View").Tap();
+            var edit = await Phone.ShownAs<PageCriminalAddEdit>();
+
+            After<Editor>(edit, "What was the offense?").Text = "";
+            edit.Named<RadButton>("BtnUpdate").SendClicked();
+            Assert.Equal("Please describe the offense committed", (await Phone.AlertAfter(0)).Message);
+
+            Page.AlertAnswers.Enqueue(false);
+            edit.Named<RadButton>("BtnDelete").SendClicked();
+            Assert.Equal("Do you want to delete this record?", (await Phone.AlertAfter(1)).Message);
+            await Phone.Settled();
+            Assert.Same(edit, Phone.Shown);
+            Assert.Equal("None declared", api.Store.CriminalRecords.Single().TheOffense);
         }
 
         private static async Task<byte[]> Fetch(Uri uri)
@@ -195,6 +352,21 @@ namespace JaldaRix.Tests.Pages
             hub.Descendants().OfType<Frame>().Single(f => f.Texts().Contains(caption)).Tap();
             await Phone.Until(() => Phone.Shown != hub, "the page of " + caption);
             return await Phone.Settled();
+        }
+
+        // Carla's health screenings, once the list has loaded.
+        private static async Task<Page> OpenScreenings()
+        {
+            var list = await OpenTile(await OpenHub("Carla Reyes"), "Health Screening");
+            await Phone.Until(() => list.Named<RadListView>("listView").LogicalChildren.Any(), "the screenings");
+            return list;
+        }
+
+        private static async Task<PersonnelDocView> OpenDocument(Page list, string name)
+        {
+            var rows = list.Named<RadListView>("listView");
+            rows.SendItemTapped(rows.ItemsSource.Cast<GenericPersonnelDocument>().Single(d => d.DocumentName == name));
+            return await Phone.ShownAs<PersonnelDocView>();
         }
 
         // The realized row of the page's list whose item matches.

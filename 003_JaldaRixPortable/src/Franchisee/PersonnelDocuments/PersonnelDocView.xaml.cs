@@ -18,16 +18,17 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
     {
         FacilityPersonnelDataService _dataService = new FacilityPersonnelDataService();
         GenericPersonnelDataService _dataGenericPersonnelService = new GenericPersonnelDataService();
+        int _facilityPersonnelId;
         int _genericPersonnelId;
         GenericPersonnelDocument _perDoc;
         int? _genericPersonnelDocumentNameId = 0;
         bool _firstLoad = true;
 
-        public PersonnelDocView(int genericPersonnelId, string fullName, string positionName, GenericPersonnelDocument perDoc)
+        public PersonnelDocView(int facilityPersonnelId, string fullName, string positionName, GenericPersonnelDocument perDoc)
         {
             InitializeComponent();
             _perDoc = perDoc;
-            _genericPersonnelId = genericPersonnelId;
+            _facilityPersonnelId = facilityPersonnelId;
             lblName.Text = fullName.ToUpper();
             lblPosition.Text = positionName.ToUpper();
             _genericPersonnelDocumentNameId = perDoc.GenericPersonnelDocumentNameId;
@@ -42,7 +43,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
         private async void LoadData()
         {
             BusyIndicator.IsBusy = true;
-            GenericPersonnel genericPersonnel = await Task.Run(()=> _dataService.GetGenericPersonnelByFacilityPersonnelId(_genericPersonnelId));
+            GenericPersonnel genericPersonnel = await Task.Run(()=> _dataService.GetGenericPersonnelByFacilityPersonnelId(_facilityPersonnelId));
             _genericPersonnelId = genericPersonnel.GenericPersonnelId;
             lblBirthDate.Text = genericPersonnel.StrBirthDate;
             lblAge.Text = genericPersonnel.Age;

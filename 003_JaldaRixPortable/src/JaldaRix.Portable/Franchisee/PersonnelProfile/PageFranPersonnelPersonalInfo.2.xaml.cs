@@ -55,6 +55,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
 
             if (result.Any())
             {
+                IsLoading(false);
                 await DisplayAlert("Error!", "Error updating general information", "Ok");
                 return;
             }

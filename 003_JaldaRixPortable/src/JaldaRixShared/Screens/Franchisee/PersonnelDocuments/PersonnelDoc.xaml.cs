@@ -95,7 +95,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
             var itemSelect = e.Item as GenericPersonnelDocument;
 
             await (Xamarin.Forms.Application.Current.MainPage as Xamarin.Forms.MasterDetailPage).Detail.Navigation
-                                   .PushAsync(new Portable.Franchisee.PersonnelDocuments.PersonnelDocView(_genericPersonnelId, _fullName, _positionName, itemSelect));
+                                   .PushAsync(new Portable.Franchisee.PersonnelDocuments.PersonnelDocView(_facilityPersonnelId, _fullName, _positionName, itemSelect));
         }
     }
 }
