@@ -19,6 +19,8 @@ namespace Telerik.XamarinForms.DataControls
             propertyChanged: (b, o, n) => ((RadListView)b).OnItemsSourceChanged((IEnumerable)o, (IEnumerable)n));
         public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(RadListView),
             propertyChanged: (b, o, n) => ((RadListView)b).RealizeRows());
+        readonly object _rowsLock = new object();
+
         public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(RadListView));
 
         public IEnumerable ItemsSource
@@ -89,18 +91,22 @@ namespace Telerik.XamarinForms.DataControls
 
         void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => RealizeRows();
 
+        // One at a time, as on a phone's single UI thread: the app's awaits resume on any thread here.
         void RealizeRows()
         {
-            foreach (var row in LogicalChildren.ToList())
-                RemoveLogicalChild(row);
-            if (ItemsSource == null || ItemTemplate == null)
-                return;
-            foreach (var item in ItemsSource.Cast<object>().ToList())
+            lock (_rowsLock)
             {
-                if (ItemTemplate.CreateContent() is Element row)
+                foreach (var row in LogicalChildren.ToList())
+                    RemoveLogicalChild(row);
+                if (ItemsSource == null || ItemTemplate == null)
+                    return;
+                foreach (var item in ItemsSource.Cast<object>().ToList())
                 {
-                    row.BindingContext = item;
-                    AddLogicalChild(row);
+                    if (ItemTemplate.CreateContent() is Element row)
+                    {
+                        row.BindingContext = item;
+                        AddLogicalChild(row);
+                    }
                 }
             }
         }

@@ -33,7 +33,7 @@ namespace JaldaRix.Tests.Pages
             await using var api = await TestApi.StartAsync();
             var list = await OpenList();
 
-            var carla = Row<FacilityPersonnel>(list, p => p.FullName == "Carla Reyes");
+            var carla = await Row<FacilityPersonnel>(list, p => p.FullName == "Carla Reyes");
             Assert.Contains("Caregiver", carla.Texts());
             LabelIn(carla, "Call").Tap();
             await Phone.Until(() => Launcher.OpenedUris.Count == 1, "the call");
@@ -136,7 +136,7 @@ namespace JaldaRix.Tests.Pages
         {
             await using var api = await TestApi.StartAsync();
             var list = await OpenTile(await OpenHub("Diane Foster"), "Criminal Record Statements");
-            Assert.Contains("None declared", list.Texts());
+            Assert.Contains("None declared", (await Statement(list, 998)).Texts());
 
             list.Named<RadButton>("BtnAdd").SendClicked();
             var add = await Phone.ShownAs<PageCriminalAddEdit>();
@@ -148,7 +148,7 @@ namespace JaldaRix.Tests.Pages
             var added = api.Store.CriminalRecords.Single(c => c.TheOffense == "Shoplifting");
             Assert.Equal((504, true), (added.FacilityPersonnelId, added.IsConvictedInCalifornia));
 
-            LabelIn(Statement(list, added.FacilityPersonnelCriminalRecordStatementId), "View").Tap();
+            LabelIn(await Statement(list, added.FacilityPersonnelCriminalRecordStatementId), "View").Tap();
             var edit = await Phone.ShownAs<PageCriminalAddEdit>();
             Assert.True(After<CheckBox>(edit, "Have you ever been convicted of a crime in California?").IsChecked);
             After<Editor>(edit, "Tell us what happened").Text = "Took a scarf, 2010";
@@ -157,13 +157,13 @@ namespace JaldaRix.Tests.Pages
             await Phone.Until(() => Phone.Shown == list, "the list again");
             Assert.Equal("Took a scarf, 2010", api.Store.CriminalRecords.Single(c => c.TheOffense == "Shoplifting").WhatHappened);
 
-            LabelIn(Statement(list, added.FacilityPersonnelCriminalRecordStatementId), "PDF").Tap();
+            LabelIn(await Statement(list, added.FacilityPersonnelCriminalRecordStatementId), "PDF").Tap();
             var pdf = await Phone.ShownAs<PDFViewer>();
             Assert.Contains("Shoplifting", await FetchText(((UriDocumentSource)pdf.Named<RadPdfViewer>("pdfViewer").Source).Uri));
             await list.Navigation.PopAsync();
             await Phone.Settled();
 
-            LabelIn(Statement(list, added.FacilityPersonnelCriminalRecordStatementId), "View").Tap();
+            LabelIn(await Statement(list, added.FacilityPersonnelCriminalRecordStatementId), "View").Tap();
             (await Phone.ShownAs<PageCriminalAddEdit>()).Named<RadButton>("BtnDelete").SendClicked();
             Assert.Equal("Do you want to delete this record?", (await Phone.AlertAfter(2)).Message);
             await Phone.Until(() => Phone.Shown == list && !list.Texts().Contains("Shoplifting"), "the list without the statement");
@@ -309,7 +309,7 @@ namespace JaldaRix.Tests.Pages
         {
             await using var api = await TestApi.StartAsync();
             var list = await OpenTile(await OpenHub("Diane Foster"), "Criminal Record Statements");
-            LabelIn(Statement(list, 998), "View").Tap();
+            LabelIn(await Statement(list, 998), "View").Tap();
             var edit = await Phone.ShownAs<PageCriminalAddEdit>();
 
             After<Editor>(edit, "What was the offense?").Text = "";
@@ -342,7 +342,7 @@ namespace JaldaRix.Tests.Pages
         private static async Task<PageFranPersonnelView> OpenHub(string fullName)
         {
             var list = await OpenList();
-            LabelIn(Row<FacilityPersonnel>(list, p => p.FullName == fullName), "View").Tap();
+            LabelIn(await Row<FacilityPersonnel>(list, p => p.FullName == fullName), "View").Tap();
             return await Phone.ShownAs<PageFranPersonnelView>();
         }
 
@@ -369,11 +369,17 @@ namespace JaldaRix.Tests.Pages
             return await Phone.ShownAs<PersonnelDocView>();
         }
 
-        // The realized row of the page's list whose item matches.
-        private static Element Row<T>(Page page, Func<T, bool> match) =>
-            page.Named<RadListView>("listView").LogicalChildren.Single(r => r.BindingContext is T item && match(item));
+        // The realized row of the page's list whose item matches, once shown: a page may be loading its list again
+        // (PageCriminalList loads as it is made and as it appears).
+        private static async Task<Element> Row<T>(Page page, Func<T, bool> match)
+        {
+            Element row = null;
+            await Phone.Until(() => (row = page.Named<RadListView>("listView").LogicalChildren.ToList()
+                .SingleOrDefault(r => r.BindingContext is T item && match(item))) != null, "the row of a " + typeof(T).Name);
+            return row;
+        }
 
-        private static Element Statement(Page list, int id) =>
+        private static Task<Element> Statement(Page list, int id) =>
             Row<FacilityPersonnelCriminalRecordStatement>(list, c => c.FacilityPersonnelCriminalRecordStatementId == id);
 
         // The control that follows the label captioned so, as the user finds it on the screen.
