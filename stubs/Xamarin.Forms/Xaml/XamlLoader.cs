@@ -9,7 +9,10 @@ using Xamarin.Forms.Internals;
 
 namespace Xamarin.Forms.Xaml
 {
-    // Builds one XAML document into its root object, or one template body into a fresh object.
+    // Builds one XAML document into its root object, or one template body into a fresh object, in two passes
+    // as compiled XAML does: every object is created and named first (the root's fields of those names are
+    // set then), and only then are the attributes applied. So an event that an attribute raises while the
+    // page loads (Toggled of IsToggled="True") finds the page's fields set.
     sealed partial class XamlLoader
     {
         public const string FormsNamespace = "http://xamarin.com/schemas/2014/forms";
@@ -34,6 +37,9 @@ namespace Xamarin.Forms.Xaml
         readonly List<object> _ancestors;
         // What waits for the whole tree: {x:Reference} targets.
         readonly List<Action> _deferred = new List<Action>();
+        // The objects of the first pass, and the attributes that their constructor took.
+        readonly Dictionary<XElement, object> _created = new Dictionary<XElement, object>();
+        readonly Dictionary<XElement, HashSet<XName>> _unpopulated = new Dictionary<XElement, HashSet<XName>>();
 
         XamlLoader(object root, string file, List<object> ancestors, NameScope outerNames)
         {
@@ -60,6 +66,8 @@ namespace Xamarin.Forms.Xaml
                 throw loader.Error(document.Root, $"the root object is a {root.GetType().FullName}, not a {type.FullName}");
             if (root is Element element)
                 element.NameScope = loader._names;
+            loader.Name(root, document.Root);
+            loader.CreateChildren(document.Root);
             loader.Populate(root, document.Root, new HashSet<XName>());
             loader.RunDeferred();
         }
@@ -79,18 +87,33 @@ namespace Xamarin.Forms.Xaml
                 ?? throw Error(element, $"no type {element.Name.LocalName} is known in namespace {XamlTypes.ClrNamespace(element.Name.Namespace) ?? element.Name.NamespaceName}");
         }
 
+        // The element's object, built: created (first pass) if it is not yet, then its attributes applied.
         object Create(XElement element)
         {
+            var instance = Instantiate(element);
+            if (_unpopulated.TryGetValue(element, out var used))
+            {
+                _unpopulated.Remove(element);
+                Populate(instance, element, used);
+            }
+            return instance;
+        }
+
+        // The first pass: the object of the element and of all its descendants outside templates, named.
+        object Instantiate(XElement element)
+        {
+            if (_created.TryGetValue(element, out var created))
+                return created;
             if (element.Name == XName.Get("Array", XamlNamespace))
-                return CreateArray(element);
+                return _created[element] = CreateArray(element);
             var type = ElementType(element);
             // x:String, x:Int32, x:Double, x:Boolean..., or a value written as text (<Color>#FF0000</Color>).
             if (!element.HasElements && (element.Name.Namespace == XamlNamespace
                 || (element.Value.Trim().Length > 0 && XamlTypes.ContentPropertyName(type) == null)))
-                return Guard(element, () => XamlValueConverter.Convert(element.Value, type, element, type));
+                return _created[element] = Guard(element, () => XamlValueConverter.Convert(element.Value, type, element, type));
             var used = new HashSet<XName>();
             var arguments = element.Element(XName.Get("Arguments", XamlNamespace));
-            var argumentValues = arguments?.Elements().Select(Create).ToArray();
+            var argumentValues = arguments?.Elements().Where(e => !Ignored(e)).Select(Create).ToArray();
             var instance = Guard(element, () =>
             {
                 if (type.IsAbstract)
@@ -101,8 +124,39 @@ namespace Xamarin.Forms.Xaml
                     return Activator.CreateInstance(type);
                 return ConstructFromAttributes(type, element, used);
             });
-            Populate(instance, element, used);
+            _created[element] = instance;
+            _unpopulated[element] = used;
+            Name(instance, element);
+            if (!(instance is ElementTemplate))
+                CreateChildren(element);
             return instance;
+        }
+
+        void CreateChildren(XElement element)
+        {
+            foreach (var child in element.Elements().Where(e => !IsArguments(e) && !Ignored(e)))
+                foreach (var node in IsPropertyElement(child) ? child.Elements().Where(e => !Ignored(e)) : new[] { child })
+                    Instantiate(node);
+        }
+
+        // x:Name: registered in the name scope; in the document (not a template) it also sets the root's field of
+        // that name, as the generated InitializeComponent does once the load is over.
+        void Name(object instance, XElement element)
+        {
+            var name = (string)element.Attribute(XName.Get("Name", XamlNamespace));
+            if (name == null)
+                return;
+            _names.RegisterName(name, instance);
+            for (var type = _root.GetType(); _outerNames == null && type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (field != null)
+                {
+                    if (field.FieldType.IsInstanceOfType(instance))
+                        field.SetValue(_root, instance);
+                    return;
+                }
+            }
         }
 
         static object Construct(Type type, object[] arguments)
@@ -193,8 +247,6 @@ namespace Xamarin.Forms.Xaml
                 switch (attribute.Name.LocalName)
                 {
                     case "Name":
-                        _names.RegisterName(attribute.Value, instance);
-                        return;
                     case "Key":
                     case "Class":
                     case "TypeArguments":
