@@ -116,9 +116,10 @@ namespace Xamarin.Forms
 
         void ContextChanged(object oldContext)
         {
-            foreach (var expression in _bindings.Values.ToList())
-                if (expression.UsesBindingContext)
-                    expression.Apply();
+            // A binding of BindingContext itself reads the parent's context, which has not changed here.
+            foreach (var pair in _bindings.ToList())
+                if (pair.Value.UsesBindingContext && pair.Key != BindingContextProperty)
+                    pair.Value.Apply();
             OnBindingContextChanged();
             OnPropertyChanged(nameof(BindingContext));
         }
