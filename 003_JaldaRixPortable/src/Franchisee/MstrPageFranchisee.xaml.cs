@@ -22,6 +22,9 @@ namespace JaldaRix.Portable.Franchisee
                 return;
             }
 
+            // Unselect, so that the same item opens its page again next time.
+            navigationDrawerList.SelectedItem = null;
+
             if (nameTab.Title == "My Profile")
             {
                 this.IsPresented = false;

@@ -80,10 +80,14 @@ namespace Xamarin.Forms.Xaml
             return nested >= 0 && nested < equals ? -1 : equals;
         }
 
+        // A quoted value is literal text: one that starts with a brace ('{0:MM/dd/yyyy}') keeps the "{}" escape.
         static string Unquote(string value)
         {
             value = value.Trim();
-            return value.Length >= 2 && value[0] == '\'' && value[value.Length - 1] == '\'' ? value.Substring(1, value.Length - 2) : value;
+            if (value.Length < 2 || value[0] != '\'' || value[value.Length - 1] != '\'')
+                return value;
+            var text = value.Substring(1, value.Length - 2);
+            return text.StartsWith("{", StringComparison.Ordinal) ? "{}" + text : text;
         }
     }
 
