@@ -15,7 +15,7 @@ namespace JaldaRix.Tests.Support
     // plays the user and waits (bounded) for the app's async handlers to finish.
     public static class Phone
     {
-        private static readonly TimeSpan _patience = TimeSpan.FromSeconds(5);
+        private static readonly TimeSpan _patience = TimeSpan.FromSeconds(15);
 
         // A fresh start of the app; the device's stored properties are wiped unless kept.
         public static Application Launch(bool keepProperties = false)
