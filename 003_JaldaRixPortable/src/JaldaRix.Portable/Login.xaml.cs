@@ -75,6 +75,7 @@ namespace JaldaRix.Portable
                     Application.Current.Properties["Role"] = user.Role;
                     Application.Current.Properties["FacilityResidentId"] = user.FacilityResidentId;
                     Application.Current.Properties["UserId"] = user.UserId;                    
+                    Application.Current.Properties["ApiUrl"] = JaldaRix.Core.Helpers.RestClient._apiUrl;
                     
                     if (user.Role.ToLower().Contains("licensee")
                         || user.Role.ToLower().Contains("facilityadmin")
@@ -114,6 +115,7 @@ namespace JaldaRix.Portable
             catch (Exception ex)
             {
                 await DisplayAlert("", ex.ToString(), "OK");
+                _isLoading = false;
             }
         }
 

@@ -25,7 +25,7 @@ namespace JaldaRix.Portable
                     {
                         object userRole = Current.Properties["Role"];
                         new Initialize(tokenString);
-                        if (userRole.ToString().Contains("franchisee"))
+                        if (userRole.ToString().ToLower().Contains("licensee") || userRole.ToString().ToLower().Contains("facilityadmin") || userRole.ToString().ToLower().Contains("franchisee"))
                         {
                             Current.MainPage = new MstrPageFranchisee();
                         }
