@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using Plugin.Media;
 using Telerik.XamarinForms.Input;
@@ -17,9 +18,17 @@ namespace JaldaRix.Tests.Support
     {
         private static readonly TimeSpan _patience = TimeSpan.FromSeconds(15);
 
+        // What the app threw from its async void handlers (on a phone: a crash), oldest first.
+        public static readonly List<Exception> Crashes = new List<Exception>();
+
         // A fresh start of the app; the device's stored properties are wiped unless kept.
         public static Application Launch(bool keepProperties = false)
         {
+            // The app's handlers run under the phone's context, which keeps what they throw in Crashes
+            // (also what a handler still running throws once its test has stopped the API).
+            SynchronizationContext.SetSynchronizationContext(MainThread.Instance);
+            lock (Crashes)
+                Crashes.Clear();
             if (!keepProperties && Application.Current != null)
                 Application.Current.Properties.Clear();
             lock (Page.Alerts)
@@ -94,7 +103,7 @@ namespace JaldaRix.Tests.Support
             {
                 if (DateTime.UtcNow > deadline)
                     throw new TimeoutException("Waited in vain for " + what + "; the screen shows " + global::Android.Launcher.Program.Describe(Application.Current.MainPage)
-                        + "; alerts: " + string.Join(" | ", Alerts));
+                        + "; alerts: " + string.Join(" | ", Alerts) + "; crashes: " + string.Join(" | ", Crashes.Select(c => c.Message)));
                 await Task.Delay(20);
             }
         }
@@ -148,5 +157,39 @@ namespace JaldaRix.Tests.Support
         // The visible texts of the labels under an element.
         public static List<string> Texts(this Element root) =>
             root.Descendants().OfType<Label>().Where(l => l.IsVisible && !string.IsNullOrEmpty(l.Text)).Select(l => l.Text).ToList();
+
+        // The phone's main-thread context: work posted to it runs on the pool, under it again.
+        private sealed class MainThread : SynchronizationContext
+        {
+            public static readonly MainThread Instance = new MainThread();
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                ThreadPool.QueueUserWorkItem(_ => Run(callback, state));
+            }
+
+            public override void Send(SendOrPostCallback callback, object state) => Run(callback, state);
+
+            public override SynchronizationContext CreateCopy() => this;
+
+            private void Run(SendOrPostCallback callback, object state)
+            {
+                var previous = Current;
+                SetSynchronizationContext(this);
+                try
+                {
+                    callback(state);
+                }
+                catch (Exception e)
+                {
+                    lock (Crashes)
+                        Crashes.Add(e);
+                }
+                finally
+                {
+                    SetSynchronizationContext(previous);
+                }
+            }
+        }
     }
 }
