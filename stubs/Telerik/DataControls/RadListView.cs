@@ -46,13 +46,18 @@ namespace Telerik.XamarinForms.DataControls
         public event EventHandler<ItemTapEventArgs> ItemTapped;
         public event EventHandler<PullToRefreshRequestedEventArgs> RefreshRequested;
 
-        // Ends the pull-to-refresh the user started; nothing to hide here.
+        // True from the user's pull until the app ends it: the refresh indicator shows meanwhile.
+        public bool IsRefreshing { get; private set; }
+
+        // Ends the pull-to-refresh the user started.
         public void EndRefresh()
         {
+            IsRefreshing = false;
         }
 
         public void EndRefresh(bool shouldAnimate)
         {
+            IsRefreshing = false;
         }
 
         // The user taps the row of an item: it becomes the SelectedItem, then ItemTapped is raised.
@@ -65,6 +70,7 @@ namespace Telerik.XamarinForms.DataControls
         // The user pulls the list down to refresh it.
         public void SendRefreshRequested()
         {
+            IsRefreshing = true;
             RefreshRequested?.Invoke(this, new PullToRefreshRequestedEventArgs());
         }
 

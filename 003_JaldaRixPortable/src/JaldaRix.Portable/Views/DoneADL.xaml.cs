@@ -62,6 +62,7 @@ namespace JaldaRix.Portable.Views
         {
             (sender as DeleteAction).OperationCompleted -= DeleteAction_OperationCompleted;
             LoadDoneData();
+            OperationCompleted?.Invoke(this, EventArgs.Empty);
         }
     }
 }

@@ -75,8 +75,7 @@ namespace JaldaRix.Portable.Views
         
         private void TabView_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (!isInitialized) { return; }
-            if (!isFirstLoad)
+            if (!isFirstLoad && isInitialized)
             {
                 if (e.PropertyName == "SelectedItem")
                 {
@@ -112,13 +111,15 @@ namespace JaldaRix.Portable.Views
         {
             ActivityLog log = e.Item as ActivityLog;
 
-            DeleteAction deleteAction = new DeleteAction(log.ActivityLogId, log.FacilityResidentId, _residentName, log.FullActivityName, log.StrTime, log.StrUpdatedByUser, log.StrUpdatedDate, log.Comments, "");
+            DeleteAction deleteAction = new DeleteAction(log.ActivityLogId, log.FacilityResidentId, _residentName, log.FullActivityName, log.StrTime, log.StrUpdatedByUser, log.StrUpdatedDate, log.Comments, log.UpdateRemarks);
             deleteAction.OperationCompleted += DeleteAction_OperationCompleted;
             await Navigation.PushAsync(deleteAction);
         }
 
         private void RefreshDone(object sender, PullToRefreshRequestedEventArgs e)
         {
+            LoadDoneData();
+            listDone.EndRefresh(false);
         }
 
         #endregion
@@ -161,6 +162,7 @@ namespace JaldaRix.Portable.Views
                 lblNoDataTodo.Text = "No Data";
             }
             listTodo.ItemsSource = LifeDemandList;
+            selectedList = null;
 
             BusyIndicator.IsBusy = false;
         }
@@ -233,6 +235,7 @@ namespace JaldaRix.Portable.Views
         private void RefreshProgressNoteData(object sender, PullToRefreshRequestedEventArgs e)
         {
             LoadProgressNoteData();
+            listProgressNote.EndRefresh(false);
         }
 
         #endregion

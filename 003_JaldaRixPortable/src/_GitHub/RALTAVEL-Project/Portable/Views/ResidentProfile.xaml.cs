@@ -228,7 +228,8 @@ namespace JaldaRix.Portable.Views
             listTodo = new RadListView
             {
                 BindingContext = new ActivityLog(),
-                ItemTemplate = LoadDataTemplate()
+                ItemTemplate = LoadDataTemplate(),
+                IsPullToRefreshEnabled = true
             };
             Grid.SetRow(listTodo, 1);
             listTodo.RefreshRequested += RefreshTodo;
@@ -248,7 +249,8 @@ namespace JaldaRix.Portable.Views
             listDone = new RadListView
             {
                 BindingContext = new ActivityLog(),
-                ItemTemplate = CreateActivityItemTemplate()
+                ItemTemplate = CreateActivityItemTemplate(),
+                IsPullToRefreshEnabled = true
             };
             Grid.SetRow(listDone, 0);
             listDone.RefreshRequested += RefreshDone;
@@ -286,7 +288,8 @@ namespace JaldaRix.Portable.Views
             listProgressNote = new RadListView
             {
                 BindingContext = new ProgressNote(),
-                ItemTemplate = new DataTemplate(LoadProgressNoteTemplate)
+                ItemTemplate = new DataTemplate(LoadProgressNoteTemplate),
+                IsPullToRefreshEnabled = true
             };
             Grid.SetRow(listProgressNote, 2);
             listProgressNote.ItemTapped += ListProgressNote_OnItemTapped;
