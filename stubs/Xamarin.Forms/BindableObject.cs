@@ -116,9 +116,10 @@ namespace Xamarin.Forms
 
         void ContextChanged(object oldContext)
         {
-            foreach (var expression in _bindings.Values.ToList())
-                if (expression.UsesBindingContext)
-                    expression.Apply();
+            // A binding of BindingContext itself follows the parent's context, not the one it has just set.
+            foreach (var binding in _bindings.ToList())
+                if (binding.Key != BindingContextProperty && binding.Value.UsesBindingContext)
+                    binding.Value.Apply();
             OnBindingContextChanged();
             OnPropertyChanged(nameof(BindingContext));
         }

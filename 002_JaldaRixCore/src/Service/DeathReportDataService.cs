@@ -14,9 +14,9 @@ namespace JaldaRix.Core.Service
             DeathReport f = await _deathReportRepository.GetByResidentId(residentId);
             return f;
         }
-        public async Task PostSave(DeathReport model)
+        public async Task<string> PostSave(DeathReport model)
         {
-            await _deathReportRepository.PostSave(model);
+            return await _deathReportRepository.PostSave(model);
         }
         public async Task<string> GetDownload(int facilityResidentDeathReportId)
         {

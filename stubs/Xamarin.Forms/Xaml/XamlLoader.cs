@@ -34,6 +34,8 @@ namespace Xamarin.Forms.Xaml
         readonly List<object> _ancestors;
         // What waits for the whole tree: {x:Reference} targets.
         readonly List<Action> _deferred = new List<Action>();
+        // The named elements made before the tree is built.
+        readonly Dictionary<XElement, object> _made = new Dictionary<XElement, object>();
 
         XamlLoader(object root, string file, List<object> ancestors, NameScope outerNames)
         {
@@ -60,8 +62,31 @@ namespace Xamarin.Forms.Xaml
                 throw loader.Error(document.Root, $"the root object is a {root.GetType().FullName}, not a {type.FullName}");
             if (root is Element element)
                 element.NameScope = loader._names;
+            loader.MakeNamed(document.Root);
             loader.Populate(root, document.Root, new HashSet<XName>());
             loader.RunDeferred();
+        }
+
+        // As compiled XAML does, each named element outside a template is made, and the root's field for it set,
+        // before any property is: a handler that a property raises while the page loads finds every field set.
+        void MakeNamed(XElement rootElement)
+        {
+            foreach (var element in rootElement.Descendants().Where(e => e.Attribute(XName.Get("Name", XamlNamespace)) != null))
+            {
+                var type = XamlTypes.Find(element.Name.Namespace, element.Name.LocalName);
+                if (type == null || type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null || element.Element(XName.Get("Arguments", XamlNamespace)) != null
+                    || element.Ancestors().Any(a => typeof(ElementTemplate).IsAssignableFrom(XamlTypes.Find(a.Name.Namespace, a.Name.LocalName) ?? typeof(object))))
+                    continue;
+                var instance = Guard(element, () => Activator.CreateInstance(type));
+                _made[element] = instance;
+                var name = element.Attribute(XName.Get("Name", XamlNamespace)).Value;
+                for (var owner = _root.GetType(); owner != null; owner = owner.BaseType)
+                {
+                    var field = owner.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                    if (field != null && field.FieldType.IsInstanceOfType(instance))
+                        field.SetValue(_root, instance);
+                }
+            }
         }
 
         void RunDeferred()
@@ -91,7 +116,7 @@ namespace Xamarin.Forms.Xaml
             var used = new HashSet<XName>();
             var arguments = element.Element(XName.Get("Arguments", XamlNamespace));
             var argumentValues = arguments?.Elements().Select(Create).ToArray();
-            var instance = Guard(element, () =>
+            var instance = _made.TryGetValue(element, out var made) ? made : Guard(element, () =>
             {
                 if (type.IsAbstract)
                     throw new MissingMethodException($"{type.FullName} is abstract");

@@ -26,16 +26,18 @@ namespace JaldaRix.Core.Repository
             }
         }
 
-        public async Task PostSave(DeathReport deathReport)
+        public async Task<string> PostSave(DeathReport deathReport)
         {
             var json = JsonConvert.SerializeObject(deathReport);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var postResponseString = await RestClient.GetClientInstance().PostAsync("api/DeathReport/PostSave/", content);
             var postResponseJobj = await postResponseString.Content.ReadAsStringAsync();
-            if (postResponseJobj.Any())
+            if (postResponseJobj.Contains("error"))
             {
-                var data = JsonConvert.DeserializeObject<HttpResponseMessage>(postResponseJobj);
+                return "error";
             }
+
+            return string.Empty;
         }
 
         public async Task<string> GetDownload(int facilityResidentDeathReportId)

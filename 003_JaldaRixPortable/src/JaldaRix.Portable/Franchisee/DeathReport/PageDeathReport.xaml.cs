@@ -87,7 +87,14 @@ namespace JaldaRix.Portable.Franchisee.DeathReport
                     (DdlPhysician.SelectedItem as GenericPersonnel)?.GenericPersonnelId;
             }
 
-            await _deathReportDataService.PostSave(_deathReport);
+            var error = await _deathReportDataService.PostSave(_deathReport);
+            if (error.Any())
+            {
+                await DisplayAlert("", "Error saving, please contact system administrator", "OK");
+                BusyIndicator.IsVisible = false;
+                BusyIndicator.IsBusy = false;
+                return;
+            }
 
             await DisplayAlert("Success!", "Death Report Saved", "Ok");
             await Navigation.PopAsync();
