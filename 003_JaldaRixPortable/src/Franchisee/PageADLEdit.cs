@@ -171,7 +171,7 @@ namespace JaldaRix.Portable.Franchisee
             if (_firstLoad == true) { }
             else
             {
-                DdlItem.SelectedItem = _CategoryItems.SingleOrDefault(i => i.Value == _ActivityLog.ActivityLogCategoryItemId.ToString()).Text;
+                DdlItem.SelectedItem = _CategoryItems.SingleOrDefault(i => i.Value == _ActivityLog?.ActivityLogCategoryItemId.ToString())?.Text;
             }
 
             BusyIndicator.IsBusy = false;

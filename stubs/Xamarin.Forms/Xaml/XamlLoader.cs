@@ -75,7 +75,7 @@ namespace Xamarin.Forms.Xaml
             {
                 var type = XamlTypes.Find(element.Name.Namespace, element.Name.LocalName);
                 if (type == null || type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null || element.Element(XName.Get("Arguments", XamlNamespace)) != null
-                    || element.Ancestors().Any(a => typeof(ElementTemplate).IsAssignableFrom(XamlTypes.Find(a.Name.Namespace, a.Name.LocalName) ?? typeof(object))))
+                    || element.Ancestors().Any(a => !IsPropertyElement(a) && typeof(ElementTemplate).IsAssignableFrom(XamlTypes.Find(a.Name.Namespace, a.Name.LocalName) ?? typeof(object))))
                     continue;
                 var instance = Guard(element, () => Activator.CreateInstance(type));
                 _made[element] = instance;

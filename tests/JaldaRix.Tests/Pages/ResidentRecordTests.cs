@@ -68,13 +68,18 @@ namespace JaldaRix.Tests.Pages
             Assert.Equal(new TimeSpan(14, 30, 0), edit.Named<RadDateTimePicker>("lblActualTime").Date.Value.TimeOfDay);
             Assert.False(edit.Named<Switch>("SwitchSunday").IsToggled);
             edit.Named<Switch>("SwitchSunday").IsToggled = true;
+            edit.Named<Picker>("DdlCategory").SelectedItem = "Meals";
+            await Phone.Settled();
+            edit.Named<Picker>("DdlItem").SelectedItem = "Lunch";
             edit.Named<RadButton>("BtnSave").SendClicked();
             await Phone.ShownAs<PageFranADL>();
-            Assert.True(api.Store.Adls.Single(a => a.ActivityLogId == added.ActivityLogId).IsSunday);
+            var edited = api.Store.Adls.Single(a => a.ActivityLogId == added.ActivityLogId);
+            Assert.Equal((22, true), (edited.ActivityLogCategoryItemId, edited.IsSunday));
+            Assert.Contains("MEALS - LUNCH", adl.Texts());
 
             Assert.Equal("delete activity?", await DeleteRow<ActivityLog, PageADLEdit, PageFranADL>(list, a => a.ActivityLogId == added.ActivityLogId));
             Assert.DoesNotContain(api.Store.Adls, a => a.ActivityLogId == added.ActivityLogId);
-            Assert.DoesNotContain("MOBILITY - WALK ASSISTANCE", adl.Texts());
+            Assert.DoesNotContain("MEALS - LUNCH", adl.Texts());
         }
 
         [Fact]
@@ -90,6 +95,8 @@ namespace JaldaRix.Tests.Pages
 
             add.Named<RadButton>("BtnSave").SendClicked();
             Assert.Equal("Please choose item", (await Phone.AlertAfter(0)).Message);
+            add.Named<Picker>("DdlCategory").SelectedItem = "Meals";
+            await Phone.Settled();
             add.Named<Picker>("DdlItem").SelectedIndex = 1;
             add.Named<RadButton>("BtnSave").SendClicked();
             Assert.Equal("Please select at least one day", (await Phone.AlertAfter(1)).Message);
