@@ -116,10 +116,10 @@ namespace Xamarin.Forms
 
         void ContextChanged(object oldContext)
         {
-            // A binding of BindingContext itself follows the parent's context, not the one it has just set.
-            foreach (var binding in _bindings.ToList())
-                if (binding.Key != BindingContextProperty && binding.Value.UsesBindingContext)
-                    binding.Value.Apply();
+            // A binding of BindingContext itself reads the parent's context, which has not changed here.
+            foreach (var pair in _bindings.ToList())
+                if (pair.Value.UsesBindingContext && pair.Key != BindingContextProperty)
+                    pair.Value.Apply();
             OnBindingContextChanged();
             OnPropertyChanged(nameof(BindingContext));
         }
