@@ -12,7 +12,7 @@ namespace JaldaRix.Api.Routes
         {
             ["Profile"] = new[]
             {
-                "FirstName", "MiddleName", "LastName", "MaritalStatus", "BirthDate", "IsMale", "SSSNo", "Height", "AddressForwarding",
+                "FirstName", "MiddleName", "LastName", "MaritalStatus", "BirthDate", "IsMale", "SSSNo", "Height", "Weight", "AddressForwarding",
                 "Race", "Language", "Religion", "IsPoaSwitch", "IsDoNotContact", "IsALW", "CINNo", "TierLevel", "CareCoordinatingAgency",
                 "FacilityResidentPharmacyListId", "UpdatedById"
             },

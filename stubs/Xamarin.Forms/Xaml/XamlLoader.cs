@@ -149,7 +149,8 @@ namespace Xamarin.Forms.Xaml
             _ancestors.Add(instance);
             try
             {
-                foreach (var attribute in element.Attributes())
+                // x:Name first: as compiled XAML does, a named element is in its field before any of its properties is set.
+                foreach (var attribute in element.Attributes().OrderBy(a => a.Name != XName.Get("Name", XamlNamespace)))
                     if (!used.Contains(attribute.Name))
                         ApplyAttribute(instance, element, attribute);
                 if (instance is ElementTemplate template)
@@ -194,6 +195,7 @@ namespace Xamarin.Forms.Xaml
                 {
                     case "Name":
                         _names.RegisterName(attribute.Value, instance);
+                        SetRootField(attribute.Value, instance);
                         return;
                     case "Key":
                     case "Class":
@@ -210,6 +212,14 @@ namespace Xamarin.Forms.Xaml
                 if (member != null)
                     Assign(instance, member, Evaluate(attribute.Value, element), element, attribute);
             });
+        }
+
+        // The generated field of the document's root, so that a handler raised while the page loads finds the control.
+        void SetRootField(string name, object instance)
+        {
+            var field = _outerNames == null ? _root.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) : null;
+            if (field != null && field.FieldType.IsInstanceOfType(instance))
+                field.SetValue(_root, instance);
         }
 
         void ApplyPropertyElement(object instance, XElement element, XElement propertyElement)

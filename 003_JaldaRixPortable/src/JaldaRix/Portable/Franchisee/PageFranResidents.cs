@@ -71,6 +71,7 @@ namespace JaldaRix.Portable.Franchisee {
         }
 
         private async void BtnAdd_OnClicked (object sender, EventArgs e) {
+            await (Application.Current.MainPage as MasterDetailPage).Detail.Navigation.PushAsync (new ResidentProfile.PageResidentProfileAdd ());
         }
     }
 }

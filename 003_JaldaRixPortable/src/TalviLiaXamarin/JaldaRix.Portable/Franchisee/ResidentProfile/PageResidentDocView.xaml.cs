@@ -156,7 +156,7 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                     BusyIndicator.IsBusy = true;
                     var response = await Task.Run(() => _residentDataService.PostRemoveUploadedFile(_facDoc.FacilityResidentDocumentId.Value, Convert.ToInt32(Application.Current.Properties["UserId"])));
 
-                    if (response == null)
+                    if (response.Any())
                     {
                         await DisplayAlert("", response, "OK");
                         BusyIndicator.IsBusy = false;
