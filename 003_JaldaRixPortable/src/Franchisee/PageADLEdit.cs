@@ -323,7 +323,7 @@ namespace JaldaRix.Portable.Franchisee
             if (result == true)
             {
                 BusyIndicator.IsBusy = true;
-                _service.DeleteActivityLog(_activityLogId, Convert.ToInt32(Application.Current.Properties["UserId"]));
+                await _service.DeleteActivityLog(_activityLogId, Convert.ToInt32(Application.Current.Properties["UserId"]));
                 BusyIndicator.IsBusy = false;
 
                 OperationCompleted?.Invoke(this, EventArgs.Empty);

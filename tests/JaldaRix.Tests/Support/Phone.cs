@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -24,8 +25,8 @@ namespace JaldaRix.Tests.Support
         // A fresh start of the app; the device's stored properties are wiped unless kept.
         public static Application Launch(bool keepProperties = false)
         {
-            // The app's handlers run under the phone's context, which keeps what they throw in Crashes
-            // (also what a handler still running throws once its test has stopped the API).
+            // The app's handlers and the test run on the phone's main thread, which keeps what they throw in
+            // Crashes (also what a handler still running throws once its test has stopped the API).
             SynchronizationContext.SetSynchronizationContext(MainThread.Instance);
             lock (Crashes)
                 Crashes.Clear();
@@ -158,24 +159,47 @@ namespace JaldaRix.Tests.Support
         public static List<string> Texts(this Element root) =>
             root.Descendants().OfType<Label>().Where(l => l.IsVisible && !string.IsNullOrEmpty(l.Text)).Select(l => l.Text).ToList();
 
-        // The phone's main-thread context: work posted to it runs on the pool, under it again.
+        // The phone's main thread: one thread runs, in order, what the app and the test post to it, as the
+        // UI thread of a phone does; the awaited work itself runs on the pool.
         private sealed class MainThread : SynchronizationContext
         {
             public static readonly MainThread Instance = new MainThread();
 
-            public override void Post(SendOrPostCallback callback, object state)
+            private readonly BlockingCollection<(SendOrPostCallback Callback, object State)> _queue =
+                new BlockingCollection<(SendOrPostCallback, object)>();
+            private readonly Thread _thread;
+
+            private MainThread()
             {
-                ThreadPool.QueueUserWorkItem(_ => Run(callback, state));
+                _thread = new Thread(() =>
+                {
+                    SetSynchronizationContext(this);
+                    foreach (var work in _queue.GetConsumingEnumerable())
+                        Run(work.Callback, work.State);
+                }) { IsBackground = true, Name = "main thread" };
+                _thread.Start();
             }
 
-            public override void Send(SendOrPostCallback callback, object state) => Run(callback, state);
+            public override void Post(SendOrPostCallback callback, object state) => _queue.Add((callback, state));
+
+            public override void Send(SendOrPostCallback callback, object state)
+            {
+                if (Thread.CurrentThread == _thread)
+                {
+                    Run(callback, state);
+                    return;
+                }
+                using (var done = new ManualResetEventSlim())
+                {
+                    Post(s => { try { callback(s); } finally { done.Set(); } }, state);
+                    done.Wait();
+                }
+            }
 
             public override SynchronizationContext CreateCopy() => this;
 
-            private void Run(SendOrPostCallback callback, object state)
+            private static void Run(SendOrPostCallback callback, object state)
             {
-                var previous = Current;
-                SetSynchronizationContext(this);
                 try
                 {
                     callback(state);
@@ -184,10 +208,6 @@ namespace JaldaRix.Tests.Support
                 {
                     lock (Crashes)
                         Crashes.Add(e);
-                }
-                finally
-                {
-                    SetSynchronizationContext(previous);
                 }
             }
         }

@@ -92,7 +92,7 @@ namespace JaldaRix.Portable.Franchisee.Invoice {
             {
                 BusyIndicator.IsBusy = true;
 
-                _invoiceDataService.DeleteInvoiceDetail(_invoiceDetail.InvoiceDetailId, Convert.ToInt32(Application.Current.Properties["UserId"]));
+                await _invoiceDataService.DeleteInvoiceDetail(_invoiceDetail.InvoiceDetailId, Convert.ToInt32(Application.Current.Properties["UserId"]));
 
                 BusyIndicator.IsBusy = false;
                 await Navigation.PopAsync(true);

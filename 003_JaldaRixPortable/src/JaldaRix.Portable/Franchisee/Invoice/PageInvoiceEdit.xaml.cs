@@ -198,7 +198,7 @@ namespace JaldaRix.Portable.Franchisee.Invoice
             if (answer)
             {
                 BusyIndicator.IsBusy = true;
-                _invoiceDataService.DeleteInvoice(_invoiceId, Convert.ToInt32(Application.Current.Properties["UserId"]));
+                await _invoiceDataService.DeleteInvoice(_invoiceId, Convert.ToInt32(Application.Current.Properties["UserId"]));
                 BusyIndicator.IsBusy = false;
                 await Navigation.PopAsync();
             }
