@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using JaldaRix.Core.Model;
+using JaldaRix.Portable;
+using JaldaRix.Portable.Incident;
+using JaldaRix.Tests.Support;
+using Telerik.XamarinForms.DataControls;
+using Telerik.XamarinForms.Input;
+using Telerik.XamarinForms.PdfViewer;
+using Telerik.XamarinForms.Primitives;
+using Xamarin.Forms;
+using Xunit;
+
+namespace JaldaRix.Tests.Pages
+{
+    // Incident reports, signed in as the licensee (Sunrise Care Home): PageHome → IncidentList → the four-step wizard.
+    public class IncidentTests
+    {
+        [Fact]
+        public async Task TheListShowsTheFacilitysIncidentsNewestFirstOpensThePdfAndDeletesAfterTheConfirmation()
+        {
+            await using var api = await TestApi.StartAsync();
+            api.Store.Incidents.Add(new FacilityResidentIncident
+            {
+                FacilityResidentIncidentId = 990, FacilityId = 1, FacilityResidentIds = new() { 1 }, ShortDescription = "Broken window",
+                CreatedDate = DateTime.Now, UpdatedDate = DateTime.Now
+            });
+            var list = await OpenList();
+
+            Assert.Equal(new[] { "Broken window", "Fall in the hallway" }, Rows(list).Select(r => ((FacilityResidentIncident)r.BindingContext).ShortDescription));
+
+            Button(Row(list, 981), "PDF").Tap();
+            var viewer = await Phone.ShownAs<PDFViewer>();
+            var pdf = await new HttpClient().GetStringAsync(((UriDocumentSource)viewer.Named<RadPdfViewer>("pdfViewer").Source).Uri);
+            Assert.StartsWith("%PDF", pdf);
+            Assert.Contains("Fall in the hallway", pdf);
+            await viewer.Navigation.PopAsync();
+
+            Page.AlertAnswers.Enqueue(false);
+            Button(Row(list, 990), "Delete").Tap();
+            Assert.Equal("Do you want to deleted selected incident?", (await Phone.AlertAfter(0)).Message);
+            Assert.Contains(api.Store.Incidents, i => i.FacilityResidentIncidentId == 990);
+
+            Button(Row(list, 990), "Delete").Tap();
+            await Phone.Until(() => Rows(list).Count == 1, "the deleted incident to leave the list");
+            Assert.DoesNotContain(api.Store.Incidents, i => i.FacilityResidentIncidentId == 990);
+        }
+
+        [Fact]
+        public async Task ANewIncidentIsReportedInFourStepsAndShowsFirstInTheList()
+        {
+            await using var api = await TestApi.StartAsync();
+            var list = await OpenList();
+            list.Named<RadButton>("BtnAdd").SendClicked();
+
+            var step1 = await Phone.ShownAs<IncidentAdd1>();
+            Assert.Equal(new[] { "Carter", "Hughes", "Mills", "Price", "Wilson" }, Rows(step1).Select(r => ((FacilityResident)r.BindingContext).LastName));
+            Row(step1, "Hughes").Descendants().OfType<CheckBox>().Single().IsChecked = true;
+            Row(step1, "Wilson").Descendants().OfType<CheckBox>().Single().IsChecked = true;
+            step1.Named<Image>("imgAddAction").Tap();
+
+            var step2 = await Phone.ShownAs<IncidentAdd2>();
+            Field<CheckBox>(step2, "Aggressive Act/Another Client").IsChecked = true;
+            Field<CheckBox>(step2, "Injury-From Another Client").IsChecked = true;
+            Field<Editor>(step2, "IMMEDIATE ACTION TAKEN:").Text = "Residents separated";
+            step2.Descendants().OfType<Image>().Single().Tap();
+
+            var step3 = await Phone.ShownAs<IncidentAdd3>();
+            Field<Editor>(step3, "SHORT DESCRIPTION:").Text = "Argument at dinner";
+            Field<Editor>(step3, "PERSON(S) WHO OBSERVED THE INCIDENT/INJURY:").Text = "Carla Reyes";
+            Field<CheckBox>(step3, "MEDICAL TREATMENT NECESSARY?").IsChecked = true;
+            Field<Editor>(step3, "If yes, give nature of treatment:").Text = "Scratch cleaned";
+            Field<Editor>(step3, "ACTION TAKEN OR PLANNED (BY WHOM AND ANTICIPATED RESULTS):").Text = "Seated apart at meals";
+            Field<Editor>(step3, "LICENSEE/SUPERVISOR COMMENTS:").Text = "Reviewed with staff";
+            var physicians = step3.Named<Picker>("DdlPhysician");
+            await Phone.Until(() => physicians.ItemsSource != null, "the physicians");
+            physicians.SelectedItem = physicians.ItemsSource.Cast<GenericPersonnel>().Single(p => p.LastName == "Shah");
+            Field<Editor>(step3, "REPORT SUBMITTED BY:").Text = "Laura Bennett";
+            step3.Named<RadDateTimePicker>("txtReviewedDate").Date = DateTime.Today.AddDays(1);
+            step3.Named<Image>("imgAddAction").Tap();
+
+            var step4 = await Phone.ShownAs<IncidentAdd4>();
+            Assert.False(step4.Named<RadButton>("BtnDelete").IsVisible);
+            Field<CheckBox>(step4, "PARENT/GUARDIAN/CONSERVATOR").IsChecked = true;
+            Field<Editor>(step4, "PARENT/GUARDIAN/CONSERVATOR").Text = "Anna Wilson 559-555-0700";
+            step4.Named<RadButton>("BtnAdd").SendClicked();
+
+            Assert.Equal("Incident Saved", (await Phone.AlertAfter(0)).Message);
+            Assert.Same(list, await Phone.ShownAs<IncidentList>());
+            Assert.Equal(2, list.Navigation.NavigationStack.Count);
+            await Phone.Until(() => Rows(list).Count == 2, "the new incident in the list");
+            var saved = Assert.IsType<FacilityResidentIncident>(Rows(list).First().BindingContext);
+            Assert.Equal("Argument at dinner", saved.ShortDescription);
+            Assert.Equal("Laura Bennett", saved.StrCreatedByUser);
+
+            var stored = api.Store.Incidents.Single(i => i.FacilityResidentIncidentId == saved.FacilityResidentIncidentId);
+            Assert.Equal((1, 1), (stored.FacilityId, stored.UpdatedById));
+            Assert.Equal(new[] { 3, 2 }, stored.FacilityResidentIds);
+            Assert.True(stored.TypeAggressiveActAnother && stored.InjuryFromAnother && !stored.TypeAggressiveAct);
+            Assert.Equal("Residents separated", stored.ImmediateActionTaken);
+            Assert.Equal(("Carla Reyes", true, "Scratch cleaned"), (stored.PersonsObserverTheIncident, stored.IsMedicalTreatmentNecesary, stored.MedicalTreatmentNature));
+            Assert.Equal(("Seated apart at meals", "Reviewed with staff", 202), (stored.ActionTaken, stored.LicenseeSupervisorComments, stored.GenericPersonnelPhysicianId));
+            Assert.Equal(("Laura Bennett", DateTime.Today, DateTime.Today.AddDays(1)), (stored.SubmittedBy, stored.SubmittedDate?.Date, stored.ReviewedDate));
+            Assert.Equal((true, "Anna Wilson 559-555-0700", false), (stored.IsParent, stored.ParentNameAndTel, stored.IsLicensing));
+            Assert.False(Application.Current.Properties["Incident"] != null);
+        }
+
+        [Fact]
+        public async Task AnIncidentOpensWithItsStoredValuesInEachStepAndAChangeShowsWhenOpenedAgain()
+        {
+            await using var api = await TestApi.StartAsync();
+            var list = await OpenList();
+
+            var step4 = await OpenInWizard(list, 981, step1 =>
+            {
+                Assert.Equal("Edit Incident - Step 1 of 4", step1.Title);
+                Assert.Equal(new[] { "Hughes" }, Rows(step1).Where(r => ((FacilityResident)r.BindingContext).RowCheck).Select(r => ((FacilityResident)r.BindingContext).LastName));
+            }, step2 =>
+            {
+                Assert.True(Field<CheckBox>(step2, "Injury-Accident").IsChecked);
+                Assert.False(Field<CheckBox>(step2, "Fire").IsChecked);
+                Assert.Equal("Helped him up, checked for injuries, called the physician.", Field<Editor>(step2, "IMMEDIATE ACTION TAKEN:").Text);
+            }, step3 =>
+            {
+                Assert.Equal("Fall in the hallway", Field<Editor>(step3, "SHORT DESCRIPTION:").Text);
+                Assert.Equal("Grant", ((GenericPersonnel)step3.Named<Picker>("DdlPhysician").SelectedItem).LastName);
+                Assert.Equal(new DateTime(2025, 5, 21), step3.Named<RadDateTimePicker>("txtReviewedDate").Date);
+            });
+            Assert.Equal("Edit Incident - Step 4 of 4", step4.Title);
+            Assert.True(Field<CheckBox>(step4, "Licensing").IsChecked);
+            Assert.Equal("Licensing office 559-555-0900", Field<Editor>(step4, "Licensing").Text);
+            Field<Editor>(step4, "Licensing").Text = "Licensing office 559-555-0999";
+            step4.Named<RadButton>("BtnAdd").SendClicked();
+            await Phone.AlertAfter(0);
+            await Phone.ShownAs<IncidentList>();
+
+            step4 = await OpenInWizard(list, 981);
+            Assert.Equal("Licensing office 559-555-0999", Field<Editor>(step4, "Licensing").Text);
+            Assert.Equal(1, api.Store.Incidents.Count(i => i.FacilityId == 1));
+            Assert.Equal(new[] { 3 }, api.Store.Incidents.Single(i => i.FacilityResidentIncidentId == 981).FacilityResidentIds);
+        }
+
+        [Fact]
+        public async Task TheWizardDeletesAnExistingIncidentAfterTheConfirmation()
+        {
+            await using var api = await TestApi.StartAsync();
+            var list = await OpenList();
+            var step4 = await OpenInWizard(list, 981);
+
+            Page.AlertAnswers.Enqueue(false);
+            step4.Named<RadButton>("BtnDelete").SendClicked();
+            Assert.Equal("Do you want to delete this incident?", (await Phone.AlertAfter(0)).Message);
+            Assert.Same(step4, Phone.Shown);
+
+            step4.Named<RadButton>("BtnDelete").SendClicked();
+            Assert.Same(list, await Phone.ShownAs<IncidentList>());
+            await Phone.Until(() => list.Named<Label>("lblNoData").IsVisible, "No Reports");
+            Assert.Empty(Rows(list));
+            Assert.DoesNotContain(api.Store.Incidents, i => i.FacilityResidentIncidentId == 981);
+        }
+
+        [Fact]
+        public async Task StepOneWithNoResidentsSaysSoAndASaveTheServerRefusesIsShown()
+        {
+            await using var api = await TestApi.StartAsync();
+            var list = await OpenList();
+            api.Store.Residents.RemoveAll(r => r.FacilityId == 1);
+            list.Named<RadButton>("BtnAdd").SendClicked();
+
+            var step1 = await Phone.ShownAs<IncidentAdd1>();
+            Assert.True(step1.Named<Label>("lblNoData").IsVisible);
+            step1.Named<Image>("imgAddAction").Tap();
+            (await Phone.ShownAs<IncidentAdd2>()).Descendants().OfType<Image>().Single().Tap();
+            (await Phone.ShownAs<IncidentAdd3>()).Named<Image>("imgAddAction").Tap();
+            var step4 = await Phone.ShownAs<IncidentAdd4>();
+
+            api.Store.Fault = true;
+            step4.Named<RadButton>("BtnAdd").SendClicked();
+            Assert.Equal("Error updating general information", (await Phone.AlertAfter(0)).Message);
+            Assert.Same(step4, Phone.Shown);
+            Assert.Single(api.Store.Incidents, i => i.FacilityId == 1);
+        }
+
+        private static async Task<IncidentList> OpenList()
+        {
+            var home = await Phone.SignIn("licensee", "licensee123");
+            home.Named<Image>("imgReports").Tap();
+            var list = await Phone.ShownAs<IncidentList>();
+            await Phone.Until(() => Rows(list).Any(), "the incidents");
+            return list;
+        }
+
+        // Taps View on the incident's row and steps through the wizard, checking each step before Next.
+        private static async Task<IncidentAdd4> OpenInWizard(IncidentList list, int incidentId,
+            Action<IncidentAdd1> atStep1 = null, Action<IncidentAdd2> atStep2 = null, Action<IncidentAdd3> atStep3 = null)
+        {
+            Button(Row(list, incidentId), "View").Tap();
+            var step1 = await Phone.ShownAs<IncidentAdd1>();
+            await Phone.Until(() => Rows(step1).Any(), "the residents");
+            atStep1?.Invoke(step1);
+            step1.Named<Image>("imgAddAction").Tap();
+            var step2 = await Phone.ShownAs<IncidentAdd2>();
+            atStep2?.Invoke(step2);
+            step2.Descendants().OfType<Image>().Single().Tap();
+            var step3 = await Phone.ShownAs<IncidentAdd3>();
+            await Phone.Until(() => step3.Named<Picker>("DdlPhysician").ItemsSource != null, "the physicians");
+            atStep3?.Invoke(step3);
+            step3.Named<Image>("imgAddAction").Tap();
+            return await Phone.ShownAs<IncidentAdd4>();
+        }
+
+        private static IReadOnlyList<Element> Rows(Page page) => page.Named<RadListView>("listView").LogicalChildren;
+
+        private static Element Row(IncidentList list, int incidentId) =>
+            Rows(list).Single(r => ((FacilityResidentIncident)r.BindingContext).FacilityResidentIncidentId == incidentId);
+
+        private static Element Row(IncidentAdd1 step1, string lastName) =>
+            Rows(step1).Single(r => ((FacilityResident)r.BindingContext).LastName == lastName);
+
+        private static RadBorder Button(Element row, string text) =>
+            row.Descendants().OfType<RadBorder>().Single(b => b.Texts().Contains(text));
+
+        // The control that goes with a caption: in the nearest layout around the caption that holds one,
+        // the first after the caption, else the one before it (a check box left of its label).
+        private static T Field<T>(Page page, string caption) where T : Element
+        {
+            var label = page.Descendants().OfType<Label>().First(l => l.Text == caption);
+            for (var scope = label.Parent; ; scope = scope.Parent)
+            {
+                var all = scope.Descendants().ToList();
+                var at = all.IndexOf(label);
+                var found = all.Skip(at).OfType<T>().FirstOrDefault() ?? all.Take(at).OfType<T>().LastOrDefault();
+                if (found != null)
+                    return found;
+            }
+        }
+    }
+}
