@@ -21,6 +21,8 @@ namespace Telerik.XamarinForms.DataControls
             propertyChanged: (b, o, n) => ((RadListView)b).RealizeRows());
         public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(RadListView));
 
+        readonly object _rowsLock = new object();
+
         public IEnumerable ItemsSource
         {
             get => (IEnumerable)GetValue(ItemsSourceProperty);
@@ -89,18 +91,23 @@ namespace Telerik.XamarinForms.DataControls
 
         void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => RealizeRows();
 
+        // There is no UI thread here: two of the page's async loads may set ItemsSource at once, so one
+        // rebuild runs at a time.
         void RealizeRows()
         {
-            foreach (var row in LogicalChildren.ToList())
-                RemoveLogicalChild(row);
-            if (ItemsSource == null || ItemTemplate == null)
-                return;
-            foreach (var item in ItemsSource.Cast<object>().ToList())
+            lock (_rowsLock)
             {
-                if (ItemTemplate.CreateContent() is Element row)
+                foreach (var row in LogicalChildren.ToList())
+                    RemoveLogicalChild(row);
+                if (ItemsSource == null || ItemTemplate == null)
+                    return;
+                foreach (var item in ItemsSource.Cast<object>().ToList())
                 {
-                    row.BindingContext = item;
-                    AddLogicalChild(row);
+                    if (ItemTemplate.CreateContent() is Element row)
+                    {
+                        row.BindingContext = item;
+                        AddLogicalChild(row);
+                    }
                 }
             }
         }

@@ -30,9 +30,10 @@ namespace JaldaRix.Tests.Pages
             });
             var list = await OpenList();
 
-            Assert.Equal(new[] { "Broken window", "Fall in the hallway" }, Rows(list).Select(r => ((FacilityResidentIncident)r.BindingContext).ShortDescription));
+            await Phone.Until(() => Items<FacilityResidentIncident>(list).Select(i => i.ShortDescription).SequenceEqual(new[] { "Broken window", "Fall in the hallway" }),
+                "the incidents, newest first");
 
-            Button(Row(list, 981), "PDF").Tap();
+            Button(await Row(list, 981), "PDF").Tap();
             var viewer = await Phone.ShownAs<PDFViewer>();
             var pdf = await new HttpClient().GetStringAsync(((UriDocumentSource)viewer.Named<RadPdfViewer>("pdfViewer").Source).Uri);
             Assert.StartsWith("%PDF", pdf);
@@ -40,12 +41,12 @@ namespace JaldaRix.Tests.Pages
             await viewer.Navigation.PopAsync();
 
             Page.AlertAnswers.Enqueue(false);
-            Button(Row(list, 990), "Delete").Tap();
+            Button(await Row(list, 990), "Delete").Tap();
             Assert.Equal("Do you want to deleted selected incident?", (await Phone.AlertAfter(0)).Message);
             Assert.Contains(api.Store.Incidents, i => i.FacilityResidentIncidentId == 990);
 
-            Button(Row(list, 990), "Delete").Tap();
-            await Phone.Until(() => Rows(list).Count == 1, "the deleted incident to leave the list");
+            Button(await Row(list, 990), "Delete").Tap();
+            await Phone.Until(() => Items<FacilityResidentIncident>(list).Select(i => i.FacilityResidentIncidentId).SequenceEqual(new[] { 981 }), "the deleted incident to leave the list");
             Assert.DoesNotContain(api.Store.Incidents, i => i.FacilityResidentIncidentId == 990);
         }
 
@@ -57,9 +58,9 @@ namespace JaldaRix.Tests.Pages
             list.Named<RadButton>("BtnAdd").SendClicked();
 
             var step1 = await Phone.ShownAs<IncidentAdd1>();
-            Assert.Equal(new[] { "Carter", "Hughes", "Mills", "Price", "Wilson" }, Rows(step1).Select(r => ((FacilityResident)r.BindingContext).LastName));
-            Row(step1, "Hughes").Descendants().OfType<CheckBox>().Single().IsChecked = true;
-            Row(step1, "Wilson").Descendants().OfType<CheckBox>().Single().IsChecked = true;
+            await Phone.Until(() => Items<FacilityResident>(step1).Select(r => r.LastName).SequenceEqual(new[] { "Carter", "Hughes", "Mills", "Price", "Wilson" }), "the residents");
+            (await Row(step1, "Hughes")).Descendants().OfType<CheckBox>().Single().IsChecked = true;
+            (await Row(step1, "Wilson")).Descendants().OfType<CheckBox>().Single().IsChecked = true;
             step1.Named<Image>("imgAddAction").Tap();
 
             var step2 = await Phone.ShownAs<IncidentAdd2>();
@@ -91,8 +92,8 @@ namespace JaldaRix.Tests.Pages
             Assert.Equal("Incident Saved", (await Phone.AlertAfter(0)).Message);
             Assert.Same(list, await Phone.ShownAs<IncidentList>());
             Assert.Equal(2, list.Navigation.NavigationStack.Count);
-            await Phone.Until(() => Rows(list).Count == 2, "the new incident in the list");
-            var saved = Assert.IsType<FacilityResidentIncident>(Rows(list).First().BindingContext);
+            await Phone.Until(() => Items<FacilityResidentIncident>(list).Count == 2, "the new incident in the list");
+            var saved = Items<FacilityResidentIncident>(list).First();
             Assert.Equal("Argument at dinner", saved.ShortDescription);
             Assert.Equal("Laura Bennett", saved.StrCreatedByUser);
 
@@ -105,7 +106,7 @@ namespace JaldaRix.Tests.Pages
             Assert.Equal(("Seated apart at meals", "Reviewed with staff", 202), (stored.ActionTaken, stored.LicenseeSupervisorComments, stored.GenericPersonnelPhysicianId));
             Assert.Equal(("Laura Bennett", DateTime.Today, DateTime.Today.AddDays(1)), (stored.SubmittedBy, stored.SubmittedDate?.Date, stored.ReviewedDate));
             Assert.Equal((true, "Anna Wilson 559-555-0700", false), (stored.IsParent, stored.ParentNameAndTel, stored.IsLicensing));
-            Assert.False(Application.Current.Properties["Incident"] != null);
+            Assert.Null(Application.Current.Properties["Incident"]);
         }
 
         [Fact]
@@ -117,7 +118,7 @@ namespace JaldaRix.Tests.Pages
             var step4 = await OpenInWizard(list, 981, step1 =>
             {
                 Assert.Equal("Edit Incident - Step 1 of 4", step1.Title);
-                Assert.Equal(new[] { "Hughes" }, Rows(step1).Where(r => ((FacilityResident)r.BindingContext).RowCheck).Select(r => ((FacilityResident)r.BindingContext).LastName));
+                Assert.Equal(new[] { "Hughes" }, Items<FacilityResident>(step1).Where(r => r.RowCheck).Select(r => r.LastName));
             }, step2 =>
             {
                 Assert.True(Field<CheckBox>(step2, "Injury-Accident").IsChecked);
@@ -189,7 +190,7 @@ namespace JaldaRix.Tests.Pages
             var home = await Phone.SignIn("licensee", "licensee123");
             home.Named<Image>("imgReports").Tap();
             var list = await Phone.ShownAs<IncidentList>();
-            await Phone.Until(() => Rows(list).Any(), "the incidents");
+            await Phone.Until(() => Items<FacilityResidentIncident>(list).Any(), "the incidents");
             return list;
         }
 
@@ -197,9 +198,9 @@ namespace JaldaRix.Tests.Pages
         private static async Task<IncidentAdd4> OpenInWizard(IncidentList list, int incidentId,
             Action<IncidentAdd1> atStep1 = null, Action<IncidentAdd2> atStep2 = null, Action<IncidentAdd3> atStep3 = null)
         {
-            Button(Row(list, incidentId), "View").Tap();
+            Button(await Row(list, incidentId), "View").Tap();
             var step1 = await Phone.ShownAs<IncidentAdd1>();
-            await Phone.Until(() => Rows(step1).Any(), "the residents");
+            await Phone.Until(() => Items<FacilityResident>(step1).Any(), "the residents");
             atStep1?.Invoke(step1);
             step1.Named<Image>("imgAddAction").Tap();
             var step2 = await Phone.ShownAs<IncidentAdd2>();
@@ -212,13 +213,32 @@ namespace JaldaRix.Tests.Pages
             return await Phone.ShownAs<IncidentAdd4>();
         }
 
-        private static IReadOnlyList<Element> Rows(Page page) => page.Named<RadListView>("listView").LogicalChildren;
+        // The rows of the page's list. There is no UI thread here and IncidentList loads twice (when made and when
+        // shown), so a read may meet a rebuild: it then counts as not loaded yet, and the tests wait for what they expect.
+        private static List<Element> Rows(Page page)
+        {
+            try
+            {
+                return page.Named<RadListView>("listView").LogicalChildren.Where(r => r != null).ToList();
+            }
+            catch (InvalidOperationException)
+            {
+                return new List<Element>();
+            }
+        }
 
-        private static Element Row(IncidentList list, int incidentId) =>
-            Rows(list).Single(r => ((FacilityResidentIncident)r.BindingContext).FacilityResidentIncidentId == incidentId);
+        private static List<T> Items<T>(Page page) => Rows(page).Select(r => r.BindingContext).OfType<T>().ToList();
 
-        private static Element Row(IncidentAdd1 step1, string lastName) =>
-            Rows(step1).Single(r => ((FacilityResident)r.BindingContext).LastName == lastName);
+        private static async Task<Element> Row<T>(Page page, Func<T, bool> match)
+        {
+            Element row = null;
+            await Phone.Until(() => (row = Rows(page).FirstOrDefault(r => r.BindingContext is T item && match(item))) != null, "the row");
+            return row;
+        }
+
+        private static Task<Element> Row(IncidentList list, int incidentId) => Row<FacilityResidentIncident>(list, i => i.FacilityResidentIncidentId == incidentId);
+
+        private static Task<Element> Row(IncidentAdd1 step1, string lastName) => Row<FacilityResident>(step1, r => r.LastName == lastName);
 
         private static RadBorder Button(Element row, string text) =>
             row.Descendants().OfType<RadBorder>().Single(b => b.Texts().Contains(text));

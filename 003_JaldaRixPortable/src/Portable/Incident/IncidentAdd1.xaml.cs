@@ -41,6 +41,12 @@ namespace JaldaRix.Portable.Incident
                     Convert.ToInt32(Application.Current.Properties["UserId"]));
             });
 
+            if (data == null)
+            {
+                Application.Current.MainPage = new Login();
+                return;
+            }
+
             foreach (var model in data)
             {
                 if (_selectedResidentdIds != null)
@@ -56,10 +62,6 @@ namespace JaldaRix.Portable.Incident
                 }
             }
             _selectedResidents = new ObservableCollection<FacilityResident>(data);
-            if (!data.Any())
-            {
-                Application.Current.MainPage = new Login();
-            }
 
             listView.ItemsSource = data;
             if (data != null)
