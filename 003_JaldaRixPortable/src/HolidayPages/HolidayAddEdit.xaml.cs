@@ -61,10 +61,10 @@ namespace JaldaRix.Portable.HolidayPages
         async void BtnUpdate_OnClicked(object sender, EventArgs e)
         {
             var saveMsg = "Successfully Updated";
+            _holiday.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
             if (_holiday.HolidayId == 0)
             {
                 _holiday.FacilityId = Convert.ToInt32(Application.Current.Properties["FacilityId"]);
-                _holiday.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
                 saveMsg = "Successfully Created";
             }
 

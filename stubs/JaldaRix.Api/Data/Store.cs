@@ -37,6 +37,8 @@ namespace JaldaRix.Api.Data
         public List<FacilityResidentAppointment> Appointments { get; set; } = new List<FacilityResidentAppointment>();
         public List<FacilityEvent> Events { get; set; } = new List<FacilityEvent>();
         public List<Holiday> Holidays { get; set; } = new List<Holiday>();
+        // Staff leave, which the calendar shows as "Leave" (Start, End, Description); the app does not edit it.
+        public List<FacilityEvent> Leaves { get; set; } = new List<FacilityEvent>();
         public List<FacilityDailyActivity> DailyActivities { get; set; } = new List<FacilityDailyActivity>();
         public List<FacilityResidentIncident> Incidents { get; set; } = new List<FacilityResidentIncident>();
         public List<Invoice> Invoices { get; set; } = new List<Invoice>();
@@ -64,13 +66,14 @@ namespace JaldaRix.Api.Data
             return store;
         }
 
-        // Keeps "today" and "this month" full: appointments, events, notes and ADL entries move with the calendar,
+        // Keeps "today" and "this month" full: appointments, events, leave, notes and ADL entries move with the calendar,
         // holidays keep their day and move by whole years.
         private void MoveDates(TimeSpan shift, int years)
         {
             Appointments.ForEach(a => a.AppointmentDate += shift);
             Events.ForEach(e => { e.EventDate += shift; e.EventDateTo += shift; });
             Holidays.ForEach(h => h.HolidayDate = h.HolidayDate.AddYears(years));
+            Leaves.ForEach(l => { l.Start += shift; l.End += shift; });
             Notes.ForEach(n => n.Date += shift);
             AdlDone.ForEach(d => { d.Date += shift; d.TimeDone += shift; d.UpdatedDate += shift; });
         }

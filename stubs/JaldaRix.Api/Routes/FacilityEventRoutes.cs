@@ -14,7 +14,7 @@ namespace JaldaRix.Api.Routes
             IEnumerable<FacilityEvent> Events(int facilityId) =>
                 store.Events.Where(e => e.FacilityId == facilityId).OrderBy(e => e.EventDate).Select(Describe);
 
-            // The calendar of a "MM-dd-yyyy" range: appointments, events, holidays and birthdays; never null.
+            // The calendar of a "MM-dd-yyyy" range: appointments, events, holidays, leave and birthdays; never null.
             api.GetList("GetAllEventsOnChange/{userId}/{facilityId}/{start}/{end}", (int userId, int facilityId, string start, string end) =>
             {
                 var items = new List<FacilityEvent>();
@@ -34,6 +34,8 @@ namespace JaldaRix.Api.Routes
                 items.AddRange(Events(facilityId).Where(e => e.Start < last && e.End >= from.Date));
                 items.AddRange(store.Holidays.Where(h => h.FacilityId == facilityId && In(h.HolidayDate))
                     .Select(h => Item("Holiday", h.HolidayDate.Date, h.HolidayDate.Date, h.Description)));
+                items.AddRange(store.Leaves.Where(l => l.FacilityId == facilityId && l.Start < last && l.End >= from.Date)
+                    .Select(l => Item("Leave", l.Start, l.End, l.Description)));
                 foreach (var r in residents.Where(store.IsActive))
                 {
                     for (var year = from.Year; year <= to.Year; year++)

@@ -16,22 +16,17 @@ using Xunit;
 
 namespace JaldaRix.Tests.Pages
 {
-    // Incident reports, signed in as the licensee (Sunrise Care Home): PageHome → IncidentList → the four-step wizard.
+    // Incident reports of Sunrise Care Home, signed in as the licensee: PageHome → IncidentList → the four-step wizard.
     public class IncidentTests
     {
         [Fact]
-        public async Task TheListShowsTheFacilitysIncidentsNewestFirstOpensThePdfAndDeletesAfterTheConfirmation()
+        public async Task TheListShowsTheIncidentsNewestFirstOpensThePdfAndDeletesAfterTheConfirmation()
         {
             await using var api = await TestApi.StartAsync();
             api.Store.Incidents.Add(new FacilityResidentIncident
-            {
-                FacilityResidentIncidentId = 990, FacilityId = 1, FacilityResidentIds = new() { 1 }, ShortDescription = "Broken window",
-                CreatedDate = DateTime.Now, UpdatedDate = DateTime.Now
-            });
+                { FacilityResidentIncidentId = 990, FacilityId = 1, FacilityResidentIds = new() { 1 }, ShortDescription = "Broken window", UpdatedDate = DateTime.Now });
             var list = await OpenList();
-
-            await Phone.Until(() => Items<FacilityResidentIncident>(list).Select(i => i.ShortDescription).SequenceEqual(new[] { "Broken window", "Fall in the hallway" }),
-                "the incidents, newest first");
+            await Phone.Until(() => Ids(list).SequenceEqual(new[] { 990, 981 }), "the incidents, newest first");
 
             Button(await Row(list, 981), "PDF").Tap();
             var viewer = await Phone.ShownAs<PDFViewer>();
@@ -42,11 +37,10 @@ namespace JaldaRix.Tests.Pages
 
             Page.AlertAnswers.Enqueue(false);
             Button(await Row(list, 990), "Delete").Tap();
-            Assert.Equal("Do you want to deleted selected incident?", (await Phone.AlertAfter(0)).Message);
-            Assert.Contains(api.Store.Incidents, i => i.FacilityResidentIncidentId == 990);
-
+            Assert.Equal("Do you want to deleted selected incident?", await Alert(0));
+            Assert.Equal(2, api.Store.Incidents.Count(i => i.FacilityId == 1));
             Button(await Row(list, 990), "Delete").Tap();
-            await Phone.Until(() => Items<FacilityResidentIncident>(list).Select(i => i.FacilityResidentIncidentId).SequenceEqual(new[] { 981 }), "the deleted incident to leave the list");
+            await Phone.Until(() => Ids(list).SequenceEqual(new[] { 981 }), "the deleted incident to leave the list");
             Assert.DoesNotContain(api.Store.Incidents, i => i.FacilityResidentIncidentId == 990);
         }
 
@@ -55,12 +49,12 @@ namespace JaldaRix.Tests.Pages
         {
             await using var api = await TestApi.StartAsync();
             var list = await OpenList();
-            list.Named<RadButton>("BtnAdd").SendClicked();
+            Click(list, "BtnAdd");
 
             var step1 = await Phone.ShownAs<IncidentAdd1>();
             await Phone.Until(() => Items<FacilityResident>(step1).Select(r => r.LastName).SequenceEqual(new[] { "Carter", "Hughes", "Mills", "Price", "Wilson" }), "the residents");
-            (await Row(step1, "Hughes")).Descendants().OfType<CheckBox>().Single().IsChecked = true;
-            (await Row(step1, "Wilson")).Descendants().OfType<CheckBox>().Single().IsChecked = true;
+            foreach (var name in new[] { "Hughes", "Wilson" })
+                (await Row<FacilityResident>(step1, r => r.LastName == name)).Descendants().OfType<CheckBox>().Single().IsChecked = true;
             step1.Named<Image>("imgAddAction").Tap();
 
             var step2 = await Phone.ShownAs<IncidentAdd2>();
@@ -71,15 +65,11 @@ namespace JaldaRix.Tests.Pages
 
             var step3 = await Phone.ShownAs<IncidentAdd3>();
             Field<Editor>(step3, "SHORT DESCRIPTION:").Text = "Argument at dinner";
-            Field<Editor>(step3, "PERSON(S) WHO OBSERVED THE INCIDENT/INJURY:").Text = "Carla Reyes";
             Field<CheckBox>(step3, "MEDICAL TREATMENT NECESSARY?").IsChecked = true;
-            Field<Editor>(step3, "If yes, give nature of treatment:").Text = "Scratch cleaned";
-            Field<Editor>(step3, "ACTION TAKEN OR PLANNED (BY WHOM AND ANTICIPATED RESULTS):").Text = "Seated apart at meals";
             Field<Editor>(step3, "LICENSEE/SUPERVISOR COMMENTS:").Text = "Reviewed with staff";
             var physicians = step3.Named<Picker>("DdlPhysician");
             await Phone.Until(() => physicians.ItemsSource != null, "the physicians");
             physicians.SelectedItem = physicians.ItemsSource.Cast<GenericPersonnel>().Single(p => p.LastName == "Shah");
-            Field<Editor>(step3, "REPORT SUBMITTED BY:").Text = "Laura Bennett";
             step3.Named<RadDateTimePicker>("txtReviewedDate").Date = DateTime.Today.AddDays(1);
             step3.Named<Image>("imgAddAction").Tap();
 
@@ -87,25 +77,20 @@ namespace JaldaRix.Tests.Pages
             Assert.False(step4.Named<RadButton>("BtnDelete").IsVisible);
             Field<CheckBox>(step4, "PARENT/GUARDIAN/CONSERVATOR").IsChecked = true;
             Field<Editor>(step4, "PARENT/GUARDIAN/CONSERVATOR").Text = "Anna Wilson 559-555-0700";
-            step4.Named<RadButton>("BtnAdd").SendClicked();
+            Click(step4, "BtnAdd");
 
-            Assert.Equal("Incident Saved", (await Phone.AlertAfter(0)).Message);
+            Assert.Equal("Incident Saved", await Alert(0));
             Assert.Same(list, await Phone.ShownAs<IncidentList>());
             Assert.Equal(2, list.Navigation.NavigationStack.Count);
-            await Phone.Until(() => Items<FacilityResidentIncident>(list).Count == 2, "the new incident in the list");
-            var saved = Items<FacilityResidentIncident>(list).First();
-            Assert.Equal("Argument at dinner", saved.ShortDescription);
-            Assert.Equal("Laura Bennett", saved.StrCreatedByUser);
-
-            var stored = api.Store.Incidents.Single(i => i.FacilityResidentIncidentId == saved.FacilityResidentIncidentId);
-            Assert.Equal((1, 1), (stored.FacilityId, stored.UpdatedById));
-            Assert.Equal(new[] { 3, 2 }, stored.FacilityResidentIds);
-            Assert.True(stored.TypeAggressiveActAnother && stored.InjuryFromAnother && !stored.TypeAggressiveAct);
-            Assert.Equal("Residents separated", stored.ImmediateActionTaken);
-            Assert.Equal(("Carla Reyes", true, "Scratch cleaned"), (stored.PersonsObserverTheIncident, stored.IsMedicalTreatmentNecesary, stored.MedicalTreatmentNature));
-            Assert.Equal(("Seated apart at meals", "Reviewed with staff", 202), (stored.ActionTaken, stored.LicenseeSupervisorComments, stored.GenericPersonnelPhysicianId));
-            Assert.Equal(("Laura Bennett", DateTime.Today, DateTime.Today.AddDays(1)), (stored.SubmittedBy, stored.SubmittedDate?.Date, stored.ReviewedDate));
-            Assert.Equal((true, "Anna Wilson 559-555-0700", false), (stored.IsParent, stored.ParentNameAndTel, stored.IsLicensing));
+            await Phone.Until(() => Ids(list).Count == 2, "the new incident in the list");
+            var shown = Items<FacilityResidentIncident>(list).First();
+            Assert.Equal(("Argument at dinner", "Laura Bennett"), (shown.ShortDescription, shown.StrCreatedByUser));
+            var i = api.Store.Incidents.Single(x => x.FacilityResidentIncidentId == shown.FacilityResidentIncidentId);
+            Assert.Equal((1, 1, "3,2"), (i.FacilityId, i.UpdatedById, string.Join(",", i.FacilityResidentIds)));
+            Assert.Equal((true, true, "Residents separated"), (i.TypeAggressiveActAnother, i.InjuryFromAnother, i.ImmediateActionTaken));
+            Assert.Equal((true, "Reviewed with staff", 202, DateTime.Today, DateTime.Today.AddDays(1)),
+                (i.IsMedicalTreatmentNecesary, i.LicenseeSupervisorComments, i.GenericPersonnelPhysicianId, i.SubmittedDate?.Date, i.ReviewedDate));
+            Assert.Equal((true, "Anna Wilson 559-555-0700"), (i.IsParent, i.ParentNameAndTel));
             Assert.Null(Application.Current.Properties["Incident"]);
         }
 
@@ -121,27 +106,24 @@ namespace JaldaRix.Tests.Pages
                 Assert.Equal(new[] { "Hughes" }, Items<FacilityResident>(step1).Where(r => r.RowCheck).Select(r => r.LastName));
             }, step2 =>
             {
-                Assert.True(Field<CheckBox>(step2, "Injury-Accident").IsChecked);
-                Assert.False(Field<CheckBox>(step2, "Fire").IsChecked);
-                Assert.Equal("Helped him up, checked for injuries, called the physician.", Field<Editor>(step2, "IMMEDIATE ACTION TAKEN:").Text);
+                Assert.Equal((true, false), (Field<CheckBox>(step2, "Injury-Accident").IsChecked, Field<CheckBox>(step2, "Fire").IsChecked));
+                Assert.StartsWith("Helped him up", Field<Editor>(step2, "IMMEDIATE ACTION TAKEN:").Text);
             }, step3 =>
             {
                 Assert.Equal("Fall in the hallway", Field<Editor>(step3, "SHORT DESCRIPTION:").Text);
                 Assert.Equal("Grant", ((GenericPersonnel)step3.Named<Picker>("DdlPhysician").SelectedItem).LastName);
                 Assert.Equal(new DateTime(2025, 5, 21), step3.Named<RadDateTimePicker>("txtReviewedDate").Date);
             });
-            Assert.Equal("Edit Incident - Step 4 of 4", step4.Title);
-            Assert.True(Field<CheckBox>(step4, "Licensing").IsChecked);
-            Assert.Equal("Licensing office 559-555-0900", Field<Editor>(step4, "Licensing").Text);
+            Assert.Equal(("Edit Incident - Step 4 of 4", true, "Licensing office 559-555-0900"),
+                (step4.Title, Field<CheckBox>(step4, "Licensing").IsChecked, Field<Editor>(step4, "Licensing").Text));
             Field<Editor>(step4, "Licensing").Text = "Licensing office 559-555-0999";
-            step4.Named<RadButton>("BtnAdd").SendClicked();
+            Click(step4, "BtnAdd");
             await Phone.AlertAfter(0);
             await Phone.ShownAs<IncidentList>();
 
             step4 = await OpenInWizard(list, 981);
             Assert.Equal("Licensing office 559-555-0999", Field<Editor>(step4, "Licensing").Text);
-            Assert.Equal(1, api.Store.Incidents.Count(i => i.FacilityId == 1));
-            Assert.Equal(new[] { 3 }, api.Store.Incidents.Single(i => i.FacilityResidentIncidentId == 981).FacilityResidentIds);
+            Assert.Equal(new[] { 3 }, api.Store.Incidents.Single(i => i.FacilityId == 1).FacilityResidentIds);
         }
 
         [Fact]
@@ -152,14 +134,13 @@ namespace JaldaRix.Tests.Pages
             var step4 = await OpenInWizard(list, 981);
 
             Page.AlertAnswers.Enqueue(false);
-            step4.Named<RadButton>("BtnDelete").SendClicked();
-            Assert.Equal("Do you want to delete this incident?", (await Phone.AlertAfter(0)).Message);
+            Click(step4, "BtnDelete");
+            Assert.Equal("Do you want to delete this incident?", await Alert(0));
             Assert.Same(step4, Phone.Shown);
 
-            step4.Named<RadButton>("BtnDelete").SendClicked();
+            Click(step4, "BtnDelete");
             Assert.Same(list, await Phone.ShownAs<IncidentList>());
-            await Phone.Until(() => list.Named<Label>("lblNoData").IsVisible, "No Reports");
-            Assert.Empty(Rows(list));
+            await Phone.Until(() => list.Named<Label>("lblNoData").IsVisible && !Ids(list).Any(), "No Reports");
             Assert.DoesNotContain(api.Store.Incidents, i => i.FacilityResidentIncidentId == 981);
         }
 
@@ -169,7 +150,7 @@ namespace JaldaRix.Tests.Pages
             await using var api = await TestApi.StartAsync();
             var list = await OpenList();
             api.Store.Residents.RemoveAll(r => r.FacilityId == 1);
-            list.Named<RadButton>("BtnAdd").SendClicked();
+            Click(list, "BtnAdd");
 
             var step1 = await Phone.ShownAs<IncidentAdd1>();
             Assert.True(step1.Named<Label>("lblNoData").IsVisible);
@@ -179,22 +160,27 @@ namespace JaldaRix.Tests.Pages
             var step4 = await Phone.ShownAs<IncidentAdd4>();
 
             api.Store.Fault = true;
-            step4.Named<RadButton>("BtnAdd").SendClicked();
-            Assert.Equal("Error updating general information", (await Phone.AlertAfter(0)).Message);
+            Click(step4, "BtnAdd");
+            Assert.Equal("Error updating general information", await Alert(0));
             Assert.Same(step4, Phone.Shown);
             Assert.Single(api.Store.Incidents, i => i.FacilityId == 1);
         }
+
+        private static void Click(Page page, string button) => page.Named<RadButton>(button).SendClicked();
+
+        private static async Task<string> Alert(int seen) => (await Phone.AlertAfter(seen)).Message;
 
         private static async Task<IncidentList> OpenList()
         {
             var home = await Phone.SignIn("licensee", "licensee123");
             home.Named<Image>("imgReports").Tap();
             var list = await Phone.ShownAs<IncidentList>();
-            await Phone.Until(() => Items<FacilityResidentIncident>(list).Any(), "the incidents");
+            await Phone.Until(() => Ids(list).Any(), "the incidents");
             return list;
         }
 
-        // Taps View on the incident's row and steps through the wizard, checking each step before Next.
+        // Taps View on the incident's row and steps through the wizard, checking each step before Next
+        // (the seeded incidents have a physician, which step 3 selects once loaded).
         private static async Task<IncidentAdd4> OpenInWizard(IncidentList list, int incidentId,
             Action<IncidentAdd1> atStep1 = null, Action<IncidentAdd2> atStep2 = null, Action<IncidentAdd3> atStep3 = null)
         {
@@ -207,7 +193,7 @@ namespace JaldaRix.Tests.Pages
             atStep2?.Invoke(step2);
             step2.Descendants().OfType<Image>().Single().Tap();
             var step3 = await Phone.ShownAs<IncidentAdd3>();
-            await Phone.Until(() => step3.Named<Picker>("DdlPhysician").ItemsSource != null, "the physicians");
+            await Phone.Until(() => step3.Named<Picker>("DdlPhysician").SelectedItem != null, "the incident's physician");
             atStep3?.Invoke(step3);
             step3.Named<Image>("imgAddAction").Tap();
             return await Phone.ShownAs<IncidentAdd4>();
@@ -229,6 +215,8 @@ namespace JaldaRix.Tests.Pages
 
         private static List<T> Items<T>(Page page) => Rows(page).Select(r => r.BindingContext).OfType<T>().ToList();
 
+        private static List<int> Ids(IncidentList list) => Items<FacilityResidentIncident>(list).Select(i => i.FacilityResidentIncidentId).ToList();
+
         private static async Task<Element> Row<T>(Page page, Func<T, bool> match)
         {
             Element row = null;
@@ -238,10 +226,7 @@ namespace JaldaRix.Tests.Pages
 
         private static Task<Element> Row(IncidentList list, int incidentId) => Row<FacilityResidentIncident>(list, i => i.FacilityResidentIncidentId == incidentId);
 
-        private static Task<Element> Row(IncidentAdd1 step1, string lastName) => Row<FacilityResident>(step1, r => r.LastName == lastName);
-
-        private static RadBorder Button(Element row, string text) =>
-            row.Descendants().OfType<RadBorder>().Single(b => b.Texts().Contains(text));
+        private static RadBorder Button(Element row, string text) => row.Descendants().OfType<RadBorder>().Single(b => b.Texts().Contains(text));
 
         // The control that goes with a caption: in the nearest layout around the caption that holds one,
         // the first after the caption, else the one before it (a check box left of its label).

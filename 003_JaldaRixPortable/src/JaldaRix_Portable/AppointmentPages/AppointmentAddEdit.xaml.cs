@@ -117,9 +117,9 @@ namespace JaldaRix.Portable.AppointmentPages
         private async void BtnUpdate_OnClicked(object sender, EventArgs e)
         {
             var ret = "Appointment Updated";
+            this._FacilityResidentAppointment.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
             if (this._FacilityResidentAppointment.FacilityResidentAppointmentId == 0)
             {
-                this._FacilityResidentAppointment.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
                 ret = "Appointment Added";
             }
 

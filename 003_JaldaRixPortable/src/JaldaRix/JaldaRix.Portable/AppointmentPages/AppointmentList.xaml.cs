@@ -1,4 +1,5 @@
 using JaldaRix.Core.Model;
+using JaldaRix.Portable.ViewModel;
 using System;
 using System.Threading.Tasks;
 using Telerik.XamarinForms.DataControls.ListView;
@@ -31,7 +32,7 @@ namespace JaldaRix.Portable.AppointmentPages
             base.OnAppearing();
             var data = await Task.Run(() => _appointment.GetRefreshedData());
             lblNoRecord.IsVisible = data == null;
-            listView.ItemsSource = data;
+            listView.ItemsSource = LoadOnDemand.Create(data, _appointment.GetData);
             listView.EndRefresh(false);
         }
 
@@ -70,7 +71,7 @@ namespace JaldaRix.Portable.AppointmentPages
         {
             var data = await Task.Run(() => _appointment.GetRefreshedData());
             lblNoRecord.IsVisible = data == null;
-            listView.ItemsSource = data;
+            listView.ItemsSource = LoadOnDemand.Create(data, _appointment.GetData);
             listView.EndRefresh(false);
         }
 
@@ -92,7 +93,7 @@ namespace JaldaRix.Portable.AppointmentPages
             _appointment.IsToday = chkToday.IsChecked;
             var data = await Task.Run(() => _appointment.GetRefreshedData());
             lblNoRecord.IsVisible = data == null;
-            listView.ItemsSource = data;
+            listView.ItemsSource = LoadOnDemand.Create(data, _appointment.GetData);
             listView.EndRefresh(false);
             _isLoading = false;
         }
