@@ -105,9 +105,7 @@ namespace JaldaRix.Tests.Pages
         public async Task AppointmentsAreAddedOnceResidentSpecialistAndDateAreGivenEditedAndDeletedAndTheCalendarFollows()
         {
             await using var api = await TestApi.StartAsync();
-            var calendar = await OpenCalendar("licensee", "licensee123");
-            Records(calendar, "Appointment List");
-            var list = await Phone.ShownAs<AppointmentList>();
+            var (calendar, list) = await OpenRecords<AppointmentList>("Appointment List");
             list.Descendants().OfType<Button>().Single(b => b.Text == "Add").SendClicked();
 
             var edit = await Phone.ShownAs<AppointmentAddEdit>();
@@ -152,9 +150,7 @@ namespace JaldaRix.Tests.Pages
         public async Task AHolidayIsAddedWithADescriptionEditedByAnotherUserDeletedAndTheCalendarShowsTheNewOne()
         {
             await using var api = await TestApi.StartAsync();
-            var calendar = await OpenCalendar("licensee", "licensee123");
-            Records(calendar, "Holiday List");
-            var list = await Phone.ShownAs<HolidayList>();
+            var (calendar, list) = await OpenRecords<HolidayList>("Holiday List");
             List<string> Names() => Items<Holiday>(list).Select(h => h.Description).ToList();
             await Phone.Until(() => Names().SequenceEqual(new[] { "Juneteenth", "Independence Day", "Labor Day" }), "the holidays by date");
 
@@ -205,6 +201,14 @@ namespace JaldaRix.Tests.Pages
             var popup = calendar.Named<RadPopup>("popup");
             Assert.True(popup.IsOpen);
             popup.Descendants().OfType<Label>().Single(l => l.Text == item).Tap();
+        }
+
+        // The licensee opens the calendar and one of its record lists.
+        private static async Task<(Page, T)> OpenRecords<T>(string item) where T : Page
+        {
+            var calendar = await OpenCalendar("licensee", "licensee123");
+            Records(calendar, item);
+            return (calendar, await Phone.ShownAs<T>());
         }
 
         private static void Click(Page page, string button) => page.Named<RadButton>(button).SendClicked();
