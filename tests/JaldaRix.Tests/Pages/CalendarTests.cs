@@ -75,6 +75,7 @@ namespace JaldaRix.Tests.Pages
                 await Phone.Until(() => list.IsInstanceOfType(Phone.Shown) && Items<object>(Phone.Shown).Any(), item);
                 Assert.False(calendar.Named<RadPopup>("popup").IsOpen);
                 await Phone.Shown.Navigation.PopAsync();
+                await Entry(calendar.Named<RadCalendar>("calendar"), "Family visiting day");
             }
         }
 

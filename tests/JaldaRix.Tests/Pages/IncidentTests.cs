@@ -156,7 +156,9 @@ namespace JaldaRix.Tests.Pages
             Assert.True(step1.Named<Label>("lblNoData").IsVisible);
             step1.Named<Image>("imgAddAction").Tap();
             (await Phone.ShownAs<IncidentAdd2>()).Descendants().OfType<Image>().Single().Tap();
-            (await Phone.ShownAs<IncidentAdd3>()).Named<Image>("imgAddAction").Tap();
+            var step3 = await Phone.ShownAs<IncidentAdd3>();
+            await Phone.Until(() => step3.Named<Picker>("DdlPhysician").ItemsSource != null, "the physicians");
+            step3.Named<Image>("imgAddAction").Tap();
             var step4 = await Phone.ShownAs<IncidentAdd4>();
 
             api.Store.Fault = true;
