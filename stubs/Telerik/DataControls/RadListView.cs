@@ -19,9 +19,9 @@ namespace Telerik.XamarinForms.DataControls
             propertyChanged: (b, o, n) => ((RadListView)b).OnItemsSourceChanged((IEnumerable)o, (IEnumerable)n));
         public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(RadListView),
             propertyChanged: (b, o, n) => ((RadListView)b).RealizeRows());
-        public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(RadListView));
-
         readonly object _rowsLock = new object();
+
+        public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(RadListView));
 
         public IEnumerable ItemsSource
         {
@@ -97,8 +97,7 @@ namespace Telerik.XamarinForms.DataControls
 
         void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => RealizeRows();
 
-        // There is no UI thread here: two of the page's async loads may set ItemsSource at once, so one
-        // rebuild runs at a time.
+        // One at a time, as on a phone's single UI thread: the app's awaits resume on any thread here.
         void RealizeRows()
         {
             lock (_rowsLock)
