@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Threading.Tasks;
 using Plugin.Media;
 using Telerik.XamarinForms.Input;
@@ -19,15 +17,13 @@ namespace JaldaRix.Tests.Support
     {
         private static readonly TimeSpan _patience = TimeSpan.FromSeconds(15);
 
-        // What the app threw from its async void handlers (on a phone: a crash), oldest first.
+        // What the app threw from its async void handlers on the main thread (on a phone: a crash), oldest
+        // first; also what a handler still running throws once its test has stopped the API.
         public static readonly List<Exception> Crashes = new List<Exception>();
 
         // A fresh start of the app; the device's stored properties are wiped unless kept.
         public static Application Launch(bool keepProperties = false)
         {
-            // The app's handlers and the test run on the phone's main thread, which keeps what they throw in
-            // Crashes (also what a handler still running throws once its test has stopped the API).
-            SynchronizationContext.SetSynchronizationContext(MainThread.Instance);
             lock (Crashes)
                 Crashes.Clear();
             if (!keepProperties && Application.Current != null)
@@ -158,58 +154,5 @@ namespace JaldaRix.Tests.Support
         // The visible texts of the labels under an element.
         public static List<string> Texts(this Element root) =>
             root.Descendants().OfType<Label>().Where(l => l.IsVisible && !string.IsNullOrEmpty(l.Text)).Select(l => l.Text).ToList();
-
-        // The phone's main thread: one thread runs, in order, what the app and the test post to it, as the
-        // UI thread of a phone does; the awaited work itself runs on the pool.
-        private sealed class MainThread : SynchronizationContext
-        {
-            public static readonly MainThread Instance = new MainThread();
-
-            private readonly BlockingCollection<(SendOrPostCallback Callback, object State)> _queue =
-                new BlockingCollection<(SendOrPostCallback, object)>();
-            private readonly Thread _thread;
-
-            private MainThread()
-            {
-                _thread = new Thread(() =>
-                {
-                    SetSynchronizationContext(this);
-                    foreach (var work in _queue.GetConsumingEnumerable())
-                        Run(work.Callback, work.State);
-                }) { IsBackground = true, Name = "main thread" };
-                _thread.Start();
-            }
-
-            public override void Post(SendOrPostCallback callback, object state) => _queue.Add((callback, state));
-
-            public override void Send(SendOrPostCallback callback, object state)
-            {
-                if (Thread.CurrentThread == _thread)
-                {
-                    Run(callback, state);
-                    return;
-                }
-                using (var done = new ManualResetEventSlim())
-                {
-                    Post(s => { try { callback(s); } finally { done.Set(); } }, state);
-                    done.Wait();
-                }
-            }
-
-            public override SynchronizationContext CreateCopy() => this;
-
-            private static void Run(SendOrPostCallback callback, object state)
-            {
-                try
-                {
-                    callback(state);
-                }
-                catch (Exception e)
-                {
-                    lock (Crashes)
-                        Crashes.Add(e);
-                }
-            }
-        }
     }
 }

@@ -23,7 +23,10 @@ namespace JaldaRix.Tests.Support
         // What the server now holds; Store.Fault = true makes every route answer its error shape.
         public Store Store => _host.Store;
 
-        public static async Task<TestApi> StartAsync()
+        // The test goes on on the phone's main thread (see MainThread).
+        public static OnMainThread<TestApi> StartAsync() => new OnMainThread<TestApi>(StartOnPoolAsync());
+
+        private static async Task<TestApi> StartOnPoolAsync()
         {
             var host = await ApiHost.StartAsync();
             RestClient._apiUrl = host.Url;
