@@ -59,7 +59,7 @@ namespace JaldaRix.Core.Repository
 
                 HttpResponseMessage response = new HttpResponseMessage();
 
-                response = await httpClient.GetAsync(_baseUrl + "api/User/GetUserChangePass/" + userId.ToString() + "/" + newPass + "/" + curPass);
+                response = await httpClient.GetAsync(_baseUrl + "api/User/GetUserChangePass/" + userId.ToString() + "/" + System.Uri.EscapeDataString(newPass) + "/" + System.Uri.EscapeDataString(curPass));
 
                 var json = await response.Content.ReadAsStringAsync();
                 var result = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(json);

@@ -18,10 +18,10 @@ namespace JaldaRix.Portable
         {
             InitializeComponent();
             _pdfUrl = pdfUrl;
+            this.SavePdfDocumentCommand = new Command(this.SavePdfDocumentCommandExecute);
             BindingContext = this;
             Uri source = new Uri(_pdfUrl);
             pdfViewer.Source = new UriDocumentSource(source);
-            this.SavePdfDocumentCommand = new Command(this.SavePdfDocumentCommandExecute);
         }
         protected async void SavePdfDocumentCommandExecute()
         {

@@ -100,11 +100,11 @@ namespace JaldaRix.Portable.PersonnelHealthScreening
             }
 
             string message = "Health Screening Updated";
+            _facilityPersonnelHealthScreening.UpdatedById =
+                Convert.ToInt32(Application.Current.Properties["UserId"]);
 
             if (_facilityPersonnelHealthScreening.FacilityPersonnelHealthScreeningId == 0)
             {
-                _facilityPersonnelHealthScreening.UpdatedById =
-                    Convert.ToInt32(Application.Current.Properties["UserId"]);
                 message = "Health Screening Added";
             }
 

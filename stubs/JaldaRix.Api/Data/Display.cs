@@ -46,7 +46,6 @@ namespace JaldaRix.Api.Data
             s.PublicImagePath = person.PublicImagePath;
             s.Position = person.Position;
             s.FacilityName = store.Facility(s.FacilityId)?.FacilityName;
-            s.FacilityResident = s.FacilityName;
             return s;
         }
     }

@@ -51,7 +51,7 @@ namespace JaldaRix.Api.Routes
             api.GetList("GetAllItemByActivityLogIdAndResidentId/{residentId}/{activityLogId}", (int residentId, int activityLogId) =>
                 History(Setup(activityLogId) is { } a && a.FacilityResidentId == residentId ? a : null));
 
-            // comment = the button pressed, date "MM-dd-yyyy", time = ticks, remarks free text or "none".
+            // comment = the button pressed, date "MM-dd-yyyy", time = ticks, remarks free text (escaped; the server leaves "/" as %2F) or "none".
             api.GetObject("GetAllActivityUpdateProgress/{residentId}/{activityLogId}/{newComment}/{dateDone}/{timeDone}/{userId}/{**remarks}",
                 (int residentId, int activityLogId, string newComment, string dateDone, long timeDone, int userId, string remarks) =>
                 {
@@ -60,7 +60,7 @@ namespace JaldaRix.Api.Routes
                     {
                         return Reply.ErrorObject("activity not found");
                     }
-                    MarkDone(store, setup, newComment, date, new DateTime(timeDone), userId, remarks?.Trim('/'));
+                    MarkDone(store, setup, newComment, date, new DateTime(timeDone), userId, remarks == null ? null : Uri.UnescapeDataString(remarks.Trim('/')));
                     return Reply.Ok;
                 });
 

@@ -93,7 +93,7 @@ namespace JaldaRix.Tests.Pages
             Assert.Equal("09:00 AM", action.Named<Label>("lblStartTime").Text);
 
             action.Named<RadDateTimePicker>("lblActualTime").Date = DateTime.Today.AddHours(9).AddMinutes(20);
-            action.Named<Editor>("txtFreeText").Text = "Took it with water";
+            action.Named<Editor>("txtFreeText").Text = "Dizzy? BP 130/85 checked";
             Button(action, "Resident Refused").SendClicked();
 
             await Phone.ShownAs<ResidentProfile>();
@@ -101,7 +101,7 @@ namespace JaldaRix.Tests.Pages
             await ChooseTab(profile, "Done");
             Assert.Contains("MEDICATION - MORNING MEDICATION", profile.Named<RadListView>("listDone").Texts());
             var done = api.Store.AdlDone.Single(d => d.ActivityLogId == 602 && d.Date == DateTime.Today);
-            Assert.Equal(("Resident Refused", "Took it with water", DateTime.Today.AddHours(9).AddMinutes(20), Carla),
+            Assert.Equal(("Resident Refused", "Dizzy? BP 130/85 checked", DateTime.Today.AddHours(9).AddMinutes(20), Carla),
                 (done.Comments, done.UpdateRemarks, done.TimeDone, done.UpdatedById));
         }
 

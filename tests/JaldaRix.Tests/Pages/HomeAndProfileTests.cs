@@ -184,13 +184,13 @@ namespace JaldaRix.Tests.Pages
             (await MeTab()).Named<RadButton>("BtnChangePassword").SendClicked();
             var page = await Phone.ShownAs<ChangePassword>();
 
-            Fill(page, "wrong", "secret9", "secret9");
+            Fill(page, "wrong", "Pine#2025/b?", "Pine#2025/b?");
             Assert.Equal("Current password is incorrect", (await Phone.AlertAfter(0)).Message);
-            Fill(page, "caregiver123", "secret9", "secret9");
+            Fill(page, "caregiver123", "Pine#2025/b?", "Pine#2025/b?");
             Assert.Equal("Password changed", (await Phone.AlertAfter(1)).Message);
 
-            Assert.Equal("secret9", api.Store.Account(4).Password);
-            Assert.IsType<Residents>(await Phone.SignIn("caregiver", "secret9"));
+            Assert.Equal("Pine#2025/b?", api.Store.Account(4).Password);
+            Assert.IsType<Residents>(await Phone.SignIn("caregiver", "Pine#2025/b?"));
             await MeTab();
         }
 

@@ -11,6 +11,7 @@ using Telerik.XamarinForms.DataControls;
 using Telerik.XamarinForms.Input;
 using Telerik.XamarinForms.PdfViewer;
 using Telerik.XamarinForms.Primitives;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
 
@@ -33,6 +34,9 @@ namespace JaldaRix.Tests.Pages
             var pdf = await new HttpClient().GetStringAsync(((UriDocumentSource)viewer.Named<RadPdfViewer>("pdfViewer").Source).Uri);
             Assert.StartsWith("%PDF", pdf);
             Assert.Contains("Fall in the hallway", pdf);
+            viewer.Descendants().OfType<PdfViewerToolbarItemBase>().Single(i => i.Text == "💾").Command.Execute(null);
+            await Phone.Until(() => Launcher.OpenedUris.Count == 1, "the PDF saved and opened");
+            Assert.Equal(viewer._pdfUrl, Launcher.OpenedUris[0].OriginalString);
             await viewer.Navigation.PopAsync();
 
             Page.AlertAnswers.Enqueue(false);

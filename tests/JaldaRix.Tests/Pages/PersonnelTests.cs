@@ -35,6 +35,7 @@ namespace JaldaRix.Tests.Pages
 
             var carla = await Row<FacilityPersonnel>(list, p => p.FullName == "Carla Reyes");
             Assert.Contains("Caregiver", carla.Texts());
+            Assert.Contains("John Carter", carla.Texts());
             LabelIn(carla, "Call").Tap();
             await Phone.Until(() => Launcher.OpenedUris.Count == 1, "the call");
             Assert.Equal("tel:559-555-0104", Launcher.OpenedUris[0].OriginalString);
@@ -259,7 +260,8 @@ namespace JaldaRix.Tests.Pages
             edit.Named<RadButton>("BtnUpdate").SendClicked();
             Assert.Equal("Health Screening Updated", (await Phone.AlertAfter(0)).Message);
             await Phone.Until(() => Phone.Shown == list, "the list again");
-            Assert.Equal(("Mild asthma", 201), (api.Store.HealthScreenings[0].HealthCondition, api.Store.HealthScreenings[0].GenericPersonnelPhysicianId));
+            var saved = api.Store.HealthScreenings[0];
+            Assert.Equal(("Mild asthma", 201, 1), (saved.HealthCondition, saved.GenericPersonnelPhysicianId, saved.UpdatedById));
 
             LabelIn(rows.LogicalChildren.Single(), "Print").Tap();
             var pdf = await Phone.ShownAs<PDFViewer>();

@@ -49,7 +49,7 @@ namespace JaldaRix.Tests.Pages
         }
 
         [Fact]
-        public async Task TheAllResidentsListHoldsThoseWhoLeftAndOpensTheHub()
+        public async Task TheAllResidentsListHoldsThoseWhoLeftOpensTheHubAndAddsOne()
         {
             await using var api = await TestApi.StartAsync();
             var page = await OpenList<PageFranResidentsInactive>("imgResidentsInactive");
@@ -59,6 +59,10 @@ namespace JaldaRix.Tests.Pages
 
             var hub = await TapRow<PageFranResidentView>(list, "Helen Price");
             Assert.Equal("HELEN PRICE", hub.Named<Label>("lblName").Text);
+
+            await hub.Navigation.PopAsync();
+            page.Named<RadButton>("BtnAdd").SendClicked();
+            await Phone.ShownAs<PageResidentProfileAdd>();
         }
 
         [Fact]

@@ -184,7 +184,7 @@ namespace JaldaRix.Core.Repository
         }
         public async Task<object> GetAllActivityUpdateProgress(int residentId, int activityLogId, string newComment, string dateDone, string timeDone, int userId, string remarks)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityUpdateProgress/" + residentId + "/" + activityLogId + "/" + newComment + "/" + dateDone + "/" + timeDone + "/" + userId + "/" + remarks + "/");
+            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityUpdateProgress/" + residentId + "/" + activityLogId + "/" + newComment + "/" + dateDone + "/" + timeDone + "/" + userId + "/" + Uri.EscapeDataString(remarks) + "/");
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
             var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
             if (getResponseJobj.Contains("error"))

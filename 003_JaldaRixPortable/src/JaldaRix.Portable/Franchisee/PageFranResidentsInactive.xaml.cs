@@ -79,7 +79,7 @@ namespace JaldaRix.Portable.Franchisee
 
         private async void BtnAdd_OnClicked(object sender, EventArgs e)
         {
-          
+            await (App.Current.MainPage as MasterDetailPage).Detail.Navigation.PushAsync(new ResidentProfile.PageResidentProfileAdd());
         }
     }
 }
