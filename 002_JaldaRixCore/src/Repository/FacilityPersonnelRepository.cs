@@ -21,7 +21,7 @@ namespace JaldaRix.Core.Repository
 
                 facilityPersonnel = JsonConvert.DeserializeObject<List<FacilityPersonnel>>(json);
 
-                if (json.Contains("error"))
+                if (!json.StartsWith("["))
                 {
                     return null;
                 }
@@ -42,14 +42,14 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/FacilityPersonnel/GetFacilityPersonnelFacilityInfo/{facilityPersonnelId}");
             string json = await response.Content.ReadAsStringAsync();
 
-            var facilityPersonnel = JsonConvert.DeserializeObject<FacilityPersonnel>(json);
 
-            if (json.Contains("error"))
+            if (!response.IsSuccessStatusCode || !json.StartsWith("{") || json.Contains("\"error\":"))
             {
                 return null;
             }
             else
             {
+                var facilityPersonnel = JsonConvert.DeserializeObject<FacilityPersonnel>(json);
                 return facilityPersonnel;
             }
         }
@@ -60,14 +60,14 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/FacilityPersonnel/GetGenericPersonnelByFacilityPersonnelId/{facilityPersonnelId}");
             string json = await response.Content.ReadAsStringAsync();
 
-            var current_user = JsonConvert.DeserializeObject<GenericPersonnel>(json);
 
-            if (json.Contains("error"))
+            if (!response.IsSuccessStatusCode || !json.StartsWith("{") || json.Contains("\"error\":"))
             {
                 return null;
             }
             else
             {
+                var current_user = JsonConvert.DeserializeObject<GenericPersonnel>(json);
                 return current_user;
             }
         }
@@ -77,7 +77,6 @@ namespace JaldaRix.Core.Repository
             System.Net.Http.HttpResponseMessage response = await RestClient.GetClientInstance().GetAsync($"api/FacilityPersonnel/GetAllPosition/");
             string json = await response.Content.ReadAsStringAsync();
 
-            var facilityPersonnel = JsonConvert.DeserializeObject<List<GenericPersonnelPosition>>(json);
 
             if (json.Contains("error"))
             {
@@ -85,6 +84,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
+                var facilityPersonnel = JsonConvert.DeserializeObject<List<GenericPersonnelPosition>>(json);
                 return facilityPersonnel;
             }
         }

@@ -18,7 +18,6 @@ namespace JaldaRix.Core.Repository
            response = await RestClient.GetClientInstance().GetAsync($"api/Facility/GetAllByUser/{userId}");
             string json = await response.Content.ReadAsStringAsync();
 
-            var facility = JsonConvert.DeserializeObject<List<Facility>>(json);
 
             if (json.Contains("error"))
             {
@@ -26,6 +25,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
+                var facility = JsonConvert.DeserializeObject<List<Facility>>(json);
                 return facility;
             }
         }
@@ -35,7 +35,6 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/Facility/GetAllRooms/{facilityId}");
             string json = await response.Content.ReadAsStringAsync();
 
-            var facilityroom = JsonConvert.DeserializeObject<List<FacilityRoom>>(json);
 
             if (json.Contains("error"))
             {
@@ -43,6 +42,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
+                var facilityroom = JsonConvert.DeserializeObject<List<FacilityRoom>>(json);
                 return facilityroom;
             }
         }
@@ -53,7 +53,6 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/Facility/GetAllPhysician/");
             string json = await response.Content.ReadAsStringAsync();
 
-            var physician = JsonConvert.DeserializeObject<List<GenericPersonnel>>(json);
 
             if (json.Contains("error"))
             {
@@ -61,6 +60,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
+                var physician = JsonConvert.DeserializeObject<List<GenericPersonnel>>(json);
                 return physician;
             }
         }
@@ -71,7 +71,6 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/Facility/GetAllStates/");
             string json = await response.Content.ReadAsStringAsync();
 
-            var states = JsonConvert.DeserializeObject<List<State>>(json);
 
             if (json.Contains("error"))
             {
@@ -79,6 +78,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
+                var states = JsonConvert.DeserializeObject<List<State>>(json);
                 return states;
             }
         }

@@ -23,7 +23,7 @@ namespace JaldaRix.Core.Repository
                 string json = await response.Content.ReadAsStringAsync();
                 var facililty_appointment = JsonConvert.DeserializeObject<List<FacilityResidentAppointment>>(json);
 
-                if (json.Contains("error"))
+                if (!json.StartsWith("["))
                 {
                     return null;
                 }
@@ -57,7 +57,7 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/FacilityResidentAppointment/GetDelete/{facilityResidentAppointmentId}/{updatedById}");
             string json = await response.Content.ReadAsStringAsync();
 
-            if (json.Contains("error"))
+            if (!response.IsSuccessStatusCode || json.Contains("error"))
             {
                 return "error";
             }

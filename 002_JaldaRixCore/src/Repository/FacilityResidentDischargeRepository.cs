@@ -22,7 +22,7 @@ namespace JaldaRix.Core.Repository
                 string json = await response.Content.ReadAsStringAsync();
                 var facililty_discharge = JsonConvert.DeserializeObject<List<FacilityResidentDischarge>>(json);
 
-                if (json.Contains("error"))
+                if (!json.StartsWith("["))
                 {
                     return null;
                 }

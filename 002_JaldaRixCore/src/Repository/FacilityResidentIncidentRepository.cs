@@ -18,14 +18,14 @@ namespace JaldaRix.Core.Repository
 
             response = await RestClient.GetClientInstance().GetAsync($"api/FacilityResidentIncident/GetAllByFacility/{facilityId}");
             string json = await response.Content.ReadAsStringAsync();
-            var appointment_requests = JsonConvert.DeserializeObject<List<FacilityResidentIncident>>(json);
 
-            if (json.Contains("error"))
+            if (!json.StartsWith("["))
             {
                 return null;
             }
             else
             {
+                var appointment_requests = JsonConvert.DeserializeObject<List<FacilityResidentIncident>>(json);
                 return appointment_requests.OrderByDescending(i => i.UpdatedDate).ToList(); ;
             }
 
@@ -50,14 +50,14 @@ namespace JaldaRix.Core.Repository
             System.Net.Http.HttpResponseMessage response = new System.Net.Http.HttpResponseMessage();
             response = await RestClient.GetClientInstance().GetAsync($"api/FacilityResidentIncident/GetById/{facilityResidentIncidentId}");
             string json = await response.Content.ReadAsStringAsync();
-            var incident = JsonConvert.DeserializeObject<FacilityResidentIncident>(json);
 
-            if (json.Contains("error"))
+            if (!response.IsSuccessStatusCode || !json.StartsWith("{") || json.Contains("\"error\":"))
             {
                 return null;
             }
             else
             {
+                var incident = JsonConvert.DeserializeObject<FacilityResidentIncident>(json);
                 return incident;
             }
         }

@@ -58,16 +58,17 @@ namespace JaldaRix.Core.Repository
                 httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", BaseRepository._token);                
 
                 HttpResponseMessage response = new HttpResponseMessage();
+                Helpers.CryptoEngine cipher = new Helpers.CryptoEngine();
 
-                response = await httpClient.GetAsync(_baseUrl + "api/User/GetUserChangePass/" + userId.ToString() + "/" + System.Uri.EscapeDataString(newPass) + "/" + System.Uri.EscapeDataString(curPass));
+                response = await httpClient.GetAsync(_baseUrl + "api/User/GetUserChangePass/" + userId.ToString() + "/" + cipher.EncryptQueryString(newPass) + "/" + cipher.EncryptQueryString(curPass));
 
                 var json = await response.Content.ReadAsStringAsync();
-                var result = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(json);
 
                 if (json.Contains("error"))
                 {
                     return null;
                 }
+                var result = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(json);
 
                 return result;
             }

@@ -16,7 +16,6 @@ namespace JaldaRix.Core.Repository
             System.Net.Http.HttpResponseMessage response = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllPharma/");
             string json = await response.Content.ReadAsStringAsync();
 
-            var physician = JsonConvert.DeserializeObject<List<FacilityResidentPharmacyList>>(json);
 
             if (json.Contains("error"))
             {
@@ -24,6 +23,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
+                var physician = JsonConvert.DeserializeObject<List<FacilityResidentPharmacyList>>(json);
                 return physician;
             }
         }

@@ -54,9 +54,9 @@ namespace JaldaRix.Core.Service
             return list;
         }
 
-        public void UpdateActivityIsDone(int userId, int activityId, bool isDone)
+        public async Task UpdateActivityIsDone(int userId, int activityId, bool isDone)
         {
-            _activityLogRepository.UpdateActivityIsDone(userId, activityId, isDone);
+            await _activityLogRepository.UpdateActivityIsDone(userId, activityId, isDone);
         }
 
 

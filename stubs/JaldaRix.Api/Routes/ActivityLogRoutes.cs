@@ -51,7 +51,7 @@ namespace JaldaRix.Api.Routes
             api.GetList("GetAllItemByActivityLogIdAndResidentId/{residentId}/{activityLogId}", (int residentId, int activityLogId) =>
                 History(Setup(activityLogId) is { } a && a.FacilityResidentId == residentId ? a : null));
 
-            // comment = the button pressed, date "MM-dd-yyyy", time = ticks, remarks free text (escaped; the server leaves "/" as %2F) or "none".
+            // comment = the button pressed, date "MM-dd-yyyy", time = ticks, remarks free text or "none"; comment and remarks come escaped (the server leaves "/" as %2F).
             api.GetObject("GetAllActivityUpdateProgress/{residentId}/{activityLogId}/{newComment}/{dateDone}/{timeDone}/{userId}/{**remarks}",
                 (int residentId, int activityLogId, string newComment, string dateDone, long timeDone, int userId, string remarks) =>
                 {
@@ -189,7 +189,7 @@ namespace JaldaRix.Api.Routes
                 entry = new AdlDone { ActivityLogListId = store.NextId(), ActivityLogId = setup.ActivityLogId, Date = date.Date };
                 store.AdlDone.Add(entry);
             }
-            entry.Comments = comment;
+            entry.Comments = Uri.UnescapeDataString(comment);
             entry.UpdateRemarks = remarks;
             entry.TimeDone = date.Date.Add(time.TimeOfDay);
             entry.UpdatedById = userId;

@@ -1,4 +1,4 @@
-// Stand-in for the JaldaRix backend (not the real one): api/Holiday. GetById is called on the list action with one segment.
+// Stand-in for the JaldaRix backend (not the real one): api/Holiday.
 using JaldaRix.Api.Data;
 using JaldaRix.Api.Web;
 using JaldaRix.Core.Model;
@@ -15,7 +15,7 @@ namespace JaldaRix.Api.Routes
             api.GetList("GetAllHoliday/{page}/{pageSize}/{facilityId}", (int page, int pageSize, int facilityId) =>
                 Reply.Json(Paging.Page(store.Holidays.Where(h => h.FacilityId == facilityId).OrderBy(h => h.HolidayDate), page, pageSize)));
 
-            api.GetObject("GetAllHoliday/{holidayId}", (int holidayId) =>
+            api.GetObject("GetById/{holidayId}", (int holidayId) =>
                 store.Find(store.Holidays, holidayId, nameof(Holiday.HolidayId)) is { } holiday ? Reply.Json(holiday) : Reply.Null);
 
             // The page shows the reply: "" on success.

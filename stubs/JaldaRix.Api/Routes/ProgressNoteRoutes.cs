@@ -31,7 +31,7 @@ namespace JaldaRix.Api.Routes
                 {
                     var body = new NoteBody
                     {
-                        UpdatedById = userId, FacilityResidentId = residentId, GenericPersonnelId = enteredById, Description = note,
+                        UpdatedById = userId, FacilityResidentId = residentId, GenericPersonnelId = enteredById, Description = Uri.UnescapeDataString(note),
                         FacilityResidentProgressNotePretextId = categoryId == 0 ? null : categoryId
                     };
                     return Save(store, body, Dates.Parse(date)) ? Notes(residentId, n => true) : Reply.Null;

@@ -34,10 +34,10 @@ namespace JaldaRix.Api.Routes
             api.GetText("ForgotPassword/{username}", (string username) =>
                 store.Account(QueryCipher.Decrypt(username) ?? "") == null ? Reply.Error("unknown user") : Reply.Ok);
 
-            // The reply is the message the page shows. The server leaves an escaped "/" (%2F) in the passwords; it is read back here.
+            // The reply is the message the page shows. Both passwords come encrypted.
             api.GetText("GetUserChangePass/{userId}/{newPass}/{curPass}", (int userId, string newPass, string curPass) =>
             {
-                (newPass, curPass) = (Uri.UnescapeDataString(newPass), Uri.UnescapeDataString(curPass));
+                (newPass, curPass) = (QueryCipher.Decrypt(newPass), QueryCipher.Decrypt(curPass));
                 var account = store.Account(userId);
                 if (account == null)
                 {

@@ -33,8 +33,7 @@ namespace JaldaRix.Api.Web
             const string message = "database unavailable";
             var json = shape switch
             {
-                Shape.List => "null",
-                Shape.Object => JsonConvert.SerializeObject(new { error = message }),
+                Shape.List or Shape.Object => JsonConvert.SerializeObject(new { error = message }),
                 _ => JsonConvert.SerializeObject("error: " + message)
             };
             return new JsonReply(json, StatusCodes.Status500InternalServerError);

@@ -3,9 +3,9 @@ namespace JaldaRix.Api.Web
 {
     public enum Shape
     {
-        // JSON null: the repository's list comes back null.
+        // {"error": ...} where a list was asked for: the repository's list comes back null.
         List,
-        // {"error": ...}: an object the repository reads, then drops because the body holds "error".
+        // {"error": ...}: the repository drops it because the body holds an error member.
         Object,
         // A JSON string holding "error".
         Text

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -29,6 +30,86 @@ namespace JaldaRix.Tests.Core
             Assert.Equal("error", await new FacilityEventDataService().Delete(951, 3));
             Assert.Contains("error", await _holidays.Save(new Holiday { FacilityId = 1, Description = "Founders' Day" }));
             Assert.NotEmpty(await _residents.PostRequiredDoc(1, 3, 3, "list.pdf", new MemoryStream(new byte[] { 1 })));
+        }
+
+        [Fact]
+        public async Task AnErrorObjectWhereAListIsAskedForGivesNull()
+        {
+            await using var api = await TestApi.StartAsync();
+            api.Store.Fault = true;
+
+            Assert.Null(await new FacilityDailyActivityDataService().GetAllByFacility(1, 2));
+            var personnel = new GenericPersonnelDataService();
+            Assert.Null(await personnel.GetAllCaregiverByFacility(1));
+            Assert.Null(await personnel.GetAllSpecialistByFacility(1));
+            Assert.Null(await personnel.GetCaregiverByUserId(4));
+            Assert.Null(await new ProgressNoteDataService().GetAllProgressNoteByResidentId(1));
+            Assert.Null(await new FacilityResidentIncidentDataService().GetAllByFacility(1));
+            Assert.Null(await new FacilityEventDataService().GetAllEvents(3, 1));
+            Assert.Null(await new FacilityEventDataService().GetAllEventsOnChange(3, 1, "06-01-2030", "06-30-2030"));
+            Assert.Null(await new FacilityDataService().GetAllByUser(1));
+            Assert.Null(await new FacilityPersonnelDataService().GetAllPositions());
+            Assert.Null(await new FacilityPersonnelCriminalRecordStatementDataService().GetAllByPersonnel(1));
+            Assert.Null(await new InvoiceDataService().GetAllInvoiceByFacilityIdAndResidentId(1, 1));
+            Assert.Null(await _residents.GetAllPharma());
+        }
+
+        [Fact]
+        public async Task TheWordErrorInARecordsTextIsNoFailure()
+        {
+            await using var api = await TestApi.StartAsync();
+            var notes = new ProgressNoteDataService();
+            var incidents = new FacilityResidentIncidentDataService();
+
+            Assert.Equal("", await _residents.PostUpdateResidentMedical(new FacilityResident { FacilityResidentId = 1, HealthRemarks = "A dosage error was corrected", UpdatedById = 3 }));
+            Assert.Equal("A dosage error was corrected", (await _residents.GetResidentByResidentId(1)).HealthRemarks);
+
+            Assert.Equal("", await incidents.SaveIncident(new FacilityResidentIncident { FacilityId = 1, ShortDescription = "Medication error", FacilityResidentIds = new List<int> { 1 }, UpdatedById = 3 }));
+            var incident = (await incidents.GetAllByFacility(1)).Single(i => i.ShortDescription == "Medication error");
+            Assert.NotNull(await incidents.GetById(incident.FacilityResidentIncidentId));
+
+            await notes.AddProgressNote(1, 4, 0, 104, "Told the nurse of an error", 0);
+            var today = DateTime.Today.ToString("MM-dd-yyyy");
+            Assert.Contains(await notes.GetAllProgressNoteByDate(1, today, today, 0, 0), n => n.Description == "Told the nurse of an error");
+            api.Store.PreTexts.Add(new ProgressNote { FacilityResidentProgressNotePretextId = 5, PreText = "No errors seen.", Description = "No errors seen." });
+            Assert.Equal(5, (await notes.GetAllProgressNotePreText()).Count);
+        }
+
+        [Fact]
+        public async Task TypedCommentsAndNotesReachTheServerWhole()
+        {
+            await using var api = await TestApi.StartAsync();
+            var activities = new ActivityLogDataService();
+
+            await activities.GetAllActivityUpdateProgress(1, 601, "Yes/assisted", DateTime.Today.ToString("MM-dd-yyyy"), DateTime.Now.Ticks.ToString(), 4, "none");
+            Assert.Equal("Yes/assisted", api.Store.AdlDone.Single(d => d.ActivityLogId == 601 && d.Date == DateTime.Today).Comments);
+            await activities.GetAllInsertToActivityLogList(4, 602, "Refused? retry at 5");
+            Assert.Equal("Refused? retry at 5", api.Store.AdlDone.Single(d => d.ActivityLogId == 602 && d.Date == DateTime.Today).Comments);
+
+            var notes = await new ProgressNoteDataService().AddProgressNoteByResidentId(4, 1, DateTime.Today.ToString("MM-dd-yyyy"), 0, 104, "BP 130/85? #2 ok");
+            Assert.Contains(notes, n => n.Description == "BP 130/85? #2 ok");
+        }
+
+        [Fact]
+        public async Task AFailedDoneMarkCanBeAwaitedAndCaught()
+        {
+            await using var api = await TestApi.StartAsync();
+
+            var failure = await Assert.ThrowsAsync<Exception>(() => new ActivityLogDataService().UpdateActivityIsDone(4, 999, true));
+            Assert.Equal("Unable to save, please contact system administrator", failure.Message);
+        }
+
+        [Fact]
+        public async Task AResidentListModelTellsItsViewWhenItsResidentsArrive()
+        {
+            await using var api = await TestApi.StartAsync();
+            var changed = new List<string>();
+
+            var model = new FacilityResident(1);
+            model.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+
+            await Phone.Until(() => changed.Contains(nameof(FacilityResident.FacilityResidents)), "the residents to arrive");
+            Assert.NotEmpty(model.FacilityResidents);
         }
 
         [Fact]

@@ -22,7 +22,7 @@ namespace JaldaRix.Core.Model
             set
             {
                 _facilityResidents = value;
-                RaisepropertyChanged("Items");
+                RaisepropertyChanged("FacilityResidents");
             }
         }
 
@@ -255,7 +255,7 @@ namespace JaldaRix.Core.Model
 
         private async void GetAll()
         {
-            _facilityResidents = await webAPIService.GetAllByFacilityId(_facilityId);
+            FacilityResidents = await webAPIService.GetAllByFacilityId(_facilityId);
 
         }
 

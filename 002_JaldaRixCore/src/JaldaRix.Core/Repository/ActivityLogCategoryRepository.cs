@@ -18,13 +18,13 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityLogCategory/");
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<List<ActivityLogCategory>>(getResponseJobj);
             if (getResponseJobj.Contains("error"))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<List<ActivityLogCategory>>(getResponseJobj);
                 return data;
             }
         }

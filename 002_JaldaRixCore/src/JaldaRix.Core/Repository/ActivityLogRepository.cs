@@ -19,13 +19,13 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityLogByResidentId/" + residentId);
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<List<ActivityLog>>(getResponseJobj);
-            if (getResponseJobj.Contains("error"))
+            if (!getResponseJobj.StartsWith("["))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(getResponseJobj);
                 return data;
             }
         }
@@ -34,13 +34,13 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetByActivityId/" + activityId);
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<ActivityLog>(getResponseJobj);
-            if (getResponseJobj.Contains("error"))
+            if (!getResponseString.IsSuccessStatusCode || !getResponseJobj.StartsWith("{") || getResponseJobj.Contains("\"error\":"))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<ActivityLog>(getResponseJobj);
                 return data;
             }
         }
@@ -48,13 +48,13 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityItemByResidentId/" + residentId);
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<List<ActivityLog>>(getResponseJobj);
-            if (getResponseJobj.Contains("error"))
+            if (!getResponseJobj.StartsWith("["))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(getResponseJobj);
                 return data;
             }
         }
@@ -62,13 +62,13 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllCategory/");
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<List<DropDownList>>(getResponseJobj);
             if (getResponseJobj.Contains("error"))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<List<DropDownList>>(getResponseJobj);
                 return data;
             }
 
@@ -101,39 +101,39 @@ namespace JaldaRix.Core.Repository
 
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllItemByActivityLogIdAndResidentId/" + residentId + "/" + activityLogId);
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<List<ActivityLog>>(getResponseJobj);
-            if (getResponseJobj.Contains("error"))
+            if (!getResponseJobj.StartsWith("["))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(getResponseJobj);
                 return data;
             }
         }
         public async Task<object> GetAllInsertToActivityLogList(int userId, int activityId, string newComment)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllInsertToActivityLogList/" + userId + "/" + activityId + "/" + newComment);
+            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllInsertToActivityLogList/" + userId + "/" + activityId + "/" + Uri.EscapeDataString(newComment));
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
             if (getResponseJobj.Contains("error"))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
                 return data;
             }
         }
-        public async void UpdateActivityIsDone(int userId, int activityId, bool isDone)
+        public async Task UpdateActivityIsDone(int userId, int activityId, bool isDone)
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/UpdateActivityLogIsDone/" + userId + "/" + activityId + "/" + isDone);
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
             if (getResponseJobj.Contains("error"))
             {
                 throw new Exception("Unable to save, please contact system administrator");
             }
+            var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
         }
 
         public async Task<ObservableCollection<ActivityLog>> GetAllActivityForToday(int residentId, string status)
@@ -143,7 +143,7 @@ namespace JaldaRix.Core.Repository
                 var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityForToday/" + residentId + "/" + status + "/");
                 var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
                 var data = JsonConvert.DeserializeObject<ObservableCollection<ActivityLog>>(getResponseJobj);
-                if (getResponseJobj.Contains("error"))
+                if (!getResponseJobj.StartsWith("["))
                 {
                     return null;
                 }
@@ -166,7 +166,7 @@ namespace JaldaRix.Core.Repository
                 var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityByResident/" + residentId + "/" + categoryId + "/");
                 var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
                 var data = JsonConvert.DeserializeObject<List<ActivityLog>>(getResponseJobj);
-                if (getResponseJobj.Contains("error"))
+                if (!getResponseJobj.StartsWith("["))
                 {
                     return null;
                 }
@@ -184,15 +184,15 @@ namespace JaldaRix.Core.Repository
         }
         public async Task<object> GetAllActivityUpdateProgress(int residentId, int activityLogId, string newComment, string dateDone, string timeDone, int userId, string remarks)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityUpdateProgress/" + residentId + "/" + activityLogId + "/" + newComment + "/" + dateDone + "/" + timeDone + "/" + userId + "/" + Uri.EscapeDataString(remarks) + "/");
+            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityUpdateProgress/" + residentId + "/" + activityLogId + "/" + Uri.EscapeDataString(newComment) + "/" + dateDone + "/" + timeDone + "/" + userId + "/" + Uri.EscapeDataString(remarks) + "/");
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
             if (getResponseJobj.Contains("error"))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
                 return data;
             }
         }
@@ -200,13 +200,13 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityByActivityId/" + activityLogId + "/");
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<List<ActivityLog>>(getResponseJobj);
-            if (getResponseJobj.Contains("error"))
+            if (!getResponseJobj.StartsWith("["))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(getResponseJobj);
                 return data;
             }
         }
@@ -214,13 +214,13 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllDeleteProgress/" + activityLogId + "/" + userId + "/");
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
             if (getResponseJobj.Contains("error"))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
                 return data;
 
             }
@@ -230,11 +230,11 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/AddEditActivityLog/" + residentId + "/" + activityLogId + "/" + activityLogCategoryItemId + "/" + timeDone + "/" + isMonday + "/" + isTuesday + "/" + isWednesday + "/" + isThursday + "/" + isFriday + "/" + isSaturday + "/" + isSunday + "/" + userId);
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
             if (getResponseJobj.Contains("error"))
             {
                 return "error";
             }
+            var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
 
             return string.Empty;
         }
@@ -243,11 +243,11 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetDeleteActivity/" + activityLogId + "/" + userId);
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
             if (getResponseJobj.Contains("error"))
             {
                 return "error";
             }
+            var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
 
             return string.Empty;
         }

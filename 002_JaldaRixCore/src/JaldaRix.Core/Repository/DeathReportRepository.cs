@@ -15,13 +15,13 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/DeathReport/GetByResidentId/" + residentId);
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<DeathReport>(getResponseJobj);
-            if (getResponseJobj.Contains("error"))
+            if (!getResponseString.IsSuccessStatusCode || !getResponseJobj.StartsWith("{") || getResponseJobj.Contains("\"error\":"))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<DeathReport>(getResponseJobj);
                 return data;
             }
         }

@@ -14,13 +14,13 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityActivity/GetAllByFacility/" + facilityId + "/" + day);
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<List<FacilityDailyActivity>>(getResponseJobj);
-            if (getResponseJobj.Contains("error"))
+            if (!getResponseJobj.StartsWith("["))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<List<FacilityDailyActivity>>(getResponseJobj);
                 return data;
             }
         }

@@ -19,13 +19,13 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityEvent/GetAllEvents/" + userId + "/" + facilityId + "/");
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<List<FacilityEvent>>(getResponseJobj);
-            if (getResponseJobj.Contains("error"))
+            if (!getResponseJobj.StartsWith("["))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<List<FacilityEvent>>(getResponseJobj);
                 return data;
 
             }
@@ -36,13 +36,13 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityEvent/GetAllEventsOnChange/" + userId + "/" + facilityId + "/" + start + "/" + end + "/");
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<List<FacilityEvent>>(getResponseJobj);
-            if (getResponseJobj.Contains("error"))
+            if (!getResponseJobj.StartsWith("["))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<List<FacilityEvent>>(getResponseJobj);
                 return data;
 
             }
@@ -57,7 +57,7 @@ namespace JaldaRix.Core.Repository
                 var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityEvent/GetAllByFacilityId/" + page + "/" + pageSize + "/" + facilityId + "/" + isToday);
                 var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
                 var data = JsonConvert.DeserializeObject<List<FacilityEvent>>(getResponseJobj);
-                if (getResponseJobj.Contains("error"))
+                if (!getResponseJobj.StartsWith("["))
                 {
                     return null;
                 }

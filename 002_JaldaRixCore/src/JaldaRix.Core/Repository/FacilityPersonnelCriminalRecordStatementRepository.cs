@@ -18,13 +18,13 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelCriminalRecordStatement/GetAllByPersonnel/" + facilityPersonnelId);
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<List<FacilityPersonnelCriminalRecordStatement>>(getResponseJobj);
-            if (getResponseJobj.Contains("error"))
+            if (!getResponseJobj.StartsWith("["))
             {
                 return null;
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<List<FacilityPersonnelCriminalRecordStatement>>(getResponseJobj);
                 return data.OrderByDescending(i => i.UpdatedDate).ToList();
 
             }
@@ -35,13 +35,13 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelCriminalRecordStatement/GetById/" + facilityPersonnelCriminalRecordStatementId);
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<FacilityPersonnelCriminalRecordStatement>(getResponseJobj);
-            if (getResponseJobj.Contains("error"))
+            if (!getResponseString.IsSuccessStatusCode || !getResponseJobj.StartsWith("{") || getResponseJobj.Contains("\"error\":"))
             {
                 return new FacilityPersonnelCriminalRecordStatement() { FacilityPersonnelId = facilityPersonnelId };
             }
             else
             {
+                var data = JsonConvert.DeserializeObject<FacilityPersonnelCriminalRecordStatement>(getResponseJobj);
                 return data;
 
             }

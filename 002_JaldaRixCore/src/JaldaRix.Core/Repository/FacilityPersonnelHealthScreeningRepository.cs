@@ -19,7 +19,7 @@ namespace JaldaRix.Core.Repository
                 var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelHealthScreening/GetAllByPersonnelId/" + page + "/" + pageSize + "/" + personnelId);
                 var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
                 var data = JsonConvert.DeserializeObject<List<FacilityPersonnelHealthScreening>>(getResponseJobj);
-                if (getResponseJobj.Contains("error"))
+                if (!getResponseJobj.StartsWith("["))
                 {
                     return null;
                 }

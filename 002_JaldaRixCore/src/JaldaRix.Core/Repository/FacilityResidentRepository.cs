@@ -367,7 +367,7 @@ namespace JaldaRix.Core.Repository
                 var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllFacilityResidentByFacilityId/{facilityId}/{userId}");
                 var rs = await r.Content.ReadAsStringAsync();
                 List<FacilityResident> s = JsonConvert.DeserializeObject<List<FacilityResident>>(rs);
-                if (rs.Contains("error"))
+                if (!rs.StartsWith("["))
                 {
                     return null;
                 }
@@ -388,7 +388,7 @@ namespace JaldaRix.Core.Repository
                 var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllActiveResidentsByFacilityId/{facilityId}/{userId}");
                 var rs = await r.Content.ReadAsStringAsync();
                 List<FacilityResident> s = JsonConvert.DeserializeObject<List<FacilityResident>>(rs);
-                if (rs.Contains("error"))
+                if (!rs.StartsWith("["))
                 {
                     return null;
                 }
@@ -407,12 +407,12 @@ namespace JaldaRix.Core.Repository
 
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllFacilityResidentByFacilityId/{facilityId}");
             var rs = await r.Content.ReadAsStringAsync();
-            ObservableCollection<FacilityResident> s = JsonConvert.DeserializeObject<ObservableCollection<FacilityResident>>(rs);
 
-            if (rs.Contains("error"))
+            if (!rs.StartsWith("["))
             {
                 return null;
             }
+            ObservableCollection<FacilityResident> s = JsonConvert.DeserializeObject<ObservableCollection<FacilityResident>>(rs);
 
             return s;
         }
@@ -423,12 +423,12 @@ namespace JaldaRix.Core.Repository
 
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllActiveResidentsByFacilityId/{facilityId}");
             var rs = await r.Content.ReadAsStringAsync();
-            ObservableCollection<FacilityResident> s = JsonConvert.DeserializeObject<ObservableCollection<FacilityResident>>(rs);
 
-            if (rs.Contains("error"))
+            if (!rs.StartsWith("["))
             {
                 return null;
             }
+            ObservableCollection<FacilityResident> s = JsonConvert.DeserializeObject<ObservableCollection<FacilityResident>>(rs);
 
             return s;
         }
@@ -439,11 +439,11 @@ namespace JaldaRix.Core.Repository
 
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetResidentByResidentId/{residentId}");
             var rs = await r.Content.ReadAsStringAsync();
-            FacilityResident s = JsonConvert.DeserializeObject<FacilityResident>(rs);
-            if (rs.Contains("error"))
+            if (!r.IsSuccessStatusCode || !rs.StartsWith("{") || rs.Contains("\"error\":"))
             {
                 return null;
             }
+            FacilityResident s = JsonConvert.DeserializeObject<FacilityResident>(rs);
 
             return s;
         }
@@ -520,11 +520,11 @@ namespace JaldaRix.Core.Repository
             HttpResponseMessage httpResponse = new HttpResponseMessage();
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetDownloadFacesheet/{residentId}");
             var rs = await r.Content.ReadAsStringAsync();
-            string s = JsonConvert.DeserializeObject<string>(rs);
             if (rs.Contains("error"))
             {
                 return null;
             }
+            string s = JsonConvert.DeserializeObject<string>(rs);
 
             return s;
         }
@@ -534,11 +534,11 @@ namespace JaldaRix.Core.Repository
             HttpResponseMessage httpResponse = new HttpResponseMessage();
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetDownloadUploadedRequiredDoc/{facilityResidentDocumentId}");
             var rs = await r.Content.ReadAsStringAsync();
-            string s = JsonConvert.DeserializeObject<string>(rs);
             if (rs.Contains("error"))
             {
                 return null;
             }
+            string s = JsonConvert.DeserializeObject<string>(rs);
 
             return s;
         }
@@ -548,11 +548,11 @@ namespace JaldaRix.Core.Repository
             HttpResponseMessage httpResponse = new HttpResponseMessage();
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetRemoveUploadedFile/{facilityResidentDocumentId}/{userId}");
             var rs = await r.Content.ReadAsStringAsync();
-            string s = JsonConvert.DeserializeObject<string>(rs);
             if (rs.Contains("error"))
             {
                 return rs;
             }
+            string s = JsonConvert.DeserializeObject<string>(rs);
 
             return string.Empty;
         }
@@ -564,11 +564,11 @@ namespace JaldaRix.Core.Repository
 
             var rs = await httpResponse.Content.ReadAsStringAsync();
                 
-            string s = JsonConvert.DeserializeObject<string>(rs);
-            if (httpResponse.ReasonPhrase.ToLower().Contains("error"))
+            if (!httpResponse.IsSuccessStatusCode)
             {
                 return null;
             }
+            string s = JsonConvert.DeserializeObject<string>(rs);
 
             return s;
         }
@@ -578,17 +578,17 @@ namespace JaldaRix.Core.Repository
             HttpResponseMessage httpResponse = new HttpResponseMessage();
             httpResponse = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetSendDocuSign/{facilityResidentDocumentId}/{facilityResidentDocNameId}/{facilityResidentId}/{userId}");
 
-            if (httpResponse.ReasonPhrase.ToLower().Contains("error"))
+            if (!httpResponse.IsSuccessStatusCode)
             {
                 return await httpResponse.Content.ReadAsStringAsync();
             }
 
             string rs = await httpResponse.Content.ReadAsStringAsync();
-            string s = JsonConvert.DeserializeObject<string>(rs);
             if (rs.Contains("error"))
             {
                 return null;
             }
+            string s = JsonConvert.DeserializeObject<string>(rs);
 
             return s;
         }

@@ -21,12 +21,12 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/GenericPersonnel/GetAllCaregiverByFacility/{facilityId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<List<GenericPersonnel>>(jsonString);
 
             if (jsonString.Contains("error"))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<List<GenericPersonnel>>(jsonString);
             return result;
         }
 
@@ -37,12 +37,12 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/GenericPersonnel/GetAllSpecialistByFacility/{facilityId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<List<GenericPersonnel> >(jsonString);
 
             if (jsonString.Contains("error"))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<List<GenericPersonnel> >(jsonString);
             return result;
         }
 
@@ -55,12 +55,12 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/GenericPersonnel/GetCaregiverByUserId/{userId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<List<GenericPersonnel>>(jsonString);
 
             if (jsonString.Contains("error"))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<List<GenericPersonnel>>(jsonString);
             return result;
         }
 
@@ -71,12 +71,12 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/GenericPersonnel/GetPersonnelByUserId/{userId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<object>(jsonString);
 
             if (jsonString.Contains("error"))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<object>(jsonString);
             return result;
         }
 
@@ -87,12 +87,12 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/GenericPersonnel/GetPersonnelIdByUserId/{userId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<object>(jsonString);
 
             if (jsonString.Contains("error"))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<object>(jsonString);
             return result;
         }
 
@@ -106,12 +106,12 @@ namespace JaldaRix.Core.Repository
             var jsonString = await response.Content.ReadAsStringAsync();
 
 
-            var result = JsonConvert.DeserializeObject<GenericPersonnel>(jsonString);
 
-            if (jsonString.Contains("error"))
+            if (!response.IsSuccessStatusCode || !jsonString.StartsWith("{") || jsonString.Contains("\"error\":"))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<GenericPersonnel>(jsonString);
             return result;
         }
 
@@ -297,13 +297,13 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/FacilityPersonnel/GetDownloadUploadedRequiredDoc/{genericPersonnelDocumentId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<string>(jsonString);
 
 
             if (jsonString.Contains("error"))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<string>(jsonString);
             return result;
         }
 
@@ -324,13 +324,13 @@ namespace JaldaRix.Core.Repository
 
             string url = await response.Content.ReadAsStringAsync();
 
-            result = JsonConvert.DeserializeObject<string>(url);
 
 
-            if (response.ReasonPhrase.ToLower().Contains("error"))
+            if (!response.IsSuccessStatusCode)
             {
                 return null;
             }
+            result = JsonConvert.DeserializeObject<string>(url);
 
 
             return result;
@@ -346,13 +346,13 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/FacilityPersonnel/GetRemoveUploadedFile/{genericPersonnelDocumentId.ToString()}/{userId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<String>(jsonString);
 
 
             if (jsonString.Contains("error"))
             {
                 return jsonString;
             }
+            var result = JsonConvert.DeserializeObject<String>(jsonString);
             return "";
         }
 
@@ -363,19 +363,19 @@ namespace JaldaRix.Core.Repository
 
             response = await RestClient.GetClientInstance().GetAsync($"api/FacilityPersonnel/GetSendDocuSign/{genericPersonnelDocumentId.ToString()}/{genericPersonnelDocumentNameId.ToString()}/{genericPersonnelId.ToString()}/{userId.ToString()}");
 
-            if (response.ReasonPhrase.ToLower().Contains("error"))
+            if (!response.IsSuccessStatusCode)
             {
                 return await response.Content.ReadAsStringAsync();
             }
 
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<string>(jsonString);
 
             if (jsonString.Contains("error"))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<string>(jsonString);
             return result;
         }
 

@@ -22,7 +22,7 @@ namespace JaldaRix.Core.Repository
                 var jsonString = await response.Content.ReadAsStringAsync();
                 var result = JsonConvert.DeserializeObject<List<Holiday>>(jsonString);
 
-                if (jsonString.Contains("error"))
+                if (!jsonString.StartsWith("["))
                 {
                     return null;
                 }
@@ -40,15 +40,15 @@ namespace JaldaRix.Core.Repository
         {
             HttpResponseMessage response = new HttpResponseMessage();
 
-            response = await RestClient.GetClientInstance().GetAsync($"api/Holiday/GetAllHoliday/{holidayId.ToString()}");
+            response = await RestClient.GetClientInstance().GetAsync($"api/Holiday/GetById/{holidayId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<Holiday>(jsonString);
 
-            if (jsonString.Contains("error"))
+            if (!response.IsSuccessStatusCode || !jsonString.StartsWith("{") || jsonString.Contains("\"error\":"))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<Holiday>(jsonString);
             return result;
         }
 

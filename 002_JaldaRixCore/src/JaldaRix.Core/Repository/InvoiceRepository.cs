@@ -18,12 +18,12 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/Invoice/GetAllInvoiceByFacilityIdAndResidentId/{facilityId.ToString()}/{residentId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<List<Invoice>>(jsonString);
 
-            if (jsonString.Contains("error"))
+            if (!jsonString.StartsWith("["))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<List<Invoice>>(jsonString);
             return result;
         }
 
@@ -35,12 +35,12 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/Invoice/GetAllInvoiceDetails/{invoiceId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<List<InvoiceDetail>>(jsonString);
 
-            if (jsonString.Contains("error"))
+            if (!jsonString.StartsWith("["))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<List<InvoiceDetail>>(jsonString);
             return result;
         }
 
@@ -53,12 +53,12 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/Invoice/GetAddEditByFacilityIdAndResidentId/{invoiceId.ToString()}/{facilityId.ToString()}/{residentId.ToString()}/{userId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<Invoice>(jsonString);
 
-            if (jsonString.Contains("error"))
+            if (!response.IsSuccessStatusCode || !jsonString.StartsWith("{") || jsonString.Contains("\"error\":"))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<Invoice>(jsonString);
             return result;
         }
 
@@ -71,12 +71,12 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/Invoice/GetInvoiceDetailById/{invoiceDetailId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<InvoiceDetail>(jsonString);
 
-            if (jsonString.Contains("error"))
+            if (!response.IsSuccessStatusCode || !jsonString.StartsWith("{") || jsonString.Contains("\"error\":"))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<InvoiceDetail>(jsonString);
             return result;
         }
 
@@ -87,12 +87,12 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/Invoice/GetAllInvoiceLevel/");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<List<InvoiceLevel>>(jsonString);
 
             if (jsonString.Contains("error"))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<List<InvoiceLevel>>(jsonString);
             return result;
         }
 
@@ -179,12 +179,12 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/Invoice/GetDeleteInvoice/{invoiceId.ToString()}/{userId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<object>(jsonString);
 
             if (jsonString.Contains("error"))
             {
                 return "error";
             }
+            var result = JsonConvert.DeserializeObject<object>(jsonString);
             return "";
         }
 
@@ -196,12 +196,12 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/Invoice/GetDeleteInvoiceDetail/{invoiceDetailId.ToString()}/{userId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<object>(jsonString);
 
             if (jsonString.Contains("error"))
             {
                 return "error";
             }
+            var result = JsonConvert.DeserializeObject<object>(jsonString);
             return "";
         }
     }

@@ -20,13 +20,13 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/ProgressNote/GetAllProgressNoteByResidentId/{residentId.ToString()}");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
 
             if (jsonString.Length < 200)
                 if (jsonString.Contains("error"))
                 {
                     return null;
                 }
+            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
             return result;
 
         }
@@ -41,12 +41,12 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/ProgressNote/GetAllProgressNoteByDate/{residentId.ToString()}/{categoryId.ToString()}/{personnelId.ToString()}/{dateFrom}/{dateTo}/");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
 
-            if (jsonString.Contains("error"))
+            if (!jsonString.StartsWith("["))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
             return result;
 
         }
@@ -58,15 +58,15 @@ namespace JaldaRix.Core.Repository
 
             HttpResponseMessage response = new HttpResponseMessage();
 
-            response = await RestClient.GetClientInstance().GetAsync($"api/ProgressNote/GetAddProgressNoteByResidentId/{userId.ToString()}/{residentId.ToString()}/{date}/{categoryId.ToString()}/{enteredById.ToString()}/{note}/");
+            response = await RestClient.GetClientInstance().GetAsync($"api/ProgressNote/GetAddProgressNoteByResidentId/{userId.ToString()}/{residentId.ToString()}/{date}/{categoryId.ToString()}/{enteredById.ToString()}/{Uri.EscapeDataString(note)}/");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
 
-            if (jsonString.Contains("error"))
+            if (!jsonString.StartsWith("["))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
             return result;
 
         }
@@ -79,12 +79,12 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/ProgressNote/GetAllProgressNotePreText/");
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
 
-            if (jsonString.Contains("error"))
+            if (!jsonString.StartsWith("["))
             {
                 return null;
             }
+            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
             return result;
 
         }
