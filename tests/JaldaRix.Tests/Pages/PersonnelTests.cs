@@ -196,8 +196,14 @@ namespace JaldaRix.Tests.Pages
             await Phone.Until(() => Launcher.OpenedUris.Count == 1, "the download");
             Assert.Equal(bytes, await Fetch(Launcher.OpenedUris[0]));
 
+            api.Store.Fault = true;
             view.Named<RadButton>("BtnRemove").SendClicked();
-            Assert.Equal("Do you want to remove uploaded file?", (await Phone.AlertAfter(1)).Message);
+            Assert.Contains("error", (await Phone.AlertAfter(2)).Message);
+            Assert.Same(view, Phone.Shown);
+            api.Store.Fault = false;
+
+            view.Named<RadButton>("BtnRemove").SendClicked();
+            Assert.Equal("Do you want to remove uploaded file?", (await Phone.AlertAfter(3)).Message);
             await Phone.Until(() => Phone.Shown == list && !list.Texts().Contains("File Uploaded"), "the document without its file");
             Assert.Null(api.Store.Docs.Single(d => d.ForPersonnel && d.OwnerId == 104 && d.DocNameId == 14).FileId);
         }
@@ -304,6 +310,22 @@ namespace JaldaRix.Tests.Pages
             Assert.Equal(message, (await Phone.AlertAfter(0)).Message);
             Assert.Same(page, Phone.Shown);
             Assert.DoesNotContain(page.Descendants().OfType<RadBusyIndicator>(), b => b.IsBusy);
+        }
+
+        [Theory]
+        [InlineData("Required Documents")]
+        [InlineData("General Info")]
+        [InlineData("Other Info")]
+        public async Task APageWhoseServerFailsGoesBackToLogin(string tile)
+        {
+            await using var api = await TestApi.StartAsync();
+            var hub = await OpenHub("Carla Reyes");
+
+            api.Store.Fault = true;
+            hub.Descendants().OfType<Frame>().Single(f => f.Texts().Contains(tile)).Tap();
+
+            await Phone.Until(() => Application.Current.MainPage is Login, "the Login page");
+            Assert.Empty(Phone.Crashes);
         }
 
         [Fact]

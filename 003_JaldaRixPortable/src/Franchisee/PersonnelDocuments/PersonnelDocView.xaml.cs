@@ -44,6 +44,11 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
         {
             BusyIndicator.IsBusy = true;
             GenericPersonnel genericPersonnel = await Task.Run(()=> _dataService.GetGenericPersonnelByFacilityPersonnelId(_facilityPersonnelId));
+            if (genericPersonnel == null)
+            {
+                Application.Current.MainPage = new Login();
+                return;
+            }
             _genericPersonnelId = genericPersonnel.GenericPersonnelId;
             lblBirthDate.Text = genericPersonnel.StrBirthDate;
             lblAge.Text = genericPersonnel.Age;
@@ -102,6 +107,9 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
             catch (Exception exception)
             {
                 BusyIndicator.IsBusy = false;
+                await DisplayAlert("",
+                    "Error uploading file, please try again later."
+                    , "OK");
             }
          }
 
@@ -169,7 +177,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
                     var url = await Task.Run(() => _dataGenericPersonnelService.PostRemoveUploadedFile(_perDoc.GenericPersonnelDocumentId.Value,
                         Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["UserId"])));
 
-                    if (url == null)
+                    if (!String.IsNullOrEmpty(url))
                     {
                         await DisplayAlert("",
                             url        , "OK");

@@ -29,7 +29,7 @@ namespace JaldaRix.Portable.Franchisee
         protected override async void OnAppearing()
         {
             base.OnAppearing();
-            LoadData();
+            await LoadData();
         }
 
         protected override async void OnDisappearing()
@@ -37,7 +37,7 @@ namespace JaldaRix.Portable.Franchisee
         }
 
 
-        async void LoadData()
+        async Task LoadData()
         {
             BusyIndicator.IsBusy = true;
             var list = await Task.Run(() => _service.GetAllFacilityPersonnelByFacilityId(_facilityId));
@@ -59,7 +59,7 @@ namespace JaldaRix.Portable.Franchisee
 
         private async void RefreshRequested(object sender, PullToRefreshRequestedEventArgs e)
         {
-            LoadData();
+            await LoadData();
             listView.EndRefresh(false);
         }
 
@@ -91,6 +91,11 @@ namespace JaldaRix.Portable.Franchisee
                 var selectedItem = (FacilityPersonnel)border.BindingContext;
                 var personnel = await Task.Run(() =>
                     _dataService.GetGenericPersonnelByFacilityPersonnelId(selectedItem.FacilityPersonnelId));
+                if (personnel == null)
+                {
+                    Application.Current.MainPage = new Login();
+                    return;
+                }
                 await Launcher.OpenAsync(new Uri($"tel:{personnel.CellPhone}"));
             }
             else
@@ -98,6 +103,11 @@ namespace JaldaRix.Portable.Franchisee
                 var selectedItem = (FacilityPersonnel)label.BindingContext;
                 var personnel = await Task.Run(() =>
                     _dataService.GetGenericPersonnelByFacilityPersonnelId(selectedItem.FacilityPersonnelId));
+                if (personnel == null)
+                {
+                    Application.Current.MainPage = new Login();
+                    return;
+                }
                 await Launcher.OpenAsync(new Uri($"tel:{personnel.CellPhone}"));
             }
                 

@@ -42,6 +42,12 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
                 return _dataService.GetGenericPersonnelByFacilityPersonnelId(_facilityPersonnelId);
             });
 
+            if (genericPersonnel == null)
+            {
+                Application.Current.MainPage = new Login();
+                return;
+            }
+
             _genericPersonnelId = genericPersonnel.GenericPersonnelId;
             lblBirthDate.Text = genericPersonnel.StrBirthDate;
             lblAge.Text = genericPersonnel.Age;
@@ -51,6 +57,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
             TxtEmployed.Text = genericPersonnel.EmployedUnderDifferentNames;
             TxtLicense.Text = genericPersonnel.CDLNo;
             TxtSuspended.Text = genericPersonnel.DriverLicenseRevokedReason;
+            _firstLoad = false;
 
             IsLoading(false);
         }

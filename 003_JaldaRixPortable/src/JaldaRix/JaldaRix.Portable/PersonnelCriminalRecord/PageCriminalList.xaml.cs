@@ -54,6 +54,12 @@ namespace JaldaRix.Portable.PersonnelCriminalRecord
                 return _dataService.GetGenericPersonnelByFacilityPersonnelId(_facilityPersonnelId);
             });
 
+            if (genericPersonnel == null)
+            {
+                Application.Current.MainPage = new Login();
+                return;
+            }
+
             _genericPersonnelId = genericPersonnel.GenericPersonnelId;
 
             lblBirthDate.Text = genericPersonnel.StrBirthDate;
@@ -152,6 +158,7 @@ namespace JaldaRix.Portable.PersonnelCriminalRecord
             }
             catch (Exception exception)
             {
+                await DisplayAlert("", "error downloading file", "OK");
             }
 
             BusyIndicator.IsBusy = false;

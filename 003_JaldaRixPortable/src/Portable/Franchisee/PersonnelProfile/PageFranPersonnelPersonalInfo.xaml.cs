@@ -40,6 +40,11 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
             IsLoading(true);
 
             var personnel = await Task.Run(() => _dataService.GetGenericPersonnelByFacilityPersonnelId(_facilityPersonnelId));
+            if (personnel == null)
+            {
+                Application.Current.MainPage = new Login();
+                return;
+            }
             if (!string.IsNullOrEmpty(personnel.PublicImagePath))
             {
                 ImgAttached.Source = ImageSource.FromUri(new Uri(personnel.PublicImagePath));
@@ -79,6 +84,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
             var states = await Task.Run(() => _facilityDataService.GetAllStates());
             DdlState.ItemsSource = states;
             DdlState.SelectedItem = states.SingleOrDefault(i => i.LongName == personnel.State);
+            _firstLoad = false;
 
             IsLoading(false);
         }
@@ -124,11 +130,17 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
             var cameraStatus = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Camera);
             var storageStatus = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Storage);
 
-            if (cameraStatus != PermissionStatus.Restricted || storageStatus != PermissionStatus.Granted)
+            if (cameraStatus != PermissionStatus.Granted || storageStatus != PermissionStatus.Granted)
             {
                 var results = await CrossPermissions.Current.RequestPermissionsAsync(new[] { Permission.Camera, Permission.Storage });
                 cameraStatus = results[Permission.Camera];
                 storageStatus = results[Permission.Storage];  
+            }
+
+            if (cameraStatus != PermissionStatus.Granted || storageStatus != PermissionStatus.Granted)
+            {
+                await DisplayAlert("Error", "Camera and storage access is needed to get the image.", "Ok");
+                return;
             }
 
             var pickMediaOption = new PickMediaOptions

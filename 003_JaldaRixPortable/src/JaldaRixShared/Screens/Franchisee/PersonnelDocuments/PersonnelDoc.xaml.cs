@@ -35,10 +35,10 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
         {
             base.OnAppearing();
 
-            LoadData();
+            await LoadData();
         }
 
-        async void LoadData()
+        async Task LoadData()
         {
             BusyIndicator.IsBusy = true;
 
@@ -46,6 +46,12 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
             {
                 return _dataService.GetGenericPersonnelByFacilityPersonnelId(_facilityPersonnelId); ;
             });
+
+            if (result == null)
+            {
+                Application.Current.MainPage = new Portable.Login();
+                return;
+            }
 
             _genericPersonnelId = result.GenericPersonnelId;
             lblBirthDate.Text = result.StrBirthDate;
@@ -67,6 +73,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
 
             listView.ItemsSource = listResult;
 
+            lblNoData.IsVisible = false;
             if(listResult != null)
             {
                 if (listResult.Count == 0)
@@ -84,7 +91,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
 
         async void RefreshRequested(object sender, Telerik.XamarinForms.DataControls.ListView.PullToRefreshRequestedEventArgs e)
         {
-            LoadData();
+            await LoadData();
 
             listView.EndRefresh(false);
 
