@@ -21,13 +21,20 @@ namespace JaldaRix.Portable.Views
         private async void LoadData()
         {
             BusyIndicator.IsBusy = true;
-            var items = await Task.Run(() => _service.GetAllByUser(Convert.ToInt32(Application.Current.Properties["UserId"])));
-            if (items == null)
+            try
             {
-                Application.Current.MainPage = new Login();
-            }
+                var items = await Task.Run(() => _service.GetAllByUser(Convert.ToInt32(Application.Current.Properties["UserId"])));
+                if (items == null)
+                {
+                    Application.Current.MainPage = new Login();
+                }
 
-            listView.ItemsSource = items;
+                listView.ItemsSource = items;
+            }
+            catch
+            {
+                await DisplayAlert("Error", "please check your internet connection and try again", "Ok");
+            }
             BusyIndicator.IsBusy = false;
         }
 
@@ -41,11 +48,18 @@ namespace JaldaRix.Portable.Views
         {
             BusyIndicator.IsBusy = true;
             lblLoading.Text = "Applying Changes....";
-            var item = e.Item as Facility;
-            Application.Current.Properties["FacilityName"] = item.FacilityName;
-            Application.Current.Properties["FacilityId"] = item.FacilityId;
-            await Task.Run(() => _service.SetDefaultFacility(item.FacilityId, Convert.ToInt32(Application.Current.Properties["UserId"])));
-            Application.Current.MainPage = new NavigationPage(new FrmHome());
+            try
+            {
+                var item = e.Item as Facility;
+                Application.Current.Properties["FacilityName"] = item.FacilityName;
+                Application.Current.Properties["FacilityId"] = item.FacilityId;
+                await Task.Run(() => _service.SetDefaultFacility(item.FacilityId, Convert.ToInt32(Application.Current.Properties["UserId"])));
+                Application.Current.MainPage = new NavigationPage(new FrmHome());
+            }
+            catch
+            {
+                await DisplayAlert("Error", "please check your internet connection and try again", "Ok");
+            }
             BusyIndicator.IsBusy = false;
 
         }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using JaldaRix.Api.Data;
+using JaldaRix.Core.Helpers;
 using JaldaRix.Core.Model;
 using JaldaRix.Portable;
 using JaldaRix.Portable.Franchisee;
@@ -261,6 +262,28 @@ namespace JaldaRix.Tests.Pages
             var expected = weekend ? new[] { "Breakfast", "Lunch", "Bingo", "Dinner" } : new[] { "Breakfast", "Morning exercise", "Lunch", "Dinner" };
             Assert.Equal(expected, Items<FacilityDailyActivity>(page, "listDone").Select(a => a.Description));
             Assert.Equal("Sunrise Care Home", page.Named<Label>("lblFacilityName").Text);
+        }
+
+        [Fact]
+        public async Task TheFacilityListAlertsWhenTheConnectionIsLost()
+        {
+            await using var api = await TestApi.StartAsync();
+            var residents = (Residents)await Phone.SignIn("caregiver", "caregiver123");
+            var facility = (View)residents.Named<Label>("lblFacility").Parent.Parent;
+            facility.Tap();
+            var facilities = await Phone.ShownAs<PageFacilities>();
+            await Phone.Until(() => Items(facilities, "listView") != null, "the facilities");
+
+            RestClient._apiUrl = "http://127.0.0.1:1/";
+            facilities.Named<RadListView>("listView").SendItemTapped(Items<Facility>(facilities, "listView").Single());
+            Assert.Equal("please check your internet connection and try again", (await Phone.AlertAfter(0)).Message);
+            Assert.Same(facilities, await Phone.Settled());
+
+            await facilities.Navigation.PopAsync();
+            facility.Tap();
+            Assert.Equal("please check your internet connection and try again", (await Phone.AlertAfter(1)).Message);
+            await Phone.ShownAs<PageFacilities>();
+            Assert.Empty(Phone.Crashes);
         }
 
         [Fact]

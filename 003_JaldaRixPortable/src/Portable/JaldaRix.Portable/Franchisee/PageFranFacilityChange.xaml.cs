@@ -21,22 +21,29 @@ namespace JaldaRix.Portable.Franchisee
 
         }
 
-        private async void LoadData()
+        private async Task LoadData()
         {
             BusyIndicator.IsBusy = true;
 
-            var data = await Task.Run(() => _service.GetAllByUser(Convert.ToInt32(Application.Current.Properties["UserId"])));
-            if (data == null)
+            try
             {
-                Application.Current.MainPage = new Login();
+                var data = await Task.Run(() => _service.GetAllByUser(Convert.ToInt32(Application.Current.Properties["UserId"])));
+                if (data == null)
+                {
+                    Application.Current.MainPage = new Login();
+                }
+                listView.ItemsSource = data;
             }
-            listView.ItemsSource = data;
+            catch
+            {
+                await DisplayAlert("Error", "please check your internet connection and try again", "Ok");
+            }
             BusyIndicator.IsBusy = false;
         }
 
         private async void RefreshRequested(object sender, PullToRefreshRequestedEventArgs e)
         {
-            LoadData();
+            await LoadData();
             listView.EndRefresh(false);
         }
 
@@ -45,14 +52,21 @@ namespace JaldaRix.Portable.Franchisee
             BusyIndicator.IsBusy = true;
             lblLoading.Text = "Applying Changes....";
 
-            Facility franchisee = e.Item as Facility;
-            Application.Current.Properties["FacilityName"] = franchisee.FacilityName;
-            Application.Current.Properties["FacilityId"] = franchisee.FacilityId;
+            try
+            {
+                Facility franchisee = e.Item as Facility;
+                Application.Current.Properties["FacilityName"] = franchisee.FacilityName;
+                Application.Current.Properties["FacilityId"] = franchisee.FacilityId;
 			
 				
-			await Task.Run(() => _service.SetDefaultFacility(franchisee.FacilityId, Convert.ToInt32(Application.Current.Properties["UserId"])));
+                await Task.Run(() => _service.SetDefaultFacility(franchisee.FacilityId, Convert.ToInt32(Application.Current.Properties["UserId"])));
 
-            Application.Current.MainPage = new MstrPageFranchisee();
+                Application.Current.MainPage = new MstrPageFranchisee();
+            }
+            catch
+            {
+                await DisplayAlert("Error", "please check your internet connection and try again", "Ok");
+            }
             BusyIndicator.IsBusy = false;
 
         }
