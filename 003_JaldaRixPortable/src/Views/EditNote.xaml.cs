@@ -38,7 +38,7 @@ namespace JaldaRix.Portable.Views
             }
         }
 
-        public async void LoadPreText()
+        public async Task LoadPreText()
         {
             BusyIndicator.IsBusy = true;
             BusyIndicator.IsVisible = true;
@@ -48,7 +48,7 @@ namespace JaldaRix.Portable.Views
                 List<ProgressNote> preTextList = await Task.Run(() => { return _progressNoteDataService.GetAllProgressNotePreText(); });
 
                 if (preTextList == null)
-                { Application.Current.MainPage = new Login(); }
+                { Application.Current.MainPage = new Login(); return; }
 
 
                 lblNoDataTodo.IsVisible = preTextList.Count == 0;
@@ -65,6 +65,12 @@ namespace JaldaRix.Portable.Views
         public event EventHandler<EventArgs> OperationCompleted;
         private async void OnBtnActionClicked(object sender, EventArgs e)
         {
+            if (String.IsNullOrWhiteSpace(txtFreeText.Text))
+            {
+                await DisplayAlert("Error", "Please add a note", "Ok");
+                return;
+            }
+
             BusyIndicator.IsBusy = true;
 
             try
@@ -85,9 +91,10 @@ namespace JaldaRix.Portable.Views
             BusyIndicator.IsBusy = false;
         }
 
-        private void ListPreText_Refresh(object sender, Telerik.XamarinForms.DataControls.ListView.PullToRefreshRequestedEventArgs e)
+        private async void ListPreText_Refresh(object sender, Telerik.XamarinForms.DataControls.ListView.PullToRefreshRequestedEventArgs e)
         {
-            LoadPreText();
+            await LoadPreText();
+            listPreText.EndRefresh(false);
         }
 
         private async void ListPreText_ItemTapped(object sender, Telerik.XamarinForms.DataControls.ListView.ItemTapEventArgs e)

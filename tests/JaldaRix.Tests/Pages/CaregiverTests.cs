@@ -75,13 +75,24 @@ namespace JaldaRix.Tests.Pages
             await Pull(profile, "listDone", () => Items(profile, "listDone").Cast<object>().Count() == 2);
             await ChooseTab(profile, "Progress Notes");
             await Pull(profile, "listProgressNote", () => Notes(profile).Contains("Slept late."));
+
+            Report(profile, "VIEW DONE ADL");
+            var done = await Phone.ShownAs<DoneADL>();
+            api.Store.AdlDone.Add(new AdlDone { ActivityLogListId = 2, ActivityLogId = 602, Date = DateTime.Today, TimeDone = DateTime.Now, Comments = "Yes" });
+            await Pull(done, "listDone", () => Items(done, "listDone").Cast<object>().Count() == 3);
+            await done.Navigation.PopAsync();
+
+            TapNote(profile, "Resident ate well today.");
+            var edit = await Phone.ShownAs<EditNote>();
+            api.Store.PreTexts.Add(new ProgressNote { FacilityResidentProgressNotePretextId = 5, PreText = "Resident had visitors.", Description = "Resident had visitors." });
+            await Pull(edit, "listPreText", () => Items(edit, "listPreText").Cast<object>().Count() == 5);
         }
 
-        private static async Task Pull(ResidentProfile profile, string list, Func<bool> reloaded)
+        private static async Task Pull(Page page, string list, Func<bool> reloaded)
         {
-            profile.Named<RadListView>(list).SendRefreshRequested();
+            page.Named<RadListView>(list).SendRefreshRequested();
             await Phone.Until(reloaded, list + " reloaded");
-            Assert.False(profile.Named<RadListView>(list).IsRefreshing);
+            Assert.False(page.Named<RadListView>(list).IsRefreshing);
         }
 
         [Fact]

@@ -28,7 +28,7 @@ namespace JaldaRix.Portable.Views
             LoadDoneData();
         }
 
-        private async void LoadDoneData()
+        private async Task LoadDoneData()
         {
             BusyIndicator.IsBusy = true;
             var dataDone = await Task.Run(() => _service.GetAllActivityForToday(_residentId, "done"));
@@ -41,7 +41,11 @@ namespace JaldaRix.Portable.Views
             lblNoDataDone.IsVisible = (dataDone.Count == 0) ? true : false;
             BusyIndicator.IsBusy = false;
         }
-        private void RefreshDone(object sender, PullToRefreshRequestedEventArgs e) => LoadDoneData();
+        private async void RefreshDone(object sender, PullToRefreshRequestedEventArgs e)
+        {
+            await LoadDoneData();
+            listDone.EndRefresh(false);
+        }
 
         private async void ListDone_ItemTapped(object sender, ItemTapEventArgs e)
         {

@@ -25,7 +25,7 @@ namespace JaldaRix.Portable.Views
             LoadPreText();
         }
 
-        public async void LoadPreText()
+        public async Task LoadPreText()
         {
             BusyIndicator.IsBusy = true;
             try
@@ -54,6 +54,12 @@ namespace JaldaRix.Portable.Views
         public event EventHandler<EventArgs> OperationCompleted;
         private async void OnBtnActionClicked(object sender, EventArgs e)
         {
+            if (string.IsNullOrWhiteSpace(txtFreeText.Text))
+            {
+                await DisplayAlert("Error", "Please add a note", "Ok");
+                return;
+            }
+
             BusyIndicator.IsBusy = true;
             BusyIndicator.IsVisible = true;
             try
@@ -86,9 +92,10 @@ namespace JaldaRix.Portable.Views
             BusyIndicator.IsVisible = false;
         }
 
-        private void ListPreText_Refresh(object sender, PullToRefreshRequestedEventArgs e)
+        private async void ListPreText_Refresh(object sender, PullToRefreshRequestedEventArgs e)
         {
-            LoadPreText();
+            await LoadPreText();
+            listPreText.EndRefresh(false);
         }
 
         private async void ListPreText_ItemTapped(object sender, ItemTapEventArgs e)
