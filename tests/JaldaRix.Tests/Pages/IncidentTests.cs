@@ -131,7 +131,7 @@ namespace JaldaRix.Tests.Pages
         }
 
         [Fact]
-        public async Task TheWizardDeletesAnExistingIncidentAfterTheConfirmation()
+        public async Task TheWizardDeletesAnExistingIncidentAfterTheConfirmationAndKeepsOneTheServerRefuses()
         {
             await using var api = await TestApi.StartAsync();
             var list = await OpenList();
@@ -141,6 +141,12 @@ namespace JaldaRix.Tests.Pages
             Click(step4, "BtnDelete");
             Assert.Equal("Do you want to delete this incident?", await Alert(0));
             Assert.Same(step4, Phone.Shown);
+
+            api.Store.Fault = true;
+            Click(step4, "BtnDelete");
+            Assert.Equal("error", await Alert(2));
+            Assert.Same(step4, Phone.Shown);
+            api.Store.Fault = false;
 
             Click(step4, "BtnDelete");
             Assert.Same(list, await Phone.ShownAs<IncidentList>());

@@ -70,6 +70,11 @@ namespace JaldaRix.Portable.Incident
 			    var iRetVal =
 				    await Task.Run(() => _service.Delete(_incident.FacilityResidentIncidentId, userId));
 				BusyIndicator.IsBusy = false;
+			    if (iRetVal.Any())
+			    {
+				    await DisplayAlert("Error!", iRetVal, "Ok");
+				    return;
+			    }
 			    for (int i = 1; i < 4; i++)
 			    {
 				    Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count - 2]);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using JaldaRix.Core.Model;
 using JaldaRix.Core.Service;
@@ -212,7 +213,8 @@ namespace JaldaRix.Portable.Incident
             }
             catch (Exception exception)
             {
-              
+                BusyIndicator.IsBusy = false;
+                await DisplayAlert("", "error downloading file", "OK");
             }
         }
 
@@ -224,6 +226,7 @@ namespace JaldaRix.Portable.Incident
                 BusyIndicator.IsBusy = true;
 
                 var userId = Convert.ToInt32(Application.Current.Properties["UserId"]);
+                string message;
 
                 if (sender is Label)
                 {
@@ -231,7 +234,7 @@ namespace JaldaRix.Portable.Incident
 
                     var selectedCategory = (int) v.BindingContext;
 
-                    await Task.Run(() =>
+                    message = await Task.Run(() =>
                     {
                         return _service.Delete(selectedCategory, userId);
                     });
@@ -242,7 +245,7 @@ namespace JaldaRix.Portable.Incident
 
                     var selectedCategory = (int)v.BindingContext;
 
-                    await Task.Run(() =>
+                    message = await Task.Run(() =>
                     {
                         return _service.Delete(selectedCategory, userId);
                     });
@@ -250,6 +253,8 @@ namespace JaldaRix.Portable.Incident
                   
 
                 }
+                if (message.Any())
+                    await DisplayAlert("Error!", message, "Ok");
                 LoadData();
                 BusyIndicator.IsBusy = false;
             }
