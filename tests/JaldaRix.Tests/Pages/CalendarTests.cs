@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using JaldaRix.Core.Helpers;
 using JaldaRix.Core.Model;
 using JaldaRix.Portable;
 using JaldaRix.Portable.AppointmentPages;
@@ -180,6 +181,24 @@ namespace JaldaRix.Tests.Pages
             await list.Navigation.PopAsync();
             var entry = await Entry(calendar.Named<RadCalendar>("calendar"), "Staff Day");
             Assert.Equal(("Holiday", Today, true), (entry.Title, entry.StartDate, entry.IsAllDay));
+        }
+
+        [Fact]
+        public async Task ACalendarThatCannotLoadAlertsOrGoesBackToLogin()
+        {
+            await using var api = await TestApi.StartAsync();
+            var home = await Phone.SignIn("admin", "admin123");
+
+            RestClient._apiUrl = "http://127.0.0.1:1/";
+            home.Named<Image>("imgCalendar").Tap();
+            Assert.Equal("please check your internet connection and try again", await Alert(0));
+            await (await Phone.ShownAs<CalendarMain>()).Navigation.PopAsync();
+
+            RestClient._apiUrl = api.Url;
+            api.Store.Fault = true;
+            home.Named<Image>("imgCalendar").Tap();
+            await Phone.Until(() => Application.Current.MainPage is Login, "the Login page");
+            Assert.Empty(Phone.Crashes);
         }
 
         private static async Task<Page> OpenCalendar(string user, string password)

@@ -43,6 +43,8 @@ namespace JaldaRix.Portable.ViewModel
                        }
                        catch
                        {
+                           Device.BeginInvokeOnMainThread(async () =>
+                               await Application.Current.MainPage.DisplayAlert("Error", "please check your internet connection and try again", "Ok"));
                            return null;
                        }
 

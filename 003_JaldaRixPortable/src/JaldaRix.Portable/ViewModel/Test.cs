@@ -42,7 +42,7 @@ namespace JaldaRix.Portable.ViewModel
 
         public void FilterAppointments(DateTime filterDateTime)
         {
-            var today = DateTime.Now.AddMonths(1);
+            var today = filterDateTime.Date;
 
             // These appointments will be displayed for the selected date
             var filteredAppointments = new ObservableCollection<Appointment>();

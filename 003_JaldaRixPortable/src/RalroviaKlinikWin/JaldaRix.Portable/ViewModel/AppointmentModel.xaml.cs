@@ -1,6 +1,7 @@
 using JaldaRix.Core.Model;
 using JaldaRix.Core.Service;
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Threading.Tasks;
@@ -23,8 +24,23 @@ namespace JaldaRix.Portable.ViewModel
         {
             AppointmentData.Clear();
 
-            // call the service in a background task
-            var result = await Task.Run(() => _facilityEventDataService.GetAllEventsOnChange(userId, facilityId, start, end));
+            List<FacilityEvent> result;
+            try
+            {
+                // call the service in a background task
+                result = await Task.Run(() => _facilityEventDataService.GetAllEventsOnChange(userId, facilityId, start, end));
+            }
+            catch
+            {
+                await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Error", "please check your internet connection and try again", "Ok");
+                return;
+            }
+
+            if (result == null)
+            {
+                Xamarin.Forms.Application.Current.MainPage = new Login();
+                return;
+            }
 
             var today = DateTime.Today;
             foreach (var item in result)
