@@ -75,6 +75,7 @@ namespace JaldaRix.Portable.Franchisee
                 this.Title = "Add Activity";
                 BtnDelete.IsVisible = false;
                 DdlCategory.SelectedIndex = 0;
+                _firstLoad = false;
                 return;
             }
             else
@@ -86,7 +87,7 @@ namespace JaldaRix.Portable.Franchisee
                     _firstLoad = false;
                 }
 
-                DdlCategory.SelectedItem = categories.SingleOrDefault(i => i.Value == _ActivityLog.ActivityLogCategoryId.Value.ToString()).Text;
+                DdlCategory.SelectedItem = categories.SingleOrDefault(i => i.Value == _ActivityLog.ActivityLogCategoryId.ToString())?.Text;
 
                 var date = DateTime.Now;
                 lblActualTime.Date = new DateTime(date.Year, date.Month, date.Day, _ActivityLog.Time.Hours, _ActivityLog.Time.Minutes, _ActivityLog.Time.Seconds);

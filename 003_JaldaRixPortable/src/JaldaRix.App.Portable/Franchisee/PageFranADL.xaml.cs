@@ -50,7 +50,10 @@ namespace JaldaRix.Portable.Franchisee
         #region Event handler
         private void AddEditActivity_OperationCompleted(object sender, EventArgs e)
         {
-            (sender as PageADLEdit).OperationCompleted -= AddEditActivity_OperationCompleted;
+            if (sender is PageADLEdit addEditActivity)
+                addEditActivity.OperationCompleted -= AddEditActivity_OperationCompleted;
+            else
+                (sender as PageADLDownload).OperationCompleted -= AddEditActivity_OperationCompleted;
             LoadData();
         }
 
