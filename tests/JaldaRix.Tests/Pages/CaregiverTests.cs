@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using JaldaRix.Api.Data;
+using JaldaRix.Core.Helpers;
 using JaldaRix.Core.Model;
 using JaldaRix.Portable;
 using JaldaRix.Portable.Franchisee;
@@ -74,13 +75,24 @@ namespace JaldaRix.Tests.Pages
             await Pull(profile, "listDone", () => Items(profile, "listDone").Cast<object>().Count() == 2);
             await ChooseTab(profile, "Progress Notes");
             await Pull(profile, "listProgressNote", () => Notes(profile).Contains("Slept late."));
+
+            Report(profile, "VIEW DONE ADL");
+            var done = await Phone.ShownAs<DoneADL>();
+            api.Store.AdlDone.Add(new AdlDone { ActivityLogListId = 2, ActivityLogId = 602, Date = DateTime.Today, TimeDone = DateTime.Now, Comments = "Yes" });
+            await Pull(done, "listDone", () => Items(done, "listDone").Cast<object>().Count() == 3);
+            await done.Navigation.PopAsync();
+
+            TapNote(profile, "Resident ate well today.");
+            var edit = await Phone.ShownAs<EditNote>();
+            api.Store.PreTexts.Add(new ProgressNote { FacilityResidentProgressNotePretextId = 5, PreText = "Resident had visitors.", Description = "Resident had visitors." });
+            await Pull(edit, "listPreText", () => Items(edit, "listPreText").Cast<object>().Count() == 5);
         }
 
-        private static async Task Pull(ResidentProfile profile, string list, Func<bool> reloaded)
+        private static async Task Pull(Page page, string list, Func<bool> reloaded)
         {
-            profile.Named<RadListView>(list).SendRefreshRequested();
+            page.Named<RadListView>(list).SendRefreshRequested();
             await Phone.Until(reloaded, list + " reloaded");
-            Assert.False(profile.Named<RadListView>(list).IsRefreshing);
+            Assert.False(page.Named<RadListView>(list).IsRefreshing);
         }
 
         [Fact]
@@ -261,6 +273,28 @@ namespace JaldaRix.Tests.Pages
             var expected = weekend ? new[] { "Breakfast", "Lunch", "Bingo", "Dinner" } : new[] { "Breakfast", "Morning exercise", "Lunch", "Dinner" };
             Assert.Equal(expected, Items<FacilityDailyActivity>(page, "listDone").Select(a => a.Description));
             Assert.Equal("Sunrise Care Home", page.Named<Label>("lblFacilityName").Text);
+        }
+
+        [Fact]
+        public async Task TheFacilityListAlertsWhenTheConnectionIsLost()
+        {
+            await using var api = await TestApi.StartAsync();
+            var residents = (Residents)await Phone.SignIn("caregiver", "caregiver123");
+            var facility = (View)residents.Named<Label>("lblFacility").Parent.Parent;
+            facility.Tap();
+            var facilities = await Phone.ShownAs<PageFacilities>();
+            await Phone.Until(() => Items(facilities, "listView") != null, "the facilities");
+
+            RestClient._apiUrl = "http://127.0.0.1:1/";
+            facilities.Named<RadListView>("listView").SendItemTapped(Items<Facility>(facilities, "listView").Single());
+            Assert.Equal("please check your internet connection and try again", (await Phone.AlertAfter(0)).Message);
+            Assert.Same(facilities, await Phone.Settled());
+
+            await facilities.Navigation.PopAsync();
+            facility.Tap();
+            Assert.Equal("please check your internet connection and try again", (await Phone.AlertAfter(1)).Message);
+            await Phone.ShownAs<PageFacilities>();
+            Assert.Empty(Phone.Crashes);
         }
 
         [Fact]
