@@ -57,7 +57,6 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
             TxtEmployed.Text = genericPersonnel.EmployedUnderDifferentNames;
             TxtLicense.Text = genericPersonnel.CDLNo;
             TxtSuspended.Text = genericPersonnel.DriverLicenseRevokedReason;
-            _firstLoad = false;
 
             IsLoading(false);
         }

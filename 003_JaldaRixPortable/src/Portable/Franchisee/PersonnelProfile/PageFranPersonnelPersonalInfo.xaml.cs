@@ -84,7 +84,6 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
             var states = await Task.Run(() => _facilityDataService.GetAllStates());
             DdlState.ItemsSource = states;
             DdlState.SelectedItem = states.SingleOrDefault(i => i.LongName == personnel.State);
-            _firstLoad = false;
 
             IsLoading(false);
         }
