@@ -55,6 +55,10 @@ namespace JaldaRix.Api.Data
         [JsonIgnore]
         public bool Fault { get; set; }
 
+        // Set by a test: every route that answers text does its work, then answers JSON "" (no value).
+        [JsonIgnore]
+        public bool Blank { get; set; }
+
         [JsonIgnore]
         public SemaphoreSlim Gate { get; } = new SemaphoreSlim(1, 1);
 

@@ -1,4 +1,4 @@
-// Stand-in for the JaldaRix backend (not the real one): answers the route's error shape while a test has the store failing.
+// Stand-in for the JaldaRix backend (not the real one): answers the route's error shape while a test has the store failing, and "" for a text route while it has it blank.
 using JaldaRix.Api.Data;
 
 namespace JaldaRix.Api.Web
@@ -15,7 +15,10 @@ namespace JaldaRix.Api.Web
         public async ValueTask<object> InvokeAsync(EndpointFilterInvocationContext context, EndpointFilterDelegate next)
         {
             var store = context.HttpContext.RequestServices.GetRequiredService<Store>();
-            return store.Fault ? Reply.Fault(_shape) : await next(context);
+            if (store.Fault)
+                return Reply.Fault(_shape);
+            var reply = await next(context);
+            return store.Blank && _shape == Shape.Text ? Reply.Ok : reply;
         }
     }
 }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
+using JaldaRix.Core.Helpers;
 using JaldaRix.Core.Model;
 using JaldaRix.Portable;
 using JaldaRix.Portable.Franchisee;
@@ -14,6 +15,7 @@ using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Telerik.XamarinForms.DataControls;
 using Telerik.XamarinForms.Input;
+using Telerik.XamarinForms.Primitives;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
@@ -96,7 +98,7 @@ namespace JaldaRix.Tests.Pages
         }
 
         [Fact]
-        public async Task AResidentIsRefusedWithoutALastNameAndWhenTheServerFails()
+        public async Task AResidentIsRefusedWithoutALastNameOrWhenTheServerFailsAndListedAfterAnEmptyReply()
         {
             await using var api = await TestApi.StartAsync();
             (await OpenList<PageFranResidents>("imgResidents")).Named<RadButton>("BtnAdd").SendClicked();
@@ -116,6 +118,19 @@ namespace JaldaRix.Tests.Pages
             await Phone.Settled();
             Assert.Same(add, Phone.Shown);
             Assert.Equal(7, api.Store.Residents.Count);
+
+            RestClient._apiUrl = Offline;
+            add.Named<RadButton>("BtnUpdate").SendClicked();
+            Assert.Equal("please check your internet connection and try again", (await Phone.AlertAfter(2)).Message);
+            await Phone.Settled();
+            RestClient._apiUrl = api.Url;
+            api.Store.Fault = false;
+            api.Store.Blank = true;
+            add.Named<RadButton>("BtnUpdate").SendClicked();
+            Assert.Equal("Resident Added", (await Phone.AlertAfter(3)).Message);
+            await Phone.Until(() => !add.Named<RadBusyIndicator>("BusyIndicator").IsBusy, "the add to finish");
+            Assert.Equal(4, Phone.Alerts.Count);
+            Assert.Contains("Nora Adams", Names((await Phone.ShownAs<PageFranResidents>()).Named<RadListView>("listView")));
         }
 
         [Fact]
@@ -299,6 +314,9 @@ namespace JaldaRix.Tests.Pages
             Assert.Same(view, Phone.Shown);
             Assert.NotNull(record.FileId);
         }
+
+        // A loopback port where nothing listens: the phone has no network.
+        private const string Offline = "http://127.0.0.1:1/";
 
         private static async Task<T> OpenList<T>(string tile) where T : Page
         {

@@ -30,10 +30,17 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
 
         async void LoadData()
         {
-            var residentList = await Task.Run(() => _dataService.GetAllPharma());
-            DDlPharama.ItemsSource = residentList;
-            DDlPharama.ItemDisplayBinding = new Binding("PharmacyName");
-            DdlSex.SelectedItem = "Male";
+            try
+            {
+                var residentList = await Task.Run(() => _dataService.GetAllPharma());
+                DDlPharama.ItemsSource = residentList;
+                DDlPharama.ItemDisplayBinding = new Binding("PharmacyName");
+                DdlSex.SelectedItem = "Male";
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", "please check your internet connection and try again", "Ok");
+            }
         }
 
         private void SwitchPOE_OnToggled(object sender, ToggledEventArgs e)
@@ -104,64 +111,74 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                 await DisplayAlert("Error", "First Name and Last Name are required", "Ok");
                 return;
             }
-            this.BusyIndicator.IsBusy = true;
-            FacilityResident addModel = new FacilityResident();
-            addModel.FacilityResidentId = _residentId ;
-            addModel.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
-            addModel.FirstName = TxtFirstName.Text;
-            addModel.LastName = TxtLastName.Text;
-            addModel.MiddleName = TxtMiddleName.Text;
-            addModel.BirthDate = lblDateOfBirth.Date;
-            addModel.MaritalStatus = DdlMarital.SelectedIndex >= 0 ? DdlMarital.SelectedItem.ToString() : string.Empty;
-            addModel.IsMale = DdlSex.SelectedItem.ToString()== "Male";
-            addModel.Height = TxtHeight.Text;
-            addModel.Weight = TxtWeight.Text;
-            addModel.AddressForwarding = TxtForwardingAddress.Text;
-            addModel.Address = addModel.AddressForwarding;
-            addModel.Race = TxtRace.Text;
-            addModel.Language = TxtLanguage.Text;
-            addModel.Religion = TxtReligion.Text;
-            addModel.IsPoaSwitch = SwitchPOE.IsToggled;
-            addModel.IsDoNotContact = SwitchContact.IsToggled;
-            addModel.IsALW = SwitchALW.IsToggled;
-            addModel.CINNo = TxtCIN.Text;
-            addModel.TierLevel = TxtTierLevel.Text;
-            addModel.CareCoordinatingAgency = TxtCareCoordinating.Text;
-           
-            addModel.SSSNo = TxtSSS.Text;
-            addModel.FacilityResidentPharmacyListId = DDlPharama.SelectedIndex < 0
-                ? (int?) null
-                : ((FacilityResidentPharmacyList) DDlPharama.SelectedItem).FacilityResidentPharmacyListId;
-
-            addModel.FacilityId = Convert.ToInt32(Application.Current.Properties["FacilityId"]);
-            var result = await _dataService.PostAddResidentProfile(addModel);
-
-            var residentId = 0;
-          
-            if (result.Any())
+            try
             {
-                if (int.TryParse(result, out residentId))
+                this.BusyIndicator.IsBusy = true;
+                FacilityResident addModel = new FacilityResident();
+                addModel.FacilityResidentId = _residentId ;
+                addModel.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
+                addModel.FirstName = TxtFirstName.Text;
+                addModel.LastName = TxtLastName.Text;
+                addModel.MiddleName = TxtMiddleName.Text;
+                addModel.BirthDate = lblDateOfBirth.Date;
+                addModel.MaritalStatus = DdlMarital.SelectedIndex >= 0 ? DdlMarital.SelectedItem.ToString() : string.Empty;
+                addModel.IsMale = DdlSex.SelectedItem.ToString()== "Male";
+                addModel.Height = TxtHeight.Text;
+                addModel.Weight = TxtWeight.Text;
+                addModel.AddressForwarding = TxtForwardingAddress.Text;
+                addModel.Address = addModel.AddressForwarding;
+                addModel.Race = TxtRace.Text;
+                addModel.Language = TxtLanguage.Text;
+                addModel.Religion = TxtReligion.Text;
+                addModel.IsPoaSwitch = SwitchPOE.IsToggled;
+                addModel.IsDoNotContact = SwitchContact.IsToggled;
+                addModel.IsALW = SwitchALW.IsToggled;
+                addModel.CINNo = TxtCIN.Text;
+                addModel.TierLevel = TxtTierLevel.Text;
+                addModel.CareCoordinatingAgency = TxtCareCoordinating.Text;
+           
+                addModel.SSSNo = TxtSSS.Text;
+                addModel.FacilityResidentPharmacyListId = DDlPharama.SelectedIndex < 0
+                    ? (int?) null
+                    : ((FacilityResidentPharmacyList) DDlPharama.SelectedItem).FacilityResidentPharmacyListId;
+
+                addModel.FacilityId = Convert.ToInt32(Application.Current.Properties["FacilityId"]);
+                var result = await _dataService.PostAddResidentProfile(addModel);
+
+                var residentId = 0;
+          
+                if (result.Any())
+                {
+                    if (int.TryParse(result, out residentId))
+                    {
+                        await DisplayAlert("Success!", "Resident Added", "Ok");
+                        await Navigation.PopAsync();
+                        var resident = await _dataService.GetResidentByResidentId(residentId);
+                        await ((FlyoutPage)(Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PageFranResidentView(resident.FacilityResidentId,
+                            resident.BirthDate.ToShortDateString(), resident.Age, resident.StrAdmittedDate,
+                             resident.PublicImagePath, resident.FullName));
+                    }
+                    else
+                    {
+                        await DisplayAlert("Error!", result, "Ok");
+                    } 
+                }
+                else
                 {
                     await DisplayAlert("Success!", "Resident Added", "Ok");
                     await Navigation.PopAsync();
                     var resident = await _dataService.GetResidentByResidentId(residentId);
-                    await ((FlyoutPage)(Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PageFranResidentView(resident.FacilityResidentId,
-                        resident.BirthDate.ToShortDateString(), resident.Age, resident.StrAdmittedDate,
-                         resident.PublicImagePath, resident.FullName));
+                    if (resident != null)
+                    {
+                        await ((FlyoutPage)(Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PageFranResidentView(resident.FacilityResidentId,
+                            resident.BirthDate.ToShortDateString(), resident.Age, resident.StrAdmittedDate,
+                             resident.PublicImagePath, resident.FullName));
+                    }
                 }
-                else
-                {
-                    await DisplayAlert("Error!", result, "Ok");
-                } 
             }
-            else
+            catch (Exception ex)
             {
-                await DisplayAlert("Success!", "Resident Added", "Ok");
-                await Navigation.PopAsync();
-                var resident = await _dataService.GetResidentByResidentId(residentId);
-                await ((FlyoutPage)(Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PageFranResidentView(resident.FacilityResidentId,
-                    resident.BirthDate.ToShortDateString(), resident.Age, resident.StrAdmittedDate,
-                     resident.PublicImagePath, resident.FullName));
+                await DisplayAlert("Error", "please check your internet connection and try again", "Ok");
             }
 
             this.BusyIndicator.IsBusy = false;
