@@ -10,6 +10,7 @@ using JaldaRix.Core.Model;
 using JaldaRix.Portable;
 using JaldaRix.Portable.Franchisee;
 using JaldaRix.Portable.Franchisee.ResidentProfile;
+using JaldaRix.Portable.ViewModel;
 using JaldaRix.Tests.Support;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
@@ -131,6 +132,19 @@ namespace JaldaRix.Tests.Pages
             await Phone.Until(() => !add.Named<RadBusyIndicator>("BusyIndicator").IsBusy, "the add to finish");
             Assert.Equal(4, Phone.Alerts.Count);
             Assert.Contains("Nora Adams", Names((await Phone.ShownAs<PageFranResidents>()).Named<RadListView>("listView")));
+        }
+
+        [Fact]
+        public async Task TheFacilityResidentViewModelFillsTheListBoundToIt()
+        {
+            await using var api = await TestApi.StartAsync();
+            await Phone.SignIn("licensee", "licensee123");
+
+            var list = new RadListView { BindingContext = new FacilityResidentViewModel(1) };
+            list.SetBinding(RadListView.ItemsSourceProperty, "FacilityResidents");
+
+            var residents = api.Store.Residents.Count(r => r.FacilityId == 1);
+            await Phone.Until(() => list.ItemsSource.Cast<FacilityResident>().Count() == residents, "the facility's residents in the list");
         }
 
         [Fact]

@@ -22,7 +22,7 @@ namespace JaldaRix.Portable.ViewModel
             set
             {
                 _facilityResidents = value;
-                RaisepropertyChanged("Items");
+                RaisepropertyChanged("FacilityResidents");
             }
         }
 
@@ -37,7 +37,7 @@ namespace JaldaRix.Portable.ViewModel
 
         private async void GetAll()
         {
-            _facilityResidents = await webAPIService.GetAllByFacilityId(_facilityId);
+            FacilityResidents = await webAPIService.GetAllByFacilityId(_facilityId);
         }
 
 
