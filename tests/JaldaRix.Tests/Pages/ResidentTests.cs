@@ -232,6 +232,30 @@ namespace JaldaRix.Tests.Pages
             Assert.Equal(after, ValueOf((await OpenSection(menu, tile, page)).Named<Element>(control)));
         }
 
+        [Theory]
+        [InlineData("Facility", typeof(PageResidentFaility), "Error updating profile - facility")]
+        [InlineData("Medical and Health", typeof(PageResidentMedical), "Error updating profile - medical and health")]
+        [InlineData("Profile", typeof(PageResidentProfile), "Error updating profile")]
+        [InlineData("Billing", typeof(PageResidentBilling), "Error updating profile - billing")]
+        [InlineData("Others", typeof(PageResidentOthers), "Error updating profile - others")]
+        [InlineData("Contact 1", typeof(PageResidentContact1), "Error updating profile - contact 1")]
+        [InlineData("Contact 2", typeof(PageResidentContact2), "Error updating profile - contact 2")]
+        public async Task AProfileSectionOpenedOrSavedWithoutNetworkIsAnAlert(string tile, Type page, string saveError)
+        {
+            await using var api = await TestApi.StartAsync();
+            var menu = await OpenEditMenu();
+            RestClient._apiUrl = Offline;
+
+            var section = await OpenSection(menu, tile, page);
+            Assert.Equal("please check your internet connection and try again", (await Phone.AlertAfter(0)).Message);
+            section.Named<RadButton>("BtnUpdate").SendClicked();
+
+            Assert.Equal(saveError, (await Phone.AlertAfter(1)).Message);
+            await Phone.Settled();
+            Assert.Same(section, Phone.Shown);
+            Assert.Empty(Phone.Crashes);
+        }
+
         [Fact]
         public async Task TheProfileUploadsAPickedPhotoAndSendsTheWeight()
         {

@@ -42,20 +42,26 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
         private async void LoadData()
         {
             BusyIndicator.IsBusy = true;
-            FacilityResident fac = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
+            try
+            {
+                FacilityResident fac = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
 
-            SwitchBill.IsToggled = fac.IsBillSwitch;
-            TxtContactName.Text = fac.Contact1Name;
-            TxtAddress.Text = fac.Contact1Address;
-            TxtCity.Text = fac.Contact1City;
-            TxtZip.Text = fac.Contact1ZipCode;
-            TxtState.Text = fac.Contact1State;
-            TxtEmail.Text = fac.Contact1Email;
-            TxtPhone.Text = fac.Contact1Phone;
-            TxtCellphone.Text = fac.Contact1CellPhone;
-            TxtRelationship.Text = fac.Contact1Relationship;
+                SwitchBill.IsToggled = fac.IsBillSwitch;
+                TxtContactName.Text = fac.Contact1Name;
+                TxtAddress.Text = fac.Contact1Address;
+                TxtCity.Text = fac.Contact1City;
+                TxtZip.Text = fac.Contact1ZipCode;
+                TxtState.Text = fac.Contact1State;
+                TxtEmail.Text = fac.Contact1Email;
+                TxtPhone.Text = fac.Contact1Phone;
+                TxtCellphone.Text = fac.Contact1CellPhone;
+                TxtRelationship.Text = fac.Contact1Relationship;
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", "please check your internet connection and try again", "Ok");
+            }
 
-            
             BusyIndicator.IsBusy = false;
         }
 
@@ -84,30 +90,36 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
         private async void BtnUpdate_OnClicked(object sender, EventArgs e)
         {
             BusyIndicator.IsBusy = true;
-
-            FacilityResident fac = new FacilityResident();
-            fac.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
-            fac.FacilityResidentId = _residentId;
-            fac.IsBillSwitch = SwitchBill.IsToggled;
-            fac.Contact1Name = TxtContactName.Text;
-            fac.Contact1Address = TxtAddress.Text;
-            fac.Contact1City = TxtCity.Text;
-            fac.Contact1ZipCode = TxtZip.Text;
-            fac.Contact1State = TxtState.Text;
-            fac.Contact1Email = TxtEmail.Text;
-            fac.Contact1Phone = TxtPhone.Text;
-            fac.Contact1CellPhone = TxtCellphone.Text;
-            fac.Contact1Relationship = TxtRelationship.Text;
+            try
+            {
+                FacilityResident fac = new FacilityResident();
+                fac.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
+                fac.FacilityResidentId = _residentId;
+                fac.IsBillSwitch = SwitchBill.IsToggled;
+                fac.Contact1Name = TxtContactName.Text;
+                fac.Contact1Address = TxtAddress.Text;
+                fac.Contact1City = TxtCity.Text;
+                fac.Contact1ZipCode = TxtZip.Text;
+                fac.Contact1State = TxtState.Text;
+                fac.Contact1Email = TxtEmail.Text;
+                fac.Contact1Phone = TxtPhone.Text;
+                fac.Contact1CellPhone = TxtCellphone.Text;
+                fac.Contact1Relationship = TxtRelationship.Text;
            
-            string response = await _dataService.PostUpdateResidentContact1(fac); 
-            if (response.Any() == true)
+                string response = await _dataService.PostUpdateResidentContact1(fac); 
+                if (response.Any() == true)
+                {
+                    await DisplayAlert("Error!", "Error updating profile - contact 1", "Ok");
+                }
+                else
+                {
+                    await DisplayAlert("Success!", "Profile - Contact 1 Updated", "Ok");
+                    await Navigation.PopAsync(true);
+                }
+            }
+            catch (Exception ex)
             {
                 await DisplayAlert("Error!", "Error updating profile - contact 1", "Ok");
-            }
-            else
-            {
-                await DisplayAlert("Success!", "Profile - Contact 1 Updated", "Ok");
-                await Navigation.PopAsync(true);
             }
 
             BusyIndicator.IsBusy = false;

@@ -47,18 +47,25 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
         private async void LoadData()
         {
             BusyIndicator.IsBusy = true;
-            FacilityResident data = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
+            try
+            {
+                FacilityResident data = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
 
-            SwitchChild.IsToggled = data.IsChild;
-            txtFullName.Text = data.ChildNearestRelativeName;
-            TxtTelephone.Text = data.ChildNearestRelativePhoneNo;
-            TxtRelationship.Text = data.ChildNearestRelativeRelationship;
-            txtNameAndAddress.Text = data.ParentsNameAndAddress;
-            TxtNameAndAddressTelephone.Text = data.ParentsTelNo;
-            TxtChildCourt.Text = data.ChildCourtStatus;
-            TxtFamilyResidence.Text = data.VisitationRestrictions;
-            SwitchPhone.IsToggled = data.IsMakeReceiveCalls;
-            TxtRestriction.Text = data.MakeReceiveCallsRestriction;
+                SwitchChild.IsToggled = data.IsChild;
+                txtFullName.Text = data.ChildNearestRelativeName;
+                TxtTelephone.Text = data.ChildNearestRelativePhoneNo;
+                TxtRelationship.Text = data.ChildNearestRelativeRelationship;
+                txtNameAndAddress.Text = data.ParentsNameAndAddress;
+                TxtNameAndAddressTelephone.Text = data.ParentsTelNo;
+                TxtChildCourt.Text = data.ChildCourtStatus;
+                TxtFamilyResidence.Text = data.VisitationRestrictions;
+                SwitchPhone.IsToggled = data.IsMakeReceiveCalls;
+                TxtRestriction.Text = data.MakeReceiveCallsRestriction;
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", "please check your internet connection and try again", "Ok");
+            }
 
             BusyIndicator.IsBusy = false;
         }
@@ -111,32 +118,38 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
         private async void BtnUpdate_OnClicked(object sender, EventArgs e)
         {
             BusyIndicator.IsBusy = true;
+            try
+            {
+                FacilityResident data = new FacilityResident();
 
-            FacilityResident data = new FacilityResident();
+                data.UpdatedById = Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["UserId"]);
+                data.FacilityResidentId = _residentId;
+                data.IsChild = SwitchChild.IsToggled;
+                data.ChildNearestRelativeName = txtFullName.Text;
+                data.ChildNearestRelativePhoneNo = TxtTelephone.Text;
+                data.ChildNearestRelativeRelationship = TxtRelationship.Text;
+                data.ChildCourtStatus = TxtChildCourt.Text;
+                data.VisitationRestrictions = TxtFamilyResidence.Text;
+                data.IsMakeReceiveCalls = SwitchPhone.IsToggled;
+                data.MakeReceiveCallsRestriction = TxtRestriction.Text;
+                data.ParentsNameAndAddress = txtNameAndAddress.Text;
+                data.ParentsTelNo = TxtNameAndAddressTelephone.Text;
 
-            data.UpdatedById = Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["UserId"]);
-            data.FacilityResidentId = _residentId;
-            data.IsChild = SwitchChild.IsToggled;
-            data.ChildNearestRelativeName = txtFullName.Text;
-            data.ChildNearestRelativePhoneNo = TxtTelephone.Text;
-            data.ChildNearestRelativeRelationship = TxtRelationship.Text;
-            data.ChildCourtStatus = TxtChildCourt.Text;
-            data.VisitationRestrictions = TxtFamilyResidence.Text;
-            data.IsMakeReceiveCalls = SwitchPhone.IsToggled;
-            data.MakeReceiveCallsRestriction = TxtRestriction.Text;
-            data.ParentsNameAndAddress = txtNameAndAddress.Text;
-            data.ParentsTelNo = TxtNameAndAddressTelephone.Text;
+                string error = await _dataService.PostUpdateResidentOthers(data);
 
-            string error = await _dataService.PostUpdateResidentOthers(data);
-
-            if (error.Any())
+                if (error.Any())
+                {
+                    await DisplayAlert("Error!", "Error updating profile - others", "Ok");
+                }
+                else
+                {
+                    await DisplayAlert("Success!", "Profile - Others Updated", "Ok");
+                    await Navigation.PopAsync(true);
+                }
+            }
+            catch (Exception ex)
             {
                 await DisplayAlert("Error!", "Error updating profile - others", "Ok");
-            }
-            else
-            {
-                await DisplayAlert("Success!", "Profile - Others Updated", "Ok");
-                await Navigation.PopAsync(true);
             }
 
             BusyIndicator.IsBusy = false;

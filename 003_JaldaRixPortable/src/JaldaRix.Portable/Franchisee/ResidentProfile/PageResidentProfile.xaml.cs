@@ -49,44 +49,49 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
         private async void LoadData()
         {
             IsLoading(true);
-
-            var info = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
-
-            if (!string.IsNullOrEmpty(info.PublicImagePath))
+            try
             {
-                ImgAttached.Source = ImageSource.FromUri(new Uri(info.PublicImagePath));
+                var info = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
+
+                if (!string.IsNullOrEmpty(info.PublicImagePath))
+                {
+                    ImgAttached.Source = ImageSource.FromUri(new Uri(info.PublicImagePath));
+                }
+
+
+                TxtFirstName.Text = info.FirstName;
+                TxtLastName.Text = info.LastName;
+                TxtMiddleName.Text = info.MiddleName;
+                lblDateOfBirth.Date = info.BirthDate;
+                DdlMarital.SelectedItem = info.MaritalStatus.ToLower();
+                DdlSex.SelectedItem = info.IsMale ? "Male" : "Female";
+                TxtHeight.Text = info.Height;
+                TxtWeight.Text = info.Weight;
+                TxtForwardingAddress.Text = info.AddressForwarding;
+                TxtRace.Text = info.Race;
+                TxtLanguage.Text = info.Language;
+                TxtReligion.Text = info.Religion;
+                SwitchPOE.IsToggled = info.IsPoaSwitch;
+                SwitchContact.IsToggled = info.IsDoNotContact;
+                SwitchALW.IsToggled = info.IsALW;
+                TxtCIN.Text = info.CINNo;
+                TxtTierLevel.Text = info.TierLevel;
+                TxtCareCoordinating.Text = info.CareCoordinatingAgency;
+                TxtSSS.Text = info.SSSNo;
+
+
+                //PHarmacy Load
+                var pharmacylist = await Task.Run(() => _dataService.GetAllPharma());
+                DDlPharama.ItemsSource = pharmacylist;
+                DDlPharama.ItemDisplayBinding = new Binding("PharmacyName");
+
+                DDlPharama.SelectedItem =
+                    pharmacylist.SingleOrDefault(i => i.FacilityResidentPharmacyListId == info.FacilityResidentPharmacyListId);
             }
-
-
-            TxtFirstName.Text = info.FirstName;
-            TxtLastName.Text = info.LastName;
-            TxtMiddleName.Text = info.MiddleName;
-            lblDateOfBirth.Date = info.BirthDate;
-            DdlMarital.SelectedItem = info.MaritalStatus.ToLower();
-            DdlSex.SelectedItem = info.IsMale ? "Male" : "Female";
-            TxtHeight.Text = info.Height;
-            TxtWeight.Text = info.Weight;
-            TxtForwardingAddress.Text = info.AddressForwarding;
-            TxtRace.Text = info.Race;
-            TxtLanguage.Text = info.Language;
-            TxtReligion.Text = info.Religion;
-            SwitchPOE.IsToggled = info.IsPoaSwitch;
-            SwitchContact.IsToggled = info.IsDoNotContact;
-            SwitchALW.IsToggled = info.IsALW;
-            TxtCIN.Text = info.CINNo;
-            TxtTierLevel.Text = info.TierLevel;
-            TxtCareCoordinating.Text = info.CareCoordinatingAgency;
-            TxtSSS.Text = info.SSSNo;
-
-
-            //PHarmacy Load
-            var pharmacylist = await Task.Run(() => _dataService.GetAllPharma());
-            DDlPharama.ItemsSource = pharmacylist;
-            DDlPharama.ItemDisplayBinding = new Binding("PharmacyName");
-
-            DDlPharama.SelectedItem =
-                pharmacylist.SingleOrDefault(i => i.FacilityResidentPharmacyListId == info.FacilityResidentPharmacyListId);
-
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", "please check your internet connection and try again", "Ok");
+            }
 
             IsLoading(false);
         }

@@ -41,18 +41,24 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
         private async void LoadData()
         {
             BusyIndicator.IsBusy = true;
-
-            var resident = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
-            SwitchBill.IsToggled = resident.IsBillSwitchContact2;
-            TxtContactName.Text = resident.Contact2Name;
-            TxtAddress.Text = resident.Contact2Address;
-            TxtCity.Text = resident.Contact2City;
-            TxtZip.Text = resident.Contact2ZipCode;
-            TxtState.Text = resident.Contact2State;
-            TxtEmail.Text = resident.Contact2Email;
-            TxtPhone.Text = resident.Contact2Phone;
-            TxtCellphone.Text = resident.Contact2CellPhone;
-            TxtRelationship.Text = resident.Contact2Relationship;
+            try
+            {
+                var resident = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
+                SwitchBill.IsToggled = resident.IsBillSwitchContact2;
+                TxtContactName.Text = resident.Contact2Name;
+                TxtAddress.Text = resident.Contact2Address;
+                TxtCity.Text = resident.Contact2City;
+                TxtZip.Text = resident.Contact2ZipCode;
+                TxtState.Text = resident.Contact2State;
+                TxtEmail.Text = resident.Contact2Email;
+                TxtPhone.Text = resident.Contact2Phone;
+                TxtCellphone.Text = resident.Contact2CellPhone;
+                TxtRelationship.Text = resident.Contact2Relationship;
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", "please check your internet connection and try again", "Ok");
+            }
 
             BusyIndicator.IsBusy = false;
         }
@@ -80,30 +86,36 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
         private async void BtnUpdate_OnClicked(object sender, EventArgs e)
         {
             BusyIndicator.IsBusy = true;
+            try
+            {
+                var resident = new JaldaRix.Core.Model.FacilityResident();
+                resident.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
+                resident.FacilityResidentId = _residentId;
+                resident.IsBillSwitchContact2 = SwitchBill.IsToggled;
+                resident.Contact2Name = TxtContactName.Text;
+                resident.Contact2Address = TxtAddress.Text;
+                resident.Contact2City = TxtCity.Text;
+                resident.Contact2ZipCode = TxtZip.Text;
+                resident.Contact2State = TxtState.Text;
+                resident.Contact2Email = TxtEmail.Text;
+                resident.Contact2Phone = TxtPhone.Text;
+                resident.Contact2CellPhone = TxtCellphone.Text;
+                resident.Contact2Relationship = TxtRelationship.Text;
 
-            var resident = new JaldaRix.Core.Model.FacilityResident();
-            resident.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
-            resident.FacilityResidentId = _residentId;
-            resident.IsBillSwitchContact2 = SwitchBill.IsToggled;
-            resident.Contact2Name = TxtContactName.Text;
-            resident.Contact2Address = TxtAddress.Text;
-            resident.Contact2City = TxtCity.Text;
-            resident.Contact2ZipCode = TxtZip.Text;
-            resident.Contact2State = TxtState.Text;
-            resident.Contact2Email = TxtEmail.Text;
-            resident.Contact2Phone = TxtPhone.Text;
-            resident.Contact2CellPhone = TxtCellphone.Text;
-            resident.Contact2Relationship = TxtRelationship.Text;
-
-            var result = await _dataService.PostUpdateResidentContact2(resident);
-            if (result.Any())
+                var result = await _dataService.PostUpdateResidentContact2(resident);
+                if (result.Any())
+                {
+                    await DisplayAlert("Error!", "Error updating profile - contact 2", "Ok");
+                }
+                else
+                {
+                    await DisplayAlert("Success!", "Profile - Contact 2 Updated", "Ok");
+                    await Navigation.PopAsync(true);
+                }
+            }
+            catch (Exception ex)
             {
                 await DisplayAlert("Error!", "Error updating profile - contact 2", "Ok");
-            }
-            else
-            {
-                await DisplayAlert("Success!", "Profile - Contact 2 Updated", "Ok");
-                await Navigation.PopAsync(true);
             }
 
             BusyIndicator.IsBusy = false;

@@ -44,15 +44,21 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
         private async void LoadData()
         {
             BusyIndicator.IsBusy = true;
+            try
+            {
+                var resident = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
 
-            var resident = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
-
-            TxtMonthlyRate.Value = Convert.ToDouble(resident.MonthlyRate);
-            TxtDailyRate.Value = Convert.ToDouble(resident.DailyRateThisMonth);
-            SwitchPrivatePayment.IsToggled = resident.IsPrivatePayment;
-            SwitchLongTerm.IsToggled = resident.IsLongTermCareInsurance;
-            SwitchMedicalBilling.IsToggled = resident.IsMedicalBilling;
-            TxtMedicalNo.Text = resident.MedicareNumber;
+                TxtMonthlyRate.Value = Convert.ToDouble(resident.MonthlyRate);
+                TxtDailyRate.Value = Convert.ToDouble(resident.DailyRateThisMonth);
+                SwitchPrivatePayment.IsToggled = resident.IsPrivatePayment;
+                SwitchLongTerm.IsToggled = resident.IsLongTermCareInsurance;
+                SwitchMedicalBilling.IsToggled = resident.IsMedicalBilling;
+                TxtMedicalNo.Text = resident.MedicareNumber;
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", "please check your internet connection and try again", "Ok");
+            }
 
             BusyIndicator.IsBusy = false;
         }
@@ -60,28 +66,34 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
         private async void BtnUpdate_OnClicked(object sender, EventArgs e)
         {
             BusyIndicator.IsBusy = true;
+            try
+            {
+                var resident = new FacilityResident();
 
-            var resident = new FacilityResident();
+                resident.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
+                resident.FacilityResidentId = _residentId;
+                resident.MonthlyRate = TxtMonthlyRate.Value.HasValue ? Convert.ToDecimal(TxtMonthlyRate.Value) : 0;
+                resident.DailyRateThisMonth = TxtDailyRate.Value.HasValue ? Convert.ToDecimal(TxtDailyRate.Value) : 0;
+                resident.IsPrivatePayment = SwitchPrivatePayment.IsToggled;
+                resident.IsLongTermCareInsurance = SwitchLongTerm.IsToggled;
+                resident.IsMedicalBilling = SwitchMedicalBilling.IsToggled;
+                resident.MedicareNumber = TxtMedicalNo.Text;
 
-            resident.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
-            resident.FacilityResidentId = _residentId;
-            resident.MonthlyRate = TxtMonthlyRate.Value.HasValue ? Convert.ToDecimal(TxtMonthlyRate.Value) : 0;
-            resident.DailyRateThisMonth = TxtDailyRate.Value.HasValue ? Convert.ToDecimal(TxtDailyRate.Value) : 0;
-            resident.IsPrivatePayment = SwitchPrivatePayment.IsToggled;
-            resident.IsLongTermCareInsurance = SwitchLongTerm.IsToggled;
-            resident.IsMedicalBilling = SwitchMedicalBilling.IsToggled;
-            resident.MedicareNumber = TxtMedicalNo.Text;
+                var intId = await _dataService.PostUpdateResidentBilling(resident);
 
-            var intId = await _dataService.PostUpdateResidentBilling(resident);
-
-            if (intId.Any())
+                if (intId.Any())
+                {
+                    await DisplayAlert("Error!", "Error updating profile - billing", "Ok");
+                }
+                else
+                {
+                    await DisplayAlert("Success!", "Profile - Billing Updated", "Ok");
+                    await Navigation.PopAsync(true);
+                }
+            }
+            catch (Exception ex)
             {
                 await DisplayAlert("Error!", "Error updating profile - billing", "Ok");
-            }
-            else
-            {
-                await DisplayAlert("Success!", "Profile - Billing Updated", "Ok");
-                await Navigation.PopAsync(true);
             }
 
             BusyIndicator.IsBusy = false;

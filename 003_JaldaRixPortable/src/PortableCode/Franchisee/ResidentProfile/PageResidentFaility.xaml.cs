@@ -44,11 +44,13 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
         async void LoadData()
         {
             BusyIndicator.IsBusy = true;
-            var resident = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
+            try
+            {
+                var resident = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
 
-            var rooms = await Task.Run(() => _dataServiceFacility.GetAllRooms(_facilityId));
-            DllRoom.ItemsSource = rooms;
-            DllRoom.ItemDisplayBinding = new Binding("RoomNo");
+                var rooms = await Task.Run(() => _dataServiceFacility.GetAllRooms(_facilityId));
+                DllRoom.ItemsSource = rooms;
+                DllRoom.ItemDisplayBinding = new Binding("RoomNo");
                 if (resident.FacilityRoomId != null)
                     DllRoom.SelectedItem = rooms.SingleOrDefault(i => i.FacilityRoomId == resident.FacilityRoomId);
                     
@@ -68,6 +70,11 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                     if (resident.LeftDate != null)
                         TxtDateDischarge.Date = resident.LeftDate.Value.Add((TimeSpan) resident.LeftDateTime);
                 }
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", "please check your internet connection and try again", "Ok");
+            }
 
             BusyIndicator.IsBusy = false;
         }
@@ -75,27 +82,33 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
         async void BtnUpdate_OnClicked(object sender, EventArgs e)
         {
             BusyIndicator.IsBusy = true;
-
-            var castData = new FacilityResident
+            try
             {
-                UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]),
-                FacilityResidentId = _residentId,
-                FacilityRoomId = DllRoom.SelectedItem == null
-                    ? (int?) null
-                    : ((FacilityRoom) DllRoom.SelectedItem).FacilityRoomId,
-                AdmittedDate = TxtDateAdmitted.Date,
-                LeftDate = TxtDateDischarge.Date,
-            };
+                var castData = new FacilityResident
+                {
+                    UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]),
+                    FacilityResidentId = _residentId,
+                    FacilityRoomId = DllRoom.SelectedItem == null
+                        ? (int?) null
+                        : ((FacilityRoom) DllRoom.SelectedItem).FacilityRoomId,
+                    AdmittedDate = TxtDateAdmitted.Date,
+                    LeftDate = TxtDateDischarge.Date,
+                };
 
-            var validateResponse = await _dataService.PostUpdateResidentFacility(castData);
-            if (validateResponse.Any())
-            {
-                await DisplayAlert("Error!", "Error updating profile - facility" , "Ok");
+                var validateResponse = await _dataService.PostUpdateResidentFacility(castData);
+                if (validateResponse.Any())
+                {
+                    await DisplayAlert("Error!", "Error updating profile - facility" , "Ok");
+                }
+                else
+                {
+                    await DisplayAlert("Success!", "Profile - Facility Updated", "Ok");
+                    await Navigation.PopAsync();
+                }
             }
-            else
+            catch (Exception ex)
             {
-                await DisplayAlert("Success!", "Profile - Facility Updated", "Ok");
-                await Navigation.PopAsync();
+                await DisplayAlert("Error!", "Error updating profile - facility", "Ok");
             }
 
             BusyIndicator.IsBusy = false;

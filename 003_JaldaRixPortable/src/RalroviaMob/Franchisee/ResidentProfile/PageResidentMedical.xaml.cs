@@ -49,34 +49,40 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
         private async void LoadData()
         {
             BusyIndicator.IsBusy = true;
-
-            //FacilityResident
-            var task = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
-
-            var residentMedical = task;
-
-            var physician = await Task.Run(() => _dataServiceFacility.GetAllPhysician());
-            DdlPhysician.ItemsSource = physician;
-            DdlPhysician.ItemDisplayBinding = new Binding("FullName");
-            //set default value item source
-            if (residentMedical.GenericPersonnelPhysicianId != null)
+            try
             {
-                DdlPhysician.SelectedItem = physician
-                    .SingleOrDefault(i => i.GenericPersonnelId == residentMedical.GenericPersonnelPhysicianId);
-            }
+                //FacilityResident
+                var task = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
 
-            SwitchAmbulatory.IsToggled = residentMedical.IsAmbulatory;
-            TxtAmbulatoryStatus.Text = residentMedical.AmbulatoryStatus;
-            SwitchBedridden.IsToggled = residentMedical.IsBedRidden;
-            TxtPrimary.Text = residentMedical.PrimaryDiagnosis;
-            TxtSecondary.Text = residentMedical.SecondaryDiagnosis;
-            TxtMedicalRecordNumber.Text = residentMedical.MedicalRecordNo;
-            TxtBloodPressure.Text = residentMedical.BloodPressure;
-            TxtHealth.Text = residentMedical.HealthRemarks;
-            TxtPhysical.Text = residentMedical.PhysicalDisablityRemarks;
-            TxtMental.Text = residentMedical.MentalConditionRemarks;
-            TxtSocial.Text = residentMedical.SocialActivityRemarks;
-            TxtHealthHistory.Text = residentMedical.HealthHistory;
+                var residentMedical = task;
+
+                var physician = await Task.Run(() => _dataServiceFacility.GetAllPhysician());
+                DdlPhysician.ItemsSource = physician;
+                DdlPhysician.ItemDisplayBinding = new Binding("FullName");
+                //set default value item source
+                if (residentMedical.GenericPersonnelPhysicianId != null)
+                {
+                    DdlPhysician.SelectedItem = physician
+                        .SingleOrDefault(i => i.GenericPersonnelId == residentMedical.GenericPersonnelPhysicianId);
+                }
+
+                SwitchAmbulatory.IsToggled = residentMedical.IsAmbulatory;
+                TxtAmbulatoryStatus.Text = residentMedical.AmbulatoryStatus;
+                SwitchBedridden.IsToggled = residentMedical.IsBedRidden;
+                TxtPrimary.Text = residentMedical.PrimaryDiagnosis;
+                TxtSecondary.Text = residentMedical.SecondaryDiagnosis;
+                TxtMedicalRecordNumber.Text = residentMedical.MedicalRecordNo;
+                TxtBloodPressure.Text = residentMedical.BloodPressure;
+                TxtHealth.Text = residentMedical.HealthRemarks;
+                TxtPhysical.Text = residentMedical.PhysicalDisablityRemarks;
+                TxtMental.Text = residentMedical.MentalConditionRemarks;
+                TxtSocial.Text = residentMedical.SocialActivityRemarks;
+                TxtHealthHistory.Text = residentMedical.HealthHistory;
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", "please check your internet connection and try again", "Ok");
+            }
 
             BusyIndicator.IsBusy = false;
         }
@@ -124,37 +130,43 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
         private async void BtnUpdate_OnClicked(object sender, EventArgs e)
         {
             BusyIndicator.IsBusy = true;
-
-            var facilityResident = new FacilityResident();
-            facilityResident.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
-            facilityResident.FacilityResidentId = _residentId;
-            facilityResident.IsAmbulatory = SwitchAmbulatory.IsToggled;
-            facilityResident.AmbulatoryStatus = TxtAmbulatoryStatus.Text;
-            facilityResident.IsBedRidden = SwitchBedridden.IsToggled;
-            facilityResident.PrimaryDiagnosis = TxtPrimary.Text;
-            facilityResident.SecondaryDiagnosis = TxtSecondary.Text;
-            facilityResident.MedicalRecordNo = TxtMedicalRecordNumber.Text;
-            facilityResident.BloodPressure = TxtBloodPressure.Text;
-            facilityResident.GenericPersonnelPhysicianId = ((GenericPersonnel)DdlPhysician.SelectedItem)
-                                                        ?.GenericPersonnelId;
-            facilityResident.HealthRemarks = TxtHealth.Text;
-            facilityResident.PhysicalDisablityRemarks = TxtPhysical.Text;
-            facilityResident.MentalConditionRemarks = TxtMental.Text;
-            facilityResident.SocialActivityRemarks = TxtSocial.Text;
-            facilityResident.HealthHistory = TxtHealthHistory.Text;
-
-            var task = await _dataService.PostUpdateResidentMedical(facilityResident);
-
-            if (task.Any())
+            try
             {
-                //failed
-                await DisplayAlert("Error!", "Error updating profile - medical and health", "Ok");
+                var facilityResident = new FacilityResident();
+                facilityResident.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
+                facilityResident.FacilityResidentId = _residentId;
+                facilityResident.IsAmbulatory = SwitchAmbulatory.IsToggled;
+                facilityResident.AmbulatoryStatus = TxtAmbulatoryStatus.Text;
+                facilityResident.IsBedRidden = SwitchBedridden.IsToggled;
+                facilityResident.PrimaryDiagnosis = TxtPrimary.Text;
+                facilityResident.SecondaryDiagnosis = TxtSecondary.Text;
+                facilityResident.MedicalRecordNo = TxtMedicalRecordNumber.Text;
+                facilityResident.BloodPressure = TxtBloodPressure.Text;
+                facilityResident.GenericPersonnelPhysicianId = ((GenericPersonnel)DdlPhysician.SelectedItem)
+                                                            ?.GenericPersonnelId;
+                facilityResident.HealthRemarks = TxtHealth.Text;
+                facilityResident.PhysicalDisablityRemarks = TxtPhysical.Text;
+                facilityResident.MentalConditionRemarks = TxtMental.Text;
+                facilityResident.SocialActivityRemarks = TxtSocial.Text;
+                facilityResident.HealthHistory = TxtHealthHistory.Text;
+
+                var task = await _dataService.PostUpdateResidentMedical(facilityResident);
+
+                if (task.Any())
+                {
+                    //failed
+                    await DisplayAlert("Error!", "Error updating profile - medical and health", "Ok");
+                }
+                else
+                {
+                    //successful
+                    await DisplayAlert("Success!", "Profile - Medical and Health Updated", "Ok");
+                    await Navigation.PopAsync();
+                }
             }
-            else
+            catch (Exception ex)
             {
-                //successful
-                await DisplayAlert("Success!", "Profile - Medical and Health Updated", "Ok");
-                await Navigation.PopAsync();
+                await DisplayAlert("Error!", "Error updating profile - medical and health", "Ok");
             }
             BusyIndicator.IsBusy = false;
         }
