@@ -6,14 +6,17 @@ using Plugin.Permissions.Abstractions;
 
 namespace Plugin.Permissions
 {
-    // The user grants every permission.
+    // The user grants every permission but those a test put in CrossPermissions.Refused.
     class Permissions : IPermissions
     {
-        public Task<PermissionStatus> CheckPermissionStatusAsync(Permission permission) => Task.FromResult(PermissionStatus.Granted);
+        public Task<PermissionStatus> CheckPermissionStatusAsync(Permission permission) => Task.FromResult(Status(permission));
 
         public Task<Dictionary<Permission, PermissionStatus>> RequestPermissionsAsync(params Permission[] permissions)
         {
-            return Task.FromResult(permissions.Distinct().ToDictionary(p => p, p => PermissionStatus.Granted));
+            return Task.FromResult(permissions.Distinct().ToDictionary(p => p, Status));
         }
+
+        static PermissionStatus Status(Permission permission) =>
+            CrossPermissions.Refused.Contains(permission) ? PermissionStatus.Denied : PermissionStatus.Granted;
     }
 }

@@ -14,6 +14,8 @@ using JaldaRix.Portable.ViewModel;
 using JaldaRix.Tests.Support;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
+using Plugin.Permissions;
+using Plugin.Permissions.Abstractions;
 using Telerik.XamarinForms.DataControls;
 using Telerik.XamarinForms.Input;
 using Telerik.XamarinForms.Primitives;
@@ -257,7 +259,7 @@ namespace JaldaRix.Tests.Pages
         }
 
         [Fact]
-        public async Task TheProfileUploadsAPickedPhotoAndSendsTheWeight()
+        public async Task TheProfileUploadsAPhotoPickedWithPermissionAndSendsTheWeight()
         {
             await using var api = await TestApi.StartAsync();
             var menu = await OpenEditMenu();
@@ -265,12 +267,17 @@ namespace JaldaRix.Tests.Pages
             var photo = TempFile(".jpg", new byte[] { 0xFF, 0xD8, 0xFF, 1, 2, 3 });
 
             CrossMedia.PhotosToPick.Enqueue(new MediaFile(photo));
+            CrossPermissions.Refused.Add(Permission.Camera);
+            profile.Named<Button>("btnUpdatePic").SendClicked();
+            Assert.Equal("Could not get the image, please try again.", (await Phone.AlertAfter(0)).Message);
+            Assert.Single(CrossMedia.PhotosToPick);
+            CrossPermissions.Refused.Clear();
             profile.Named<Button>("btnUpdatePic").SendClicked();
             await Phone.Until(() => profile.Named<Image>("ImgAttached").Source is StreamImageSource, "the picked photo");
             profile.Named<RadEntry>("TxtWeight").Text = "172 lb";
             profile.Named<RadButton>("BtnUpdate").SendClicked();
 
-            Assert.Equal("Profile updated", (await Phone.AlertAfter(0)).Message);
+            Assert.Equal("Profile updated", (await Phone.AlertAfter(1)).Message);
             await Phone.ShownAs<PageFranResidentEdit>();
             Assert.Equal("172 lb", api.Store.Resident(1).Weight);
             var reopened = await OpenSection(menu, "Profile", typeof(PageResidentProfile));

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Plugin.Media;
+using Plugin.Permissions;
 using Telerik.XamarinForms.Input;
 using Telerik.XamarinForms.Primitives;
 using Xamarin.Essentials;
@@ -37,6 +38,7 @@ namespace JaldaRix.Tests.Support
             Device.OpenedUris.Clear();
             FilePicker.FilesToPick.Clear();
             CrossMedia.PhotosToPick.Clear();
+            CrossPermissions.Refused.Clear();
             global::Android.Launcher.Program.Launch();
             return Application.Current;
         }

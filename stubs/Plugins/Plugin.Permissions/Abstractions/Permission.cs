@@ -9,6 +9,7 @@ namespace Plugin.Permissions.Abstractions
 
     public enum PermissionStatus
     {
+        Denied,
         Granted,
         Restricted
     }

@@ -306,6 +306,12 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                 storageStatus = results[Permission.Storage];
             }
 
+            if (cameraStatus != PermissionStatus.Granted || storageStatus != PermissionStatus.Granted)
+            {
+                await DisplayAlert("Error", "Could not get the image, please try again.", "Ok");
+                return;
+            }
+
             var options = new PickMediaOptions()
             {
                 PhotoSize = PhotoSize.Medium
