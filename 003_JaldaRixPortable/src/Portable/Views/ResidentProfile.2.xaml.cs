@@ -17,7 +17,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaldaRix.Portable.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ResidentProfile : ContentPage
     {
         #region Collections
