@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
+using JaldaRix.Core.Helpers;
 using JaldaRix.Core.Model;
 using JaldaRix.Portable;
 using JaldaRix.Portable.Franchisee;
@@ -363,6 +364,18 @@ namespace JaldaRix.Tests.Pages
             Assert.Same(invoice, Phone.Shown);
             Assert.Equal("Net 30", api.Store.Invoices.Single(i => i.InvoiceId == 991).Terms);
             Assert.Single(api.Store.InvoiceDetails, d => d.InvoiceId == 991);
+        }
+
+        [Fact]
+        public async Task InvoicesOpenedWithoutNetworkAreAnAlert()
+        {
+            await using var api = await TestApi.StartAsync();
+            await OpenHub("John Carter");
+            RestClient._apiUrl = ResidentTests.Offline;
+
+            await OpenTile<PageInvoiceByResident>("Invoices");
+
+            Assert.Equal("please check your internet connection and try again", Phone.Alerts.Single().Message);
         }
 
         private static async Task<PageInvoiceEdit> OpenInvoice(Page invoices, string number)

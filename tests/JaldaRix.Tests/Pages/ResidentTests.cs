@@ -361,7 +361,7 @@ namespace JaldaRix.Tests.Pages
         }
 
         // A loopback port where nothing listens: the phone has no network.
-        private const string Offline = "http://127.0.0.1:1/";
+        internal const string Offline = "http://127.0.0.1:1/";
 
         private static async Task<T> OpenList<T>(string tile) where T : Page
         {

@@ -45,24 +45,32 @@ namespace JaldaRix.Portable.Franchisee.Invoice
             LoadData();
         }
 
-        private async void LoadData()
+        private async Task LoadData()
         {
             BusyIndicator.IsBusy = true;
-            var lstInvoice = await Task.Run(() =>
+            try
             {
-                return _invoiceDataService.GetAllInvoiceByFacilityIdAndResidentId(_facilityId, _residentId);
-            });
-            if (lstInvoice == null)
-                Application.Current.MainPage = new Login();
-            listView.ItemsSource = lstInvoice;
-            if (lstInvoice != null && lstInvoice.Count == 0)
-                lblNoData.IsVisible = true;
+                var lstInvoice = await Task.Run(() =>
+                {
+                    return _invoiceDataService.GetAllInvoiceByFacilityIdAndResidentId(_facilityId, _residentId);
+                });
+                if (lstInvoice == null)
+                    Application.Current.MainPage = new Login();
+                listView.ItemsSource = lstInvoice;
+                lblNoData.IsVisible = false;
+                if (lstInvoice != null && lstInvoice.Count == 0)
+                    lblNoData.IsVisible = true;
+            }
+            catch
+            {
+                await DisplayAlert("Error", "please check your internet connection and try again", "Ok");
+            }
             BusyIndicator.IsBusy = false;
         }
 
         private async void RefreshRequested(object sender, Telerik.XamarinForms.DataControls.ListView.PullToRefreshRequestedEventArgs e)
         {
-            LoadData();
+            await LoadData();
             listView.EndRefresh(false);
         }
 

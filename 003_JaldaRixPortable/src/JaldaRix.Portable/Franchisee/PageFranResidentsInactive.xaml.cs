@@ -36,7 +36,7 @@ namespace JaldaRix.Portable.Franchisee
             
          }
 
-        private async void LoadData()
+        private async Task LoadData()
         {
             BusyIndicator.IsBusy = true; 
 
@@ -49,6 +49,7 @@ namespace JaldaRix.Portable.Franchisee
             
             listView.ItemsSource = residentsDB;
 
+            lblNoData.IsVisible = false;
             if (residentsDB != null && residentsDB.Count == 0)
             {
                 lblNoData.IsVisible = true;
@@ -60,7 +61,7 @@ namespace JaldaRix.Portable.Franchisee
         private async void RefreshRequested(object sender,
             PullToRefreshRequestedEventArgs e)
         {
-               LoadData();
+               await LoadData();
 
             listView.EndRefresh(false);
         }

@@ -44,7 +44,7 @@ namespace JaldaRix.Portable.Views
 
         }
 
-        private async void LoadData()
+        private async Task LoadData()
         {
             BusyIndicator.IsBusy = true;
             try
@@ -58,6 +58,7 @@ namespace JaldaRix.Portable.Views
 
                 listView.ItemsSource = residents;
 
+                lblNoData.IsVisible = false;
                 if (residents != null && residents.Count == 0)
                 {
                     lblNoData.IsVisible = true;
@@ -73,7 +74,7 @@ namespace JaldaRix.Portable.Views
 
         private async void RefreshRequested(object sender, PullToRefreshRequestedEventArgs e)
         {
-            LoadData();
+            await LoadData();
             listView.EndRefresh(false);
         }
 

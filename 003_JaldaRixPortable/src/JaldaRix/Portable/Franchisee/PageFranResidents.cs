@@ -30,7 +30,7 @@ namespace JaldaRix.Portable.Franchisee {
         protected override async void OnDisappearing () {
         }
 
-        private async void LoadData () {
+        private async Task LoadData () {
             BusyIndicator.IsBusy = true;
 
             List<FacilityResident> list = await Task.Run (() => _service.GetAllActiveFacilityResidentByFacilityId (Convert.ToInt32 (_facilityId), Convert.ToInt32 (Application.Current.Properties ["UserId"])));
@@ -40,6 +40,7 @@ namespace JaldaRix.Portable.Franchisee {
             }
 
             listView.ItemsSource = list;
+            lblNoData.IsVisible = false;
             if (list != null && list.Count == 0) {
                 lblNoData.IsVisible = true;
             }
@@ -48,7 +49,7 @@ namespace JaldaRix.Portable.Franchisee {
         }
 
         private async void RefreshRequested (Object sender, PullToRefreshRequestedEventArgs e) {
-            LoadData ();
+            await LoadData ();
             listView.EndRefresh (false);
         }
 
