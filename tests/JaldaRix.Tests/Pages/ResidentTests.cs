@@ -335,7 +335,7 @@ namespace JaldaRix.Tests.Pages
         }
 
         [Fact]
-        public async Task ADocumentsRemovalIsConfirmedAndTheServersErrorsAreShown()
+        public async Task ADocumentsRemovalIsConfirmedAndTheServersAndNetworksErrorsAreShown()
         {
             await using var api = await TestApi.StartAsync();
             var record = new JaldaRix.Api.Data.DocRecord { Id = api.Store.NextId(), OwnerId = 1, DocNameId = 2, FileId = api.Store.AddFile("report.pdf", new byte[] { 1 }).Id };
@@ -355,6 +355,9 @@ namespace JaldaRix.Tests.Pages
             FilePicker.FilesToPick.Enqueue(new FileResult(TempFile(".png", new byte[] { 2 })));
             view.Named<RadButton>("BtnUpload").SendClicked();
             Assert.Equal("Error uploading file, please try again later.", (await Phone.AlertAfter(3)).Message);
+            RestClient._apiUrl = Offline;
+            view.Named<RadButton>("BtnDownload").SendClicked();
+            Assert.Equal("error downloading file", (await Phone.AlertAfter(4)).Message);
             await Phone.Settled();
             Assert.Same(view, Phone.Shown);
             Assert.NotNull(record.FileId);

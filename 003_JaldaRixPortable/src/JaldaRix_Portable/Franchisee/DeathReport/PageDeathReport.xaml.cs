@@ -57,6 +57,7 @@ namespace JaldaRix.Portable.Franchisee.DeathReport {
                 BusyIndicator.IsVisible = false;
             }
             catch (Exception) {
+                await DisplayAlert("", "error downloading file", "OK");
                 BusyIndicator.IsBusy = false;
                 BusyIndicator.IsVisible = false;
             }

@@ -77,7 +77,7 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                 {
                     string fileName = fileData.FileName;
                     string filePath = fileData.FullPath;
-                    var fs = new FileStream(filePath, FileMode.Open, FileAccess.Read); 
+                    using var fs = new FileStream(filePath, FileMode.Open, FileAccess.Read); 
                     if (!string.IsNullOrEmpty(await Task.Run(() =>
                     _residentDataService.PostRequiredDoc(_residentId, _residentDocumentNameId.Value, Convert.ToInt32(Application.Current.Properties["UserId"]), fileName, fs))))
                     {
@@ -92,6 +92,7 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
             }
             catch (Exception exp)
             {
+                await DisplayAlert("", "Error uploading file, please try again later.", "OK");
                 BusyIndicator.IsBusy = false; 
             }
 
@@ -99,52 +100,76 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
 
         private async void BtnDownload_OnClicked(object sender, EventArgs e)
         {
-            BusyIndicator.IsBusy = true;
-            var path = await Task.Run(() => _residentDataService.GetDownloadUploadedRequiredDoc(_facDoc.FacilityResidentDocumentId.Value));
+            try
+            {
+                BusyIndicator.IsBusy = true;
+                var path = await Task.Run(() => _residentDataService.GetDownloadUploadedRequiredDoc(_facDoc.FacilityResidentDocumentId.Value));
 
-            if (path == null)
+                if (path == null)
+                {
+                    await DisplayAlert("", "error downloading file", "OK");
+                    BusyIndicator.IsBusy = false; 
+                    return;
+                }
+
+                await Launcher.TryOpenAsync(new Uri(path));
+                BusyIndicator.IsBusy = false; 
+            }
+            catch (Exception exp)
             {
                 await DisplayAlert("", "error downloading file", "OK");
                 BusyIndicator.IsBusy = false; 
-                return;
             }
-
-            await Launcher.TryOpenAsync(new Uri(path));
-            BusyIndicator.IsBusy = false; 
         }
 
         private async void BtnDocuSign_OnClicked(object sender, EventArgs e)
         {
-            BusyIndicator.IsBusy = true;
-
-            var response = await Task.Run(() => _residentDataService.SendDocuSign(_facDoc.FacilityResidentDocumentId.Value, _facDoc.FacilityResidentDocumentNameId.Value, _residentId, Convert.ToInt32(Application.Current.Properties["UserId"])));
-
-            if(response.Any())
+            try
             {
-                await DisplayAlert("", response, "OK");
-                BusyIndicator.IsBusy = false; 
-                return; 
-            } 
+                BusyIndicator.IsBusy = true;
 
-            BusyIndicator.IsBusy = false;
-            await DisplayAlert("", "DocuSign Sent", "OK");
-            await Navigation.PopAsync(true);
+                var response = await Task.Run(() => _residentDataService.SendDocuSign(_facDoc.FacilityResidentDocumentId.Value, _facDoc.FacilityResidentDocumentNameId.Value, _residentId, Convert.ToInt32(Application.Current.Properties["UserId"])));
+
+                if(response.Any())
+                {
+                    await DisplayAlert("", response, "OK");
+                    BusyIndicator.IsBusy = false; 
+                    return; 
+                } 
+
+                BusyIndicator.IsBusy = false;
+                await DisplayAlert("", "DocuSign Sent", "OK");
+                await Navigation.PopAsync(true);
+            }
+            catch (Exception exp)
+            {
+                await DisplayAlert("", "please check your internet connection and try again", "OK");
+                BusyIndicator.IsBusy = false;
+            }
         }
 
         private async void BtnDownloadDocuSign_OnClicked(object sender, EventArgs e)
         {
-            BusyIndicator.IsBusy = true;
-            var path = await Task.Run(() => _residentDataService.GetDownloadDocusign(_facDoc.FacilityResidentDocumentId.Value, Convert.ToInt32(Application.Current.Properties["UserId"])));
+            try
+            {
+                BusyIndicator.IsBusy = true;
+                var path = await Task.Run(() => _residentDataService.GetDownloadDocusign(_facDoc.FacilityResidentDocumentId.Value, Convert.ToInt32(Application.Current.Properties["UserId"])));
 
-            if (path == null)
+                if (path == null)
+                {
+                    await DisplayAlert("", "error downloading DocuSign file", "OK");
+                    BusyIndicator.IsBusy = false;
+                    return;
+                }
+
+                await Launcher.TryOpenAsync(new Uri(path));
+                BusyIndicator.IsBusy = false; 
+            }
+            catch (Exception exp)
             {
                 await DisplayAlert("", "error downloading DocuSign file", "OK");
                 BusyIndicator.IsBusy = false;
-                return;
             }
-
-            await Launcher.TryOpenAsync(new Uri(path));
-            BusyIndicator.IsBusy = false; 
         }
 
         private async void BtnRemove_OnClicked(object sender, EventArgs e)
@@ -153,17 +178,25 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
             {
                 if (await DisplayAlert("Alert!", "Do you want to remove uploaded file?", "Yes", "No"))
                 {
-                    BusyIndicator.IsBusy = true;
-                    var response = await Task.Run(() => _residentDataService.PostRemoveUploadedFile(_facDoc.FacilityResidentDocumentId.Value, Convert.ToInt32(Application.Current.Properties["UserId"])));
-
-                    if (response.Any())
+                    try
                     {
-                        await DisplayAlert("", response, "OK");
+                        BusyIndicator.IsBusy = true;
+                        var response = await Task.Run(() => _residentDataService.PostRemoveUploadedFile(_facDoc.FacilityResidentDocumentId.Value, Convert.ToInt32(Application.Current.Properties["UserId"])));
+
+                        if (response.Any())
+                        {
+                            await DisplayAlert("", response, "OK");
+                            BusyIndicator.IsBusy = false;
+                            return;
+                        }
                         BusyIndicator.IsBusy = false;
-                        return;
+                        await Navigation.PopAsync();
                     }
-                    BusyIndicator.IsBusy = false;
-                    await Navigation.PopAsync();
+                    catch (Exception exp)
+                    {
+                        await DisplayAlert("", "please check your internet connection and try again", "OK");
+                        BusyIndicator.IsBusy = false;
+                    }
                 }
             });
         }
