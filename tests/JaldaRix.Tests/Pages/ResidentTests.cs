@@ -269,7 +269,7 @@ namespace JaldaRix.Tests.Pages
             CrossMedia.PhotosToPick.Enqueue(new MediaFile(photo));
             CrossPermissions.Refused.Add(Permission.Camera);
             profile.Named<Button>("btnUpdatePic").SendClicked();
-            Assert.Equal("Could not get the image, please try again.", (await Phone.AlertAfter(0)).Message);
+            Assert.Equal("Camera and storage access is needed to get the image.", (await Phone.AlertAfter(0)).Message);
             Assert.Single(CrossMedia.PhotosToPick);
             CrossPermissions.Refused.Clear();
             profile.Named<Button>("btnUpdatePic").SendClicked();

@@ -308,7 +308,7 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
 
             if (cameraStatus != PermissionStatus.Granted || storageStatus != PermissionStatus.Granted)
             {
-                await DisplayAlert("Error", "Could not get the image, please try again.", "Ok");
+                await DisplayAlert("Error", "Camera and storage access is needed to get the image.", "Ok");
                 return;
             }
 
