@@ -5,15 +5,20 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
+using JaldaRix.Core.Helpers;
 using JaldaRix.Core.Model;
 using JaldaRix.Portable;
 using JaldaRix.Portable.Franchisee;
 using JaldaRix.Portable.Franchisee.ResidentProfile;
+using JaldaRix.Portable.ViewModel;
 using JaldaRix.Tests.Support;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
+using Plugin.Permissions;
+using Plugin.Permissions.Abstractions;
 using Telerik.XamarinForms.DataControls;
 using Telerik.XamarinForms.Input;
+using Telerik.XamarinForms.Primitives;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
@@ -96,7 +101,7 @@ namespace JaldaRix.Tests.Pages
         }
 
         [Fact]
-        public async Task AResidentIsRefusedWithoutALastNameAndWhenTheServerFails()
+        public async Task AResidentIsRefusedWithoutALastNameOrWhenTheServerFailsAndListedAfterAnEmptyReply()
         {
             await using var api = await TestApi.StartAsync();
             (await OpenList<PageFranResidents>("imgResidents")).Named<RadButton>("BtnAdd").SendClicked();
@@ -116,6 +121,32 @@ namespace JaldaRix.Tests.Pages
             await Phone.Settled();
             Assert.Same(add, Phone.Shown);
             Assert.Equal(7, api.Store.Residents.Count);
+
+            RestClient._apiUrl = Offline;
+            add.Named<RadButton>("BtnUpdate").SendClicked();
+            Assert.Equal("please check your internet connection and try again", (await Phone.AlertAfter(2)).Message);
+            await Phone.Settled();
+            RestClient._apiUrl = api.Url;
+            api.Store.Fault = false;
+            api.Store.Blank = true;
+            add.Named<RadButton>("BtnUpdate").SendClicked();
+            Assert.Equal("Resident Added", (await Phone.AlertAfter(3)).Message);
+            await Phone.Until(() => !add.Named<RadBusyIndicator>("BusyIndicator").IsBusy, "the add to finish");
+            Assert.Equal(4, Phone.Alerts.Count);
+            Assert.Contains("Nora Adams", Names((await Phone.ShownAs<PageFranResidents>()).Named<RadListView>("listView")));
+        }
+
+        [Fact]
+        public async Task TheFacilityResidentViewModelFillsTheListBoundToIt()
+        {
+            await using var api = await TestApi.StartAsync();
+            await Phone.SignIn("licensee", "licensee123");
+
+            var list = new RadListView { BindingContext = new FacilityResidentViewModel(1) };
+            list.SetBinding(RadListView.ItemsSourceProperty, "FacilityResidents");
+
+            var residents = api.Store.Residents.Count(r => r.FacilityId == 1);
+            await Phone.Until(() => list.ItemsSource.Cast<FacilityResident>().Count() == residents, "the facility's residents in the list");
         }
 
         [Fact]
@@ -203,8 +234,32 @@ namespace JaldaRix.Tests.Pages
             Assert.Equal(after, ValueOf((await OpenSection(menu, tile, page)).Named<Element>(control)));
         }
 
+        [Theory]
+        [InlineData("Facility", typeof(PageResidentFaility), "Error updating profile - facility")]
+        [InlineData("Medical and Health", typeof(PageResidentMedical), "Error updating profile - medical and health")]
+        [InlineData("Profile", typeof(PageResidentProfile), "Error updating profile")]
+        [InlineData("Billing", typeof(PageResidentBilling), "Error updating profile - billing")]
+        [InlineData("Others", typeof(PageResidentOthers), "Error updating profile - others")]
+        [InlineData("Contact 1", typeof(PageResidentContact1), "Error updating profile - contact 1")]
+        [InlineData("Contact 2", typeof(PageResidentContact2), "Error updating profile - contact 2")]
+        public async Task AProfileSectionOpenedOrSavedWithoutNetworkIsAnAlert(string tile, Type page, string saveError)
+        {
+            await using var api = await TestApi.StartAsync();
+            var menu = await OpenEditMenu();
+            RestClient._apiUrl = Offline;
+
+            var section = await OpenSection(menu, tile, page);
+            Assert.Equal("please check your internet connection and try again", (await Phone.AlertAfter(0)).Message);
+            section.Named<RadButton>("BtnUpdate").SendClicked();
+
+            Assert.Equal(saveError, (await Phone.AlertAfter(1)).Message);
+            await Phone.Settled();
+            Assert.Same(section, Phone.Shown);
+            Assert.Empty(Phone.Crashes);
+        }
+
         [Fact]
-        public async Task TheProfileUploadsAPickedPhotoAndSendsTheWeight()
+        public async Task TheProfileUploadsAPhotoPickedWithPermissionAndSendsTheWeight()
         {
             await using var api = await TestApi.StartAsync();
             var menu = await OpenEditMenu();
@@ -212,12 +267,17 @@ namespace JaldaRix.Tests.Pages
             var photo = TempFile(".jpg", new byte[] { 0xFF, 0xD8, 0xFF, 1, 2, 3 });
 
             CrossMedia.PhotosToPick.Enqueue(new MediaFile(photo));
+            CrossPermissions.Refused.Add(Permission.Camera);
+            profile.Named<Button>("btnUpdatePic").SendClicked();
+            Assert.Equal("Camera and storage access is needed to get the image.", (await Phone.AlertAfter(0)).Message);
+            Assert.Single(CrossMedia.PhotosToPick);
+            CrossPermissions.Refused.Clear();
             profile.Named<Button>("btnUpdatePic").SendClicked();
             await Phone.Until(() => profile.Named<Image>("ImgAttached").Source is StreamImageSource, "the picked photo");
             profile.Named<RadEntry>("TxtWeight").Text = "172 lb";
             profile.Named<RadButton>("BtnUpdate").SendClicked();
 
-            Assert.Equal("Profile updated", (await Phone.AlertAfter(0)).Message);
+            Assert.Equal("Profile updated", (await Phone.AlertAfter(1)).Message);
             await Phone.ShownAs<PageFranResidentEdit>();
             Assert.Equal("172 lb", api.Store.Resident(1).Weight);
             var reopened = await OpenSection(menu, "Profile", typeof(PageResidentProfile));
@@ -275,7 +335,7 @@ namespace JaldaRix.Tests.Pages
         }
 
         [Fact]
-        public async Task ADocumentsRemovalIsConfirmedAndTheServersErrorsAreShown()
+        public async Task ADocumentsRemovalIsConfirmedAndTheServersAndNetworksErrorsAreShown()
         {
             await using var api = await TestApi.StartAsync();
             var record = new JaldaRix.Api.Data.DocRecord { Id = api.Store.NextId(), OwnerId = 1, DocNameId = 2, FileId = api.Store.AddFile("report.pdf", new byte[] { 1 }).Id };
@@ -295,10 +355,16 @@ namespace JaldaRix.Tests.Pages
             FilePicker.FilesToPick.Enqueue(new FileResult(TempFile(".png", new byte[] { 2 })));
             view.Named<RadButton>("BtnUpload").SendClicked();
             Assert.Equal("Error uploading file, please try again later.", (await Phone.AlertAfter(3)).Message);
+            RestClient._apiUrl = Offline;
+            view.Named<RadButton>("BtnDownload").SendClicked();
+            Assert.Equal("error downloading file", (await Phone.AlertAfter(4)).Message);
             await Phone.Settled();
             Assert.Same(view, Phone.Shown);
             Assert.NotNull(record.FileId);
         }
+
+        // A loopback port where nothing listens: the phone has no network.
+        internal const string Offline = "http://127.0.0.1:1/";
 
         private static async Task<T> OpenList<T>(string tile) where T : Page
         {
