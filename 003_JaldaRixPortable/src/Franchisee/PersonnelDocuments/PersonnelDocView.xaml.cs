@@ -81,7 +81,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
                 {
                     fileName = result.FileName;
                     var path = result.FullPath;
-                    var fs = new FileStream(path, FileMode.Open, FileAccess.Read);
+                    using var fs = new FileStream(path, FileMode.Open, FileAccess.Read);
                     var response = await Task.Run(() => _dataGenericPersonnelService.PostRequiredDoc(
                         _genericPersonnelId,
                         _genericPersonnelDocumentNameId.Value,
@@ -115,56 +115,80 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
 
         private async void BtnDownload_OnClicked(object sender, EventArgs e)
         {
-            BusyIndicator.IsBusy = true;
-            var url = await Task.Run(() => _dataGenericPersonnelService.GetDownloadUploadedRequiredDoc(_perDoc.GenericPersonnelDocumentId.Value));
-
-            if (url == null)
+            try
             {
-                await DisplayAlert("",
-                    "error downloading file"
-                    , "OK");
+                BusyIndicator.IsBusy = true;
+                var url = await Task.Run(() => _dataGenericPersonnelService.GetDownloadUploadedRequiredDoc(_perDoc.GenericPersonnelDocumentId.Value));
+
+                if (url == null)
+                {
+                    await DisplayAlert("",
+                        "error downloading file"
+                        , "OK");
+                    BusyIndicator.IsBusy = false;
+                    return;
+                }
+                await Launcher.TryOpenAsync(new System.Uri(url));
                 BusyIndicator.IsBusy = false;
-                return;
             }
-            await Launcher.TryOpenAsync(new System.Uri(url));
-            BusyIndicator.IsBusy = false;
+            catch (Exception exception)
+            {
+                await DisplayAlert("", "error downloading file", "OK");
+                BusyIndicator.IsBusy = false;
+            }
         }
 
         private async void BtnDocuSign_OnClicked(object sender, EventArgs e)
         {
-            BusyIndicator.IsBusy = true;
-            var resultsDocuSign = await Task.Run(() => 
-                _dataGenericPersonnelService.SendDocuSign(_perDoc.GenericPersonnelDocumentId.Value, 
-                _perDoc.GenericPersonnelDocumentNameId.Value, _genericPersonnelId,Convert.ToInt32(Application.Current.Properties["UserId"])));
-            if (resultsDocuSign.Any())
+            try
             {
-                await DisplayAlert("",
-                    resultsDocuSign, "OK");
-                BusyIndicator.IsBusy = false;
-                return;
-            }
+                BusyIndicator.IsBusy = true;
+                var resultsDocuSign = await Task.Run(() => 
+                    _dataGenericPersonnelService.SendDocuSign(_perDoc.GenericPersonnelDocumentId.Value, 
+                    _perDoc.GenericPersonnelDocumentNameId.Value, _genericPersonnelId,Convert.ToInt32(Application.Current.Properties["UserId"])));
+                if (resultsDocuSign.Any())
+                {
+                    await DisplayAlert("",
+                        resultsDocuSign, "OK");
+                    BusyIndicator.IsBusy = false;
+                    return;
+                }
 
-            BusyIndicator.IsBusy = false;
-            await DisplayAlert("",
-                "DocuSign Sent", "OK");
-            await Navigation.PopAsync(true);
+                BusyIndicator.IsBusy = false;
+                await DisplayAlert("",
+                    "DocuSign Sent", "OK");
+                await Navigation.PopAsync(true);
+            }
+            catch (Exception exception)
+            {
+                await DisplayAlert("", "please check your internet connection and try again", "OK");
+                BusyIndicator.IsBusy = false;
+            }
         }
 
         private async void BtnDownloadDocuSign_OnClicked(object sender, EventArgs e)
         {
-            BusyIndicator.IsBusy = true;
-            var url = await Task.Run(() => _dataGenericPersonnelService.GetDownloadDocusign(_perDoc.GenericPersonnelDocumentId.Value, Convert.ToInt32(Application.Current.Properties["UserId"])));
-
-            if (url == null)
+            try
             {
-                await DisplayAlert("",
-                    "error downloading DocuSign file"
-                    , "OK");
+                BusyIndicator.IsBusy = true;
+                var url = await Task.Run(() => _dataGenericPersonnelService.GetDownloadDocusign(_perDoc.GenericPersonnelDocumentId.Value, Convert.ToInt32(Application.Current.Properties["UserId"])));
+
+                if (url == null)
+                {
+                    await DisplayAlert("",
+                        "error downloading DocuSign file"
+                        , "OK");
+                    BusyIndicator.IsBusy = false;
+                    return;
+                }
+                await Launcher.TryOpenAsync(new System.Uri(url));
                 BusyIndicator.IsBusy = false;
-                return;
             }
-            await Launcher.TryOpenAsync(new System.Uri(url));
-            BusyIndicator.IsBusy = false;
+            catch (Exception exception)
+            {
+                await DisplayAlert("", "error downloading DocuSign file", "OK");
+                BusyIndicator.IsBusy = false;
+            }
         }
 
         private async void BtnRemove_OnClicked(object sender, EventArgs e)
@@ -173,19 +197,27 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
             {
                 if (await DisplayAlert("Alert!", "Do you want to remove uploaded file?", "Yes", "No"))
                 {
-                    BusyIndicator.IsBusy = true;
-                    var url = await Task.Run(() => _dataGenericPersonnelService.PostRemoveUploadedFile(_perDoc.GenericPersonnelDocumentId.Value,
-                        Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["UserId"])));
-
-                    if (!String.IsNullOrEmpty(url))
+                    try
                     {
-                        await DisplayAlert("",
-                            url        , "OK");
+                        BusyIndicator.IsBusy = true;
+                        var url = await Task.Run(() => _dataGenericPersonnelService.PostRemoveUploadedFile(_perDoc.GenericPersonnelDocumentId.Value,
+                            Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["UserId"])));
+
+                        if (!String.IsNullOrEmpty(url))
+                        {
+                            await DisplayAlert("",
+                                url        , "OK");
+                            BusyIndicator.IsBusy = false;
+                            return;
+                        }
                         BusyIndicator.IsBusy = false;
-                        return;
+                        await Navigation.PopAsync();
                     }
-                    BusyIndicator.IsBusy = false;
-                    await Navigation.PopAsync();
+                    catch (Exception exception)
+                    {
+                        await DisplayAlert("", "please check your internet connection and try again", "OK");
+                        BusyIndicator.IsBusy = false;
+                    }
                 }
                 return;
             });
