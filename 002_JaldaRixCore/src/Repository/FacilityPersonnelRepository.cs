@@ -43,7 +43,7 @@ namespace JaldaRix.Core.Repository
             string json = await response.Content.ReadAsStringAsync();
 
 
-            if (!response.IsSuccessStatusCode || !json.StartsWith("{") || json.Contains("\"error\":"))
+            if (RestClient.IsErrorRecord(response, json))
             {
                 return null;
             }
@@ -61,7 +61,7 @@ namespace JaldaRix.Core.Repository
             string json = await response.Content.ReadAsStringAsync();
 
 
-            if (!response.IsSuccessStatusCode || !json.StartsWith("{") || json.Contains("\"error\":"))
+            if (RestClient.IsErrorRecord(response, json))
             {
                 return null;
             }

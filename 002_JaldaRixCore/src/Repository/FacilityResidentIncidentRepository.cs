@@ -51,7 +51,7 @@ namespace JaldaRix.Core.Repository
             response = await RestClient.GetClientInstance().GetAsync($"api/FacilityResidentIncident/GetById/{facilityResidentIncidentId}");
             string json = await response.Content.ReadAsStringAsync();
 
-            if (!response.IsSuccessStatusCode || !json.StartsWith("{") || json.Contains("\"error\":"))
+            if (RestClient.IsErrorRecord(response, json))
             {
                 return null;
             }

@@ -18,5 +18,9 @@ namespace JaldaRix.Core.Helpers
             client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", BaseRepository._token);
             return client;
         }
+
+        // A reply that failed, is no record, or is an object holding an error member; the word "error" in a record's own text is no failure.
+        public static bool IsErrorRecord(HttpResponseMessage response, string json) =>
+            !response.IsSuccessStatusCode || !json.StartsWith("{") || json.Contains("\"error\":");
     }
 }

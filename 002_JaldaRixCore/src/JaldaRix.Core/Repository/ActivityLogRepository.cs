@@ -34,7 +34,7 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetByActivityId/" + activityId);
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (!getResponseString.IsSuccessStatusCode || !getResponseJobj.StartsWith("{") || getResponseJobj.Contains("\"error\":"))
+            if (RestClient.IsErrorRecord(getResponseString, getResponseJobj))
             {
                 return null;
             }

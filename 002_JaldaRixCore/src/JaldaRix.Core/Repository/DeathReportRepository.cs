@@ -15,7 +15,7 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/DeathReport/GetByResidentId/" + residentId);
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (!getResponseString.IsSuccessStatusCode || !getResponseJobj.StartsWith("{") || getResponseJobj.Contains("\"error\":"))
+            if (RestClient.IsErrorRecord(getResponseString, getResponseJobj))
             {
                 return null;
             }

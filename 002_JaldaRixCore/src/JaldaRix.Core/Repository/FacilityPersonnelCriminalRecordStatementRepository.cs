@@ -35,7 +35,7 @@ namespace JaldaRix.Core.Repository
         {
             var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelCriminalRecordStatement/GetById/" + facilityPersonnelCriminalRecordStatementId);
             var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (!getResponseString.IsSuccessStatusCode || !getResponseJobj.StartsWith("{") || getResponseJobj.Contains("\"error\":"))
+            if (RestClient.IsErrorRecord(getResponseString, getResponseJobj))
             {
                 return new FacilityPersonnelCriminalRecordStatement() { FacilityPersonnelId = facilityPersonnelId };
             }

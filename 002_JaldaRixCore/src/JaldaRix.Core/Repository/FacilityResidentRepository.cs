@@ -439,7 +439,7 @@ namespace JaldaRix.Core.Repository
 
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetResidentByResidentId/{residentId}");
             var rs = await r.Content.ReadAsStringAsync();
-            if (!r.IsSuccessStatusCode || !rs.StartsWith("{") || rs.Contains("\"error\":"))
+            if (RestClient.IsErrorRecord(r, rs))
             {
                 return null;
             }

@@ -107,7 +107,7 @@ namespace JaldaRix.Core.Repository
 
 
 
-            if (!response.IsSuccessStatusCode || !jsonString.StartsWith("{") || jsonString.Contains("\"error\":"))
+            if (RestClient.IsErrorRecord(response, jsonString))
             {
                 return null;
             }

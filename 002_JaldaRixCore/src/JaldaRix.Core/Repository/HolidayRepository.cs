@@ -44,7 +44,7 @@ namespace JaldaRix.Core.Repository
 
             var jsonString = await response.Content.ReadAsStringAsync();
 
-            if (!response.IsSuccessStatusCode || !jsonString.StartsWith("{") || jsonString.Contains("\"error\":"))
+            if (RestClient.IsErrorRecord(response, jsonString))
             {
                 return null;
             }

@@ -54,7 +54,7 @@ namespace JaldaRix.Core.Repository
 
             var jsonString = await response.Content.ReadAsStringAsync();
 
-            if (!response.IsSuccessStatusCode || !jsonString.StartsWith("{") || jsonString.Contains("\"error\":"))
+            if (RestClient.IsErrorRecord(response, jsonString))
             {
                 return null;
             }
@@ -72,7 +72,7 @@ namespace JaldaRix.Core.Repository
 
             var jsonString = await response.Content.ReadAsStringAsync();
 
-            if (!response.IsSuccessStatusCode || !jsonString.StartsWith("{") || jsonString.Contains("\"error\":"))
+            if (RestClient.IsErrorRecord(response, jsonString))
             {
                 return null;
             }
