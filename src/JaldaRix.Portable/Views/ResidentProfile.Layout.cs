@@ -215,7 +215,7 @@ namespace JaldaRix.Portable.Views
                 Source = new FontImageSource
                 {
                     FontFamily = (string)Application.Current.Resources["FontAwesomeSolid"],
-                    Glyph = "\uF055",
+                    Glyph = FontAwesomeSolid.PlusCircle,
                     Color = Color.Green
                 }
             };
@@ -272,7 +272,7 @@ namespace JaldaRix.Portable.Views
                 Source = new FontImageSource
                 {
                     FontFamily = (string)Application.Current.Resources["FontAwesomeSolid"],
-                    Glyph = "\uF055",
+                    Glyph = FontAwesomeSolid.PlusCircle,
                     Color = Color.Green
                 }
             };
