@@ -228,7 +228,7 @@ namespace JaldaRix.Portable.Views
             listTodo = new RadListView
             {
                 BindingContext = new ActivityLog(),
-                ItemTemplate = LoadDataTemplate(),
+                ItemTemplate = CreateTodoItemTemplate(),
                 IsPullToRefreshEnabled = true
             };
             Grid.SetRow(listTodo, 1);

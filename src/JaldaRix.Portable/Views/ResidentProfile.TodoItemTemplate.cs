@@ -5,7 +5,7 @@ namespace JaldaRix.Portable.Views
 {
     public partial class ResidentProfile : ContentPage
     {
-        DataTemplate LoadDataTemplate() => new DataTemplate(() =>
+        DataTemplate CreateTodoItemTemplate() => new DataTemplate(() =>
         {
             var rowCheckBox = new CheckBox();
             rowCheckBox.SetBinding(CheckBox.IsCheckedProperty, "RowCheck", BindingMode.TwoWay);
