@@ -261,16 +261,16 @@ namespace JaldaRix.Portable.Views
         {
             popup.IsOpen = false;
             BusyIndicator.IsBusy = true;
-            string ulrFaceshee = await Task.Run(() => _residentDataService.GetDownloadFacesheet(_residentId));
+            string facesheetUrl = await Task.Run(() => _residentDataService.GetDownloadFacesheet(_residentId));
 
-            if (ulrFaceshee == null)
+            if (facesheetUrl == null)
             {
                 await DisplayAlert("", "error downloading file", "OK");
                 BusyIndicator.IsBusy = false;
                 return;
             }
 
-            await Launcher.TryOpenAsync(new Uri(ulrFaceshee));
+            await Launcher.TryOpenAsync(new Uri(facesheetUrl));
             BusyIndicator.IsBusy = false;
 
 
@@ -294,7 +294,6 @@ namespace JaldaRix.Portable.Views
         private async void lblDownloadADL_OnTapped(object sender, EventArgs e)
         {
             popup.IsOpen = false;
-            var currentPage = Application.Current.MainPage;
             PageADLDownload page = new PageADLDownload(_residentId, _residentName);
             page.OperationCompleted += Download_OperationCompleted;
             await Navigation.PushAsync(page);
@@ -303,7 +302,6 @@ namespace JaldaRix.Portable.Views
         private async void lblDownloadProgressNote_OnTapped(object sender, EventArgs e)
         {
             popup.IsOpen = false;
-            var currentPage = Application.Current.MainPage;
             PageProgressDownload page = new PageProgressDownload(_residentId, _residentName);
             page.OperationCompleted += Download_OperationCompleted;
             await Navigation.PushAsync(page);
@@ -324,7 +322,7 @@ namespace JaldaRix.Portable.Views
             selectedList = new ObservableCollection<ActivityLog>();
             for (int i = 0; i < LifeDemandList.Count; i++)
             {
-                ActivityLog item = LifeDemandList[i] as ActivityLog;
+                ActivityLog item = LifeDemandList[i];
 
                 if (item.RowCheck)
                 {
