@@ -6,11 +6,9 @@ using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Threading.Tasks;
 using Telerik.XamarinForms.Input;
-using Xamarin.Forms.Xaml;
 
 namespace JaldaRix.Portable.ViewModel
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public class AppointmentModel
     {
         private FacilityEventDataService _facilityEventDataService = new FacilityEventDataService();
