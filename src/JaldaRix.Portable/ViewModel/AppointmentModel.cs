@@ -40,11 +40,10 @@ namespace JaldaRix.Portable.ViewModel
                 return;
             }
 
-            var today = DateTime.Today;
             foreach (var item in result)
             {
 
-                var _allDay = IsAllDay(item.StartDate, item.EndDate);
+                var allDay = IsAllDay(item.StartDate, item.EndDate);
                 var color = GetColorEvent(item.Type);
                 AppointmentData.Add(new Appointment
                 {
@@ -53,7 +52,7 @@ namespace JaldaRix.Portable.ViewModel
                     StartDate = new DateTime(item.StartDate.Year, item.StartDate.Month, item.StartDate.Day, item.StartDate.Hour, item.StartDate.Minute, 0),
                     EndDate = item.Type.ToLower() == "appointment" ? new DateTime(item.EndDate.Year, item.EndDate.Month, item.EndDate.Day, item.EndDate.Hour, item.EndDate.Minute, 0).AddHours(1) : new DateTime(item.EndDate.Year, item.EndDate.Month, item.EndDate.Day, item.EndDate.Hour, item.EndDate.Minute, 0) ,
                     Color = color,
-                    IsAllDay = _allDay
+                    IsAllDay = allDay
                 });
             }
         }
