@@ -39,16 +39,16 @@ namespace JaldaRix.Portable.Views
 
         private async  void RadCalendar_OnAppointmentTapped(object sender, AppointmentTappedEventArgs e)
         {
-            IAppointment ap = e.Appointment;
-            var fpe = new ViewAppointment(ap.Title, ap.Detail, ap.StartDate, ap.EndDate, ap.IsAllDay);
-            fpe.OperationCompleted += ViewAppointment_OperationCompleted;
-            await Navigation.PushAsync(fpe);
+            IAppointment appointment = e.Appointment;
+            var page = new ViewAppointment(appointment.Title, appointment.Detail, appointment.StartDate, appointment.EndDate, appointment.IsAllDay);
+            page.OperationCompleted += ViewAppointment_OperationCompleted;
+            await Navigation.PushAsync(page);
         }
 
         private void ViewAppointment_OperationCompleted(object sender, EventArgs e)
         {
-            ViewAppointment epvc = (sender as ViewAppointment);
-            epvc.OperationCompleted -= ViewAppointment_OperationCompleted;
+            ViewAppointment page = (sender as ViewAppointment);
+            page.OperationCompleted -= ViewAppointment_OperationCompleted;
         }
 
         private void Calendar_OnSelectionChanged(object sender, ValueChangedEventArgs<object> e)
