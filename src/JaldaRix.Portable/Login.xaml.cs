@@ -29,7 +29,7 @@ namespace JaldaRix.Portable
         {
             
             InitializeComponent();                                   
-            var initialize = new Initialize(String.Empty);
+            new Initialize(String.Empty);
             LoadData();
         }
 
@@ -65,7 +65,7 @@ namespace JaldaRix.Portable
 
                 if (user.UserId > 0)
                 {
-                    var initialize = new Initialize(user.ApiToken);
+                    new Initialize(user.ApiToken);
 
                     Application.Current.Properties["AppToken"] = user.ApiToken;
                     Application.Current.Properties["FacilityName"] = user.CurrentFacilityName;
@@ -130,11 +130,11 @@ namespace JaldaRix.Portable
 
             _isLoading = true;
             // use Task.Run so it doesnt lock up on older android
-            var x = await Task.Run(() =>
+            var result = await Task.Run(() =>
             {
                 return _userDataService.ForgotPassword(username);
             });
-            if (x.Replace("\"\"", String.Empty).Any())
+            if (result.Replace("\"\"", String.Empty).Any())
             {
                 await DisplayAlert("", "error sending password", "OK");
             }
