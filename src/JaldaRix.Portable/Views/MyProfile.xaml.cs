@@ -78,9 +78,7 @@ namespace JaldaRix.Portable.Views
         {
             if (_userId > 0)
             {
-                var personId = _userId;
-
-                NavigateToPage(new ChangePassword(personId));
+                NavigateToPage(new ChangePassword(_userId));
             }
         }
 
