@@ -42,10 +42,10 @@ namespace JaldaRix.Portable.Views
                 var dateDone = lblActualTime.Date.HasValue ? lblActualTime.Date.Value.ToString("MM-dd-yyyy") : string.Empty;
                 var timeDone = lblActualTime.Date.HasValue ? lblActualTime.Date.Value.Ticks.ToString() : string.Empty;
                 int _userId = Convert.ToInt32(Application.Current.Properties["UserId"]);
-                var remakrs = string.IsNullOrEmpty(txtFreeText.Text) ? "none" : txtFreeText.Text.Trim();
+                var remarks = string.IsNullOrEmpty(txtFreeText.Text) ? "none" : txtFreeText.Text.Trim();
                 await Task.Run(() =>
                 {
-                    return _activityLogDataService.GetAllActivityUpdateProgress(_facilityResidentId, _activityLogId, btn.Text, dateDone, timeDone, _userId, remakrs);
+                    return _activityLogDataService.GetAllActivityUpdateProgress(_facilityResidentId, _activityLogId, btn.Text, dateDone, timeDone, _userId, remarks);
                 }
 
                 );
