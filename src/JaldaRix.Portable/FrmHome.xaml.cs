@@ -36,7 +36,7 @@ namespace JaldaRix.Portable
             AddTab(frmProfile, "Me", false, "\uf0f0", "FontAwesomeSolid");
         }
 
-        private void AddTab(Page page, string title, bool inNav, string? icon = null, string? fontFamliy = null)
+        private void AddTab(Page page, string title, bool inNav, string? icon = null, string? fontFamily = null)
         {
 
             page.Title = title;
@@ -44,31 +44,31 @@ namespace JaldaRix.Portable
             {
                 if (Device.RuntimePlatform == Device.iOS)
                 {
-                    switch (fontFamliy)
+                    switch (fontFamily)
                     {
                         case "FontAwesomeSolid":
-                            fontFamliy = "FontAwesome5Free-Solid";
+                            fontFamily = "FontAwesome5Free-Solid";
                             break;
                         case "FontAwesomeRegular":
-                            fontFamliy = "FontAwesome5Free-Regular";
+                            fontFamily = "FontAwesome5Free-Regular";
                             break;
                         case "FontAwesomeBrands":
-                            fontFamliy = "FontAwesome5Brands-Regular";
+                            fontFamily = "FontAwesome5Brands-Regular";
                             break;
                     }
                 }
                 if (Device.RuntimePlatform == Device.Android)
                 {
-                    switch (fontFamliy)
+                    switch (fontFamily)
                     {
                         case "FontAwesomeSolid":
-                            fontFamliy = "FontAwesome5Solid.otf#Regular";
+                            fontFamily = "FontAwesome5Solid.otf#Regular";
                             break;
                         case "FontAwesomeRegular":
-                            fontFamliy = "FontAwesome5Regular.otf#Regular";
+                            fontFamily = "FontAwesome5Regular.otf#Regular";
                             break;
                         case "FontAwesomeBrands":
-                            fontFamliy = "FontAwesome5Brands.otf#Regular";
+                            fontFamily = "FontAwesome5Brands.otf#Regular";
                             break;
                     }
                 }
@@ -80,7 +80,7 @@ namespace JaldaRix.Portable
                 {
                     IconImageSource = new FontImageSource
                     {
-                        FontFamily = fontFamliy,
+                        FontFamily = fontFamily,
                         Glyph = icon,
                         Color = Color.FromHex("#FF000000")
                     },
@@ -92,7 +92,7 @@ namespace JaldaRix.Portable
             {
                 page.IconImageSource = new FontImageSource
                 {
-                    FontFamily = fontFamliy,
+                    FontFamily = fontFamily,
                     Glyph = icon,
                     Color = Color.FromHex("#FF000000")
                 };
