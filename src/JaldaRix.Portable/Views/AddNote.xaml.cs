@@ -109,13 +109,13 @@ namespace JaldaRix.Portable.Views
                     return _genericPersonnelDataService.GetPersonnelIdByUserId(_userId);
                 });
 
-                var selectedCategory = e.Item as ProgressNote;
+                var selectedPreText = e.Item as ProgressNote;
                 var addProgressNote = await Task.Run(() =>
                 {
                     return _progressNoteDataService.AddProgressNote(
                             _facilityResidentId,
                             _userId,
-                            selectedCategory.FacilityResidentProgressNotePretextId,
+                            selectedPreText.FacilityResidentProgressNotePretextId,
                             Convert.ToInt32(personnelId),
                             string.Empty,
                             0);

@@ -106,9 +106,9 @@ namespace JaldaRix.Portable.Views
                 int _userId = Convert.ToInt32(Application.Current.Properties["UserId"]);
                 var personnelId = await Task.Run(() => { return _genericPersonnelDataService.GetPersonnelIdByUserId(_userId); });
 
-                var selectedCategory = e.Item as ProgressNote;
+                var selectedPreText = e.Item as ProgressNote;
 
-                await Task.Run(() => { return _progressNoteDataService.AddProgressNote(_facilityResidentId, _userId, selectedCategory.FacilityResidentProgressNotePretextId, Convert.ToInt32(personnelId), String.Empty, _progressNote.FacilityResidentProgressNoteId); });
+                await Task.Run(() => { return _progressNoteDataService.AddProgressNote(_facilityResidentId, _userId, selectedPreText.FacilityResidentProgressNotePretextId, Convert.ToInt32(personnelId), String.Empty, _progressNote.FacilityResidentProgressNoteId); });
 
                 OperationCompleted?.Invoke(this, EventArgs.Empty);
 
