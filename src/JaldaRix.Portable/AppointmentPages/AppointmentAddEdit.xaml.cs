@@ -42,11 +42,11 @@ namespace JaldaRix.Portable.AppointmentPages
 
         private FacilityResidentAppointment _FacilityResidentAppointment;
 
-        public AppointmentAddEdit(FacilityResidentAppointment f)
+        public AppointmentAddEdit(FacilityResidentAppointment appointment)
         {
             this.InitializeComponent();
 
-            this._FacilityResidentAppointment = f;
+            this._FacilityResidentAppointment = appointment;
 
             this._facilityId = Convert.ToInt32(Application.Current.Properties["FacilityId"]);
 
@@ -58,7 +58,7 @@ namespace JaldaRix.Portable.AppointmentPages
             else
             {
                 this.Title = "Update Appointment";
-                f.AppointmentDate= Convert.ToDateTime(f.StrAppointmentDate);
+                appointment.AppointmentDate= Convert.ToDateTime(appointment.StrAppointmentDate);
             }
 
             this.BindingContext = this._FacilityResidentAppointment;
@@ -72,7 +72,7 @@ namespace JaldaRix.Portable.AppointmentPages
 
             this._isLoading = true;
 
-            var specialist = await Task.Run(
+            var specialists = await Task.Run(
                                  () => { return this._dbGenericPersonnelDataService.GetAllSpecialistByFacility(this._facilityId); }
                              );
             
@@ -80,7 +80,7 @@ namespace JaldaRix.Portable.AppointmentPages
                 () => { return this._dbFacilityResidentDataService.GetAllActiveFacilityResidentByFacilityId(this._facilityId, Convert.ToInt32(Application.Current.Properties["UserId"])); }
                 );
 
-            this.DdlSpecialist.ItemsSource = specialist;
+            this.DdlSpecialist.ItemsSource = specialists;
             this.DdlSpecialist.ItemDisplayBinding = new Binding("FullName");
 
             this.DdlResident.ItemsSource = residents;
@@ -88,7 +88,7 @@ namespace JaldaRix.Portable.AppointmentPages
 
             if (this._FacilityResidentAppointment.FacilityResidentAppointmentId > 0)
             {
-                this.DdlSpecialist.SelectedItem = specialist.SingleOrDefault(
+                this.DdlSpecialist.SelectedItem = specialists.SingleOrDefault(
                     i => i.GenericPersonnelId == this._FacilityResidentAppointment.GenericPersonnelId);
 
                 this.DdlResident.SelectedItem = residents.SingleOrDefault(
