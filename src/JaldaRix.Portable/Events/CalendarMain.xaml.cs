@@ -106,7 +106,7 @@ namespace JaldaRix.Portable.Events
             this.calendar.AppointmentsSource = _appointmentModel.AppointmentData;
 
         }
-        private async void OnBtnActionClicked(object sender,EventArgs args)
+        private async void OnBtnMonthClicked(object sender,EventArgs args)
         {
             calendar.ViewMode = CalendarViewMode.Month;
             BtnMonth.IsVisible = false;
@@ -121,8 +121,8 @@ namespace JaldaRix.Portable.Events
         {
 
             calendar.ViewMode = CalendarViewMode.MultiDay;
-            var lsData = e as CalendarDateCell;
-            calendar.SelectedDate = new DateTime(lsData.Date.Year, lsData.Date.Month, lsData.Date.Day);
+            var dateCell = e as CalendarDateCell;
+            calendar.SelectedDate = new DateTime(dateCell.Date.Year, dateCell.Date.Month, dateCell.Date.Day);
             BtnMonth.IsVisible = true;
             
         }
@@ -137,7 +137,7 @@ namespace JaldaRix.Portable.Events
             popup.IsOpen = true;
         }
 
-        private async void TapGestureRecognizer_OnTapped(object sender, EventArgs e)
+        private async void TapGestureHoliday_OnTapped(object sender, EventArgs e)
         {
             popup.IsOpen = false;
             var holidayPage = new HolidayList();
