@@ -79,11 +79,11 @@ namespace JaldaRix.Portable.Incident
         {
 
             BusyIndicator.IsBusy = true;
-            var selectedCategory = e.Item as FacilityResidentIncident;
+            var selectedIncident = e.Item as FacilityResidentIncident;
 
             var result = await Task.Run(() =>
             {
-                return _service.GetById(selectedCategory.FacilityResidentIncidentId);
+                return _service.GetById(selectedIncident.FacilityResidentIncidentId);
             });
 
             Application.Current.Properties["Incident"] = result;
@@ -126,11 +126,11 @@ namespace JaldaRix.Portable.Incident
             {
                 var view = sender as Label;
 
-                var selectedCategory = (int) view.BindingContext;
+                var incidentId = (int) view.BindingContext;
 
                 var result = await Task.Run(() =>
                 {
-                    return _service.GetById(selectedCategory);
+                    return _service.GetById(incidentId);
                 });
 
                 Application.Current.Properties["Incident"] = result;
@@ -143,11 +143,11 @@ namespace JaldaRix.Portable.Incident
             {
                 var view = (RadBorder) sender;
 
-                var selectedCategory = (int) view.BindingContext;
+                var incidentId = (int) view.BindingContext;
 
                 var result = await Task.Run(() =>
                 {
-                    return _service.GetById(selectedCategory);
+                    return _service.GetById(incidentId);
                 });
 
                 Application.Current.Properties["Incident"] = result;
@@ -169,11 +169,11 @@ namespace JaldaRix.Portable.Incident
                 {
                     var v = sender as Label;
 
-                    var selectedCategory = (int) v.BindingContext;
+                    var incidentId = (int) v.BindingContext;
 
                     var result = await Task.Run(() =>
                     {
-                        return _service.GetDownload(selectedCategory);
+                        return _service.GetDownload(incidentId);
                     });
 
 
@@ -188,11 +188,11 @@ namespace JaldaRix.Portable.Incident
                 else
                 {
                     var v = (RadBorder)sender;
-                    var selectedCategory = (int)v.BindingContext;
+                    var incidentId = (int)v.BindingContext;
 
                     var result = await Task.Run(() =>
                     {
-                        return _service.GetDownload(selectedCategory);
+                        return _service.GetDownload(incidentId);
                     });
 
 
@@ -232,22 +232,22 @@ namespace JaldaRix.Portable.Incident
                 {
                     var v = sender as Label;
 
-                    var selectedCategory = (int) v.BindingContext;
+                    var incidentId = (int) v.BindingContext;
 
                     message = await Task.Run(() =>
                     {
-                        return _service.Delete(selectedCategory, userId);
+                        return _service.Delete(incidentId, userId);
                     });
                 }
                 else
                 {
                     var v = (RadBorder)sender;
 
-                    var selectedCategory = (int)v.BindingContext;
+                    var incidentId = (int)v.BindingContext;
 
                     message = await Task.Run(() =>
                     {
-                        return _service.Delete(selectedCategory, userId);
+                        return _service.Delete(incidentId, userId);
                     });
 
                   
