@@ -16,13 +16,13 @@ namespace JaldaRix.Portable.Incident
     {
         private int _facilityId;
         private FacilityResidentDataService _service = new FacilityResidentDataService();
-        public ObservableCollection<FacilityResident> _selectedResidents;
+        public ObservableCollection<FacilityResident> _residents;
         private List<int> _selectedResidentdIds;
 
         public IncidentAdd1(List<int> selectedResidentdIds, int facilityId, bool isEdit)
         {
             InitializeComponent();
-            _selectedResidents = new ObservableCollection<FacilityResident>();
+            _residents = new ObservableCollection<FacilityResident>();
             if (isEdit)
             {
                 this.Title = "Edit Incident - Step 1 of 4";
@@ -61,7 +61,7 @@ namespace JaldaRix.Portable.Incident
                     }
                 }
             }
-            _selectedResidents = new ObservableCollection<FacilityResident>(data);
+            _residents = new ObservableCollection<FacilityResident>(data);
 
             listView.ItemsSource = data;
             if (data != null)
@@ -90,11 +90,11 @@ namespace JaldaRix.Portable.Incident
         private async void imgAddAction_OnClicked(object sender, EventArgs e)
         {
             _selectedResidentdIds = new List<int>();
-            foreach (FacilityResident select in _selectedResidents)
+            foreach (FacilityResident resident in _residents)
             {
-                if (select.RowCheck)
+                if (resident.RowCheck)
                 {
-                    _selectedResidentdIds.Add(select.FacilityResidentId);
+                    _selectedResidentdIds.Add(resident.FacilityResidentId);
                 }
             }
 

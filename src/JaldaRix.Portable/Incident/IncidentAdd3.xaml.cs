@@ -43,16 +43,16 @@ namespace JaldaRix.Portable.Incident
 
         private async void LoadData()
         {
-            var contactRoles = await Task.Run(() => _dataServiceFacility.GetAllPhysician());
+            var physicians = await Task.Run(() => _dataServiceFacility.GetAllPhysician());
 
-            DdlPhysician.ItemsSource = contactRoles;
+            DdlPhysician.ItemsSource = physicians;
             DdlPhysician.ItemDisplayBinding = new Binding("FullName");
 
 
             if (_incident.GenericPersonnelPhysicianId != null)
             {
                 DdlPhysician.SelectedItem =
-                    contactRoles.SingleOrDefault(i => i.GenericPersonnelId == _incident.GenericPersonnelPhysicianId);
+                    physicians.SingleOrDefault(i => i.GenericPersonnelId == _incident.GenericPersonnelPhysicianId);
             }
         }
 

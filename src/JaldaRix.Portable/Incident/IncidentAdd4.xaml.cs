@@ -41,8 +41,8 @@ namespace JaldaRix.Portable.Incident
 		    _incident.FacilityId = Convert.ToInt32(Application.Current.Properties["FacilityId"]);
 		    _incident.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
 		    _incident.FacilityResidentIds = _selectedResidentdIds;
-		    var iRetVal = await _service.SaveIncident(_incident);
-		    if (iRetVal.Any())
+		    var message = await _service.SaveIncident(_incident);
+		    if (message.Any())
 		    {
 			    await DisplayAlert("Error!", "Error updating general information", "Ok");
 		    }
@@ -67,12 +67,12 @@ namespace JaldaRix.Portable.Incident
 		    {
 			    BusyIndicator.IsBusy = true;
 			    var userId = Convert.ToInt32(Application.Current.Properties["UserId"]);
-			    var iRetVal =
+			    var message =
 				    await Task.Run(() => _service.Delete(_incident.FacilityResidentIncidentId, userId));
 				BusyIndicator.IsBusy = false;
-			    if (iRetVal.Any())
+			    if (message.Any())
 			    {
-				    await DisplayAlert("Error!", iRetVal, "Ok");
+				    await DisplayAlert("Error!", message, "Ok");
 				    return;
 			    }
 			    for (int i = 1; i < 4; i++)
