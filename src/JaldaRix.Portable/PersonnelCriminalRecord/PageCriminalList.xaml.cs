@@ -44,7 +44,7 @@ namespace JaldaRix.Portable.PersonnelCriminalRecord
         {
             BusyIndicator.IsBusy = true;
 
-            var residents = await Task.Run(() =>
+            var statements = await Task.Run(() =>
             {
                 return _service.GetAllByPersonnel(_facilityPersonnelId);
             });
@@ -65,15 +65,15 @@ namespace JaldaRix.Portable.PersonnelCriminalRecord
             lblBirthDate.Text = genericPersonnel.StrBirthDate;
             lblAge.Text = genericPersonnel.Age;
 
-            if (residents == null)
+            if (statements == null)
             {
                 Application.Current.MainPage = new Login();
             }
 
-            listView.ItemsSource = residents;
-            listView.BindingContext = residents;
+            listView.ItemsSource = statements;
+            listView.BindingContext = statements;
 
-            if (residents != null && residents.Count == 0)
+            if (statements != null && statements.Count == 0)
             {
                 lblNoData.IsVisible = true;
             }
@@ -119,11 +119,11 @@ namespace JaldaRix.Portable.PersonnelCriminalRecord
                 if (view == null)
                 {
                     var btn = (RadBorder)sender;
-                    var selectedCategory = (int)btn.BindingContext;
+                    var statementId = (int)btn.BindingContext;
 
                     var responseData = await Task.Run(() =>
                     {
-                        return _service.GetDownload(selectedCategory);
+                        return _service.GetDownload(statementId);
                     });
 
                     if (responseData == null)
@@ -137,11 +137,11 @@ namespace JaldaRix.Portable.PersonnelCriminalRecord
                 }
                 else
                 {
-                    var selectedCategory = (int)view.BindingContext;
+                    var statementId = (int)view.BindingContext;
 
                     var responseData = await Task.Run(() =>
                     {
-                        return _service.GetDownload(selectedCategory);
+                        return _service.GetDownload(statementId);
                     });
 
                     if (responseData == null)
