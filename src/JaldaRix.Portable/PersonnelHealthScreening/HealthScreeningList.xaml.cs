@@ -156,10 +156,10 @@ namespace JaldaRix.Portable.PersonnelHealthScreening
             {
                 var lblTap = sender as Label;
                
-                FacilityPersonnelHealthScreening selectedCategory = (FacilityPersonnelHealthScreening)lblTap.BindingContext;
+                FacilityPersonnelHealthScreening healthScreening = (FacilityPersonnelHealthScreening)lblTap.BindingContext;
                 
                 string getDownload = await Task.Run(()=>{
-                    return _healthScreeningDataService.GetDownload(selectedCategory.FacilityPersonnelHealthScreeningId);
+                    return _healthScreeningDataService.GetDownload(healthScreening.FacilityPersonnelHealthScreeningId);
                 });
 
                 if (getDownload == null)
@@ -175,10 +175,10 @@ namespace JaldaRix.Portable.PersonnelHealthScreening
             else
             {
                 var border = (Telerik.XamarinForms.Primitives.RadBorder)sender;
-                FacilityPersonnelHealthScreening selectedCategory = (FacilityPersonnelHealthScreening)border.BindingContext;
+                FacilityPersonnelHealthScreening healthScreening = (FacilityPersonnelHealthScreening)border.BindingContext;
 
                 string getDownload = await Task.Run(()=>{
-                    return _healthScreeningDataService.GetDownload(selectedCategory.FacilityPersonnelHealthScreeningId);
+                    return _healthScreeningDataService.GetDownload(healthScreening.FacilityPersonnelHealthScreeningId);
                 });
 		
                 if (getDownload == null)
