@@ -49,14 +49,13 @@ namespace JaldaRix.Portable.PersonnelCriminalRecord
         {
             IsLoading(true);
             var genericPersonnel =
-                await Task.Run(() => _dataService.GetGenericPersonnelByFacilityPersonnelId(_facilityPersonnelId))!;
+                await Task.Run(() => _dataService.GetGenericPersonnelByFacilityPersonnelId(_facilityPersonnelId));
             _genericPersonnelId = genericPersonnel.GenericPersonnelId;
             lblBirthDate.Text = genericPersonnel.StrBirthDate;
             lblAge.Text = genericPersonnel.Age;
-            var data = await Task.Run(() =>
+            _facilityPersonnelCriminalRecordStatement = await Task.Run(() =>
                 _dbFacilityPersonnelCriminalRecordStatement.GetById(_facilityPersonnelCriminalRecordStatementId,
-                    _facilityPersonnelId))!;
-            _facilityPersonnelCriminalRecordStatement = data;
+                    _facilityPersonnelId));
             BindingContext = _facilityPersonnelCriminalRecordStatement;
             IsLoading(false);
         }
@@ -104,7 +103,7 @@ namespace JaldaRix.Portable.PersonnelCriminalRecord
                 var userId = Convert.ToInt32(Application.Current.Properties["UserId"]);
                 await Task.Run(() =>
                     _dbFacilityPersonnelCriminalRecordStatement.Delete(_facilityPersonnelCriminalRecordStatementId,
-                        userId))!;
+                        userId));
                 IsLoading(false);
                 await Navigation.PopAsync();
             }
