@@ -44,7 +44,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
 
             var result = await Task.Run(() =>
             {
-                return _dataService.GetGenericPersonnelByFacilityPersonnelId(_facilityPersonnelId); ;
+                return _dataService.GetGenericPersonnelByFacilityPersonnelId(_facilityPersonnelId);
             });
 
             if (result == null)

@@ -200,13 +200,13 @@ namespace JaldaRix.Portable.Franchisee.PersonnelDocuments
                     try
                     {
                         BusyIndicator.IsBusy = true;
-                        var url = await Task.Run(() => _dataGenericPersonnelService.PostRemoveUploadedFile(_perDoc.GenericPersonnelDocumentId.Value,
+                        var response = await Task.Run(() => _dataGenericPersonnelService.PostRemoveUploadedFile(_perDoc.GenericPersonnelDocumentId.Value,
                             Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["UserId"])));
 
-                        if (!String.IsNullOrEmpty(url))
+                        if (!String.IsNullOrEmpty(response))
                         {
                             await DisplayAlert("",
-                                url        , "OK");
+                                response        , "OK");
                             BusyIndicator.IsBusy = false;
                             return;
                         }
