@@ -69,7 +69,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
             {
                 Orientation = StackOrientation.Horizontal
             };
-            var labelSettings = new Label
+            var birthDateLabel = new Label
             {
                 FontSize = 15,
                 TextColor = Color.White,
@@ -77,12 +77,12 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
                 FontAttributes = FontAttributes.Bold,
                 Padding = new Thickness(0, 0, 8, 0)
             };
-            var labelEmail = new Label
+            var birthDateValue = new Label
             {
                 FontSize = 15,
                 TextColor = Color.White
             };
-            lblBirthDate = labelEmail;
+            lblBirthDate = birthDateValue;
             var ageLabel = new Label
             {
                 FontSize = 15,
@@ -117,8 +117,8 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
             };
             lblPosition = positionValue;
 
-            stackLayoutBirthDate.Children.Add(labelSettings);
-            stackLayoutBirthDate.Children.Add(labelEmail);
+            stackLayoutBirthDate.Children.Add(birthDateLabel);
+            stackLayoutBirthDate.Children.Add(birthDateValue);
             stackLayoutBirthDate.Children.Add(ageLabel);
             stackLayoutBirthDate.Children.Add(ageValue);
 
@@ -187,7 +187,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
                 Text = "Position:"
             };
 
-            var ddlPosition = new RadBorder
+            var ddlPositionLayout = new RadBorder
             {
                 BorderColor = new Color(30 / 255f, 49 / 255f, 90 / 255f, 1),
                 CornerRadius = new Thickness(20),
@@ -219,7 +219,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
                 }
             };
 
-            ddlPosition.Content = DdlPosition;
+            ddlPositionLayout.Content = DdlPosition;
 
             var nameLayout = new StackLayout
             {
@@ -273,7 +273,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
                 WidthRequest = 300
             };
             TxtEmail = emailName;
-            var bodLabel = new Label
+            var dobLabel = new Label
             {
                 FontSize = 14,
                 FontAttributes = FontAttributes.Bold,
@@ -460,7 +460,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
             };
             TxtAnyIdNo = anyId;
 
-            var poeLabel = new Label
+            var physicalDateLabel = new Label
             {
                 FontSize = 14,
                 FontAttributes = FontAttributes.Bold,
@@ -474,18 +474,18 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
 
-            var poeDate = new RadDateTimePicker
+            var physicalDate = new RadDateTimePicker
             {
                 MinimumDate = new DateTime(1920, 1, 30),
                 DisplayLabelStyle = Application.Current.Resources["displayLabelStyle"] as Style,
                 Placeholder = "(select date)",
                 SpinnerFormat = "d",
             };
-            lblPhysicalDate = poeDate;
+            lblPhysicalDate = physicalDate;
 
-            dateTimeBorder.Content = poeDate;
+            dateTimeBorder.Content = physicalDate;
 
-            var poeLabel2 = new Label
+            var tbDateLabel = new Label
             {
                 FontSize = 14,
                 FontAttributes = FontAttributes.Bold,
@@ -514,7 +514,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
             nameLayout.Children.Add(btnUpload);
 
             nameLayout.Children.Add(userPosLabel);
-            nameLayout.Children.Add(ddlPosition);
+            nameLayout.Children.Add(ddlPositionLayout);
 
             nameLayout.Children.Add(firstNameLabel);
             nameLayout.Children.Add(firstName);
@@ -524,7 +524,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
             nameLayout.Children.Add(lastName);
             nameLayout.Children.Add(emailNameLabel);
             nameLayout.Children.Add(emailName);
-            nameLayout.Children.Add(bodLabel);
+            nameLayout.Children.Add(dobLabel);
             nameLayout.Children.Add(dobBorder);
             nameLayout.Children.Add(cpNoLabel);
             nameLayout.Children.Add(cpNo);
@@ -547,9 +547,9 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
             nameLayout.Children.Add(driverId);
             nameLayout.Children.Add(anyUsIdLabel);
             nameLayout.Children.Add(anyId);
-            nameLayout.Children.Add(poeLabel);
+            nameLayout.Children.Add(physicalDateLabel);
             nameLayout.Children.Add(dateTimeBorder);
-            nameLayout.Children.Add(poeLabel2);
+            nameLayout.Children.Add(tbDateLabel);
             nameLayout.Children.Add(dateTimeBorder2);
 
             var scrollView = new ScrollView
@@ -576,7 +576,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
 
             stackLayoutMain.Children.Add(userLayout);
 
-            var busyIndicator = new RadBusyIndicator
+            BusyIndicator = new RadBusyIndicator
             {
                 AnimationContentHeightRequest = 30,
                 AnimationContentWidthRequest = 30,
@@ -587,9 +587,8 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 BackgroundColor = new Color(96 / 255f, 96 / 255f, 96 / 255f, 127 / 255f),
             };
-            BusyIndicator = busyIndicator;
 
-            switchCriminal.Toggled += SwitchPOE_OnToggled;
+            switchCriminal.Toggled += SwitchCriminal_OnToggled;
             switchCriminal.IsToggled = true;
 
             var mainGridPanel = new Grid

@@ -19,7 +19,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
         {
             IsLoading(true);
 
-            var googlePersonnel = new GenericPersonnel
+            var genericPersonnel = new GenericPersonnel
             {
                 GenericPersonnelId = _genericPersonnelId,
                 FirstName = TxtFirstName.Text?.Trim(),
@@ -46,11 +46,11 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
 
             string result;
             if (string.IsNullOrEmpty(_imgLocation))
-                result = await Task.Run(() => _genericPersonnelDataService.PostUpdateGenericPersonnelWithImage(googlePersonnel, null));
+                result = await Task.Run(() => _genericPersonnelDataService.PostUpdateGenericPersonnelWithImage(genericPersonnel, null));
             else
             {
                 var fs = new FileStream(_imgLocation, FileMode.Open, FileAccess.Read);
-                result = await Task.Run(() => _genericPersonnelDataService.PostUpdateGenericPersonnelWithImage(googlePersonnel, fs));
+                result = await Task.Run(() => _genericPersonnelDataService.PostUpdateGenericPersonnelWithImage(genericPersonnel, fs));
             }
 
             if (result.Any())

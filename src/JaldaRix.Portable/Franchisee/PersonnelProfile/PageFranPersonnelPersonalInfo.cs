@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaldaRix.Portable.Franchisee.PersonnelProfile
 {
-    [XamlFilePath("Franchisee\\PersonnelProfile\\PageFranPersonnelPersonalInfo.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PageFranPersonnelPersonalInfo : ContentPage
     {
@@ -90,12 +89,11 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
 
         public void IsLoading(bool isloading)
         {
-            var busyIndicator = BusyIndicator;
-            busyIndicator.IsBusy = isloading;
-            busyIndicator.IsVisible = isloading;
+            BusyIndicator.IsBusy = isloading;
+            BusyIndicator.IsVisible = isloading;
         }
 
-        private void SwitchPOE_OnToggled(object sender, ToggledEventArgs e)
+        private void SwitchCriminal_OnToggled(object sender, ToggledEventArgs e)
         {
             if (_firstLoad)
             {
