@@ -79,9 +79,9 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                 resident.IsMedicalBilling = SwitchMedicalBilling.IsToggled;
                 resident.MedicareNumber = TxtMedicalNo.Text;
 
-                var intId = await _dataService.PostUpdateResidentBilling(resident);
+                var result = await _dataService.PostUpdateResidentBilling(resident);
 
-                if (intId.Any())
+                if (result.Any())
                 {
                     await DisplayAlert("Error!", "Error updating profile - billing", "Ok");
                 }

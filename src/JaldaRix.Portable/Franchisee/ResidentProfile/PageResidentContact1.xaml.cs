@@ -44,18 +44,18 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
             BusyIndicator.IsBusy = true;
             try
             {
-                FacilityResident fac = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
+                FacilityResident resident = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
 
-                SwitchBill.IsToggled = fac.IsBillSwitch;
-                TxtContactName.Text = fac.Contact1Name;
-                TxtAddress.Text = fac.Contact1Address;
-                TxtCity.Text = fac.Contact1City;
-                TxtZip.Text = fac.Contact1ZipCode;
-                TxtState.Text = fac.Contact1State;
-                TxtEmail.Text = fac.Contact1Email;
-                TxtPhone.Text = fac.Contact1Phone;
-                TxtCellphone.Text = fac.Contact1CellPhone;
-                TxtRelationship.Text = fac.Contact1Relationship;
+                SwitchBill.IsToggled = resident.IsBillSwitch;
+                TxtContactName.Text = resident.Contact1Name;
+                TxtAddress.Text = resident.Contact1Address;
+                TxtCity.Text = resident.Contact1City;
+                TxtZip.Text = resident.Contact1ZipCode;
+                TxtState.Text = resident.Contact1State;
+                TxtEmail.Text = resident.Contact1Email;
+                TxtPhone.Text = resident.Contact1Phone;
+                TxtCellphone.Text = resident.Contact1CellPhone;
+                TxtRelationship.Text = resident.Contact1Relationship;
             }
             catch (Exception ex)
             {
@@ -92,21 +92,21 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
             BusyIndicator.IsBusy = true;
             try
             {
-                FacilityResident fac = new FacilityResident();
-                fac.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
-                fac.FacilityResidentId = _residentId;
-                fac.IsBillSwitch = SwitchBill.IsToggled;
-                fac.Contact1Name = TxtContactName.Text;
-                fac.Contact1Address = TxtAddress.Text;
-                fac.Contact1City = TxtCity.Text;
-                fac.Contact1ZipCode = TxtZip.Text;
-                fac.Contact1State = TxtState.Text;
-                fac.Contact1Email = TxtEmail.Text;
-                fac.Contact1Phone = TxtPhone.Text;
-                fac.Contact1CellPhone = TxtCellphone.Text;
-                fac.Contact1Relationship = TxtRelationship.Text;
+                FacilityResident resident = new FacilityResident();
+                resident.UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]);
+                resident.FacilityResidentId = _residentId;
+                resident.IsBillSwitch = SwitchBill.IsToggled;
+                resident.Contact1Name = TxtContactName.Text;
+                resident.Contact1Address = TxtAddress.Text;
+                resident.Contact1City = TxtCity.Text;
+                resident.Contact1ZipCode = TxtZip.Text;
+                resident.Contact1State = TxtState.Text;
+                resident.Contact1Email = TxtEmail.Text;
+                resident.Contact1Phone = TxtPhone.Text;
+                resident.Contact1CellPhone = TxtCellphone.Text;
+                resident.Contact1Relationship = TxtRelationship.Text;
            
-                string response = await _dataService.PostUpdateResidentContact1(fac); 
+                string response = await _dataService.PostUpdateResidentContact1(resident); 
                 if (response.Any() == true)
                 {
                     await DisplayAlert("Error!", "Error updating profile - contact 1", "Ok");

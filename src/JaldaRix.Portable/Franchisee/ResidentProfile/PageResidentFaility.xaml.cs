@@ -84,7 +84,7 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
             BusyIndicator.IsBusy = true;
             try
             {
-                var castData = new FacilityResident
+                var resident = new FacilityResident
                 {
                     UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"]),
                     FacilityResidentId = _residentId,
@@ -95,7 +95,7 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                     LeftDate = TxtDateDischarge.Date,
                 };
 
-                var validateResponse = await _dataService.PostUpdateResidentFacility(castData);
+                var validateResponse = await _dataService.PostUpdateResidentFacility(resident);
                 if (validateResponse.Any())
                 {
                     await DisplayAlert("Error!", "Error updating profile - facility" , "Ok");

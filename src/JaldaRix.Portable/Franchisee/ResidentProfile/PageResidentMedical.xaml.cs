@@ -52,9 +52,7 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
             try
             {
                 //FacilityResident
-                var task = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
-
-                var residentMedical = task;
+                var residentMedical = await Task.Run(() => _dataService.GetResidentByResidentId(_residentId));
 
                 var physician = await Task.Run(() => _dataServiceFacility.GetAllPhysician());
                 DdlPhysician.ItemsSource = physician;
@@ -150,9 +148,9 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                 facilityResident.SocialActivityRemarks = TxtSocial.Text;
                 facilityResident.HealthHistory = TxtHealthHistory.Text;
 
-                var task = await _dataService.PostUpdateResidentMedical(facilityResident);
+                var result = await _dataService.PostUpdateResidentMedical(facilityResident);
 
-                if (task.Any())
+                if (result.Any())
                 {
                     //failed
                     await DisplayAlert("Error!", "Error updating profile - medical and health", "Ok");

@@ -32,8 +32,8 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
         {
             try
             {
-                var residentList = await Task.Run(() => _dataService.GetAllPharma());
-                DDlPharama.ItemsSource = residentList;
+                var pharmacyList = await Task.Run(() => _dataService.GetAllPharma());
+                DDlPharama.ItemsSource = pharmacyList;
                 DDlPharama.ItemDisplayBinding = new Binding("PharmacyName");
                 DdlSex.SelectedItem = "Male";
             }
@@ -154,7 +154,7 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                         await DisplayAlert("Success!", "Resident Added", "Ok");
                         await Navigation.PopAsync();
                         var resident = await _dataService.GetResidentByResidentId(residentId);
-                        await ((FlyoutPage)(Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PageFranResidentView(resident.FacilityResidentId,
+                        await (Application.Current.MainPage as MasterDetailPage).Detail.Navigation.PushAsync(new PageFranResidentView(resident.FacilityResidentId,
                             resident.BirthDate.ToShortDateString(), resident.Age, resident.StrAdmittedDate,
                              resident.PublicImagePath, resident.FullName));
                     }
@@ -170,7 +170,7 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                     var resident = await _dataService.GetResidentByResidentId(residentId);
                     if (resident != null)
                     {
-                        await ((FlyoutPage)(Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PageFranResidentView(resident.FacilityResidentId,
+                        await (Application.Current.MainPage as MasterDetailPage).Detail.Navigation.PushAsync(new PageFranResidentView(resident.FacilityResidentId,
                             resident.BirthDate.ToShortDateString(), resident.Age, resident.StrAdmittedDate,
                              resident.PublicImagePath, resident.FullName));
                     }
