@@ -14,8 +14,7 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<ActivityLogCategory>> GetAllActivityLogCategory()
         {
-            var list = await _activityLogCategoryRepository.GetAllActivityLogCategory();
-            return list;
+            return await _activityLogCategoryRepository.GetAllActivityLogCategory();
 
         }
     }

@@ -14,44 +14,37 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<ActivityLog>> GetAllActivityLogByResidentId(int residentId)
         {
-            var list = await _activityLogRepository.GetAllActivityLogByResidentId(residentId);
-            return list;
+            return await _activityLogRepository.GetAllActivityLogByResidentId(residentId);
         }
 
         public async Task<ActivityLog> GetByActivityId(int activityId)
         {
-            ActivityLog f = await _activityLogRepository.GetByActivityId(activityId);
-            return f;
+            return await _activityLogRepository.GetByActivityId(activityId);
         }
 
         public async Task<List<ActivityLog>> GetAllActivityItemByResidentId(int residentId)
         {
-            var list = await _activityLogRepository.GetAllActivityItemByResidentId(residentId);
-            return list;
+            return await _activityLogRepository.GetAllActivityItemByResidentId(residentId);
         }
 
         public async Task<List<DropDownList>> GetAllCategory()
         {
-            var list = await _activityLogRepository.GetAllCategory();
-            return list;
+            return await _activityLogRepository.GetAllCategory();
         }
         
         public async Task<List<DropDownList>> GetAllActivityLogCategoryItemByCategory(int categoryId)
         {
-            var list = await _activityLogRepository.GetAllActivityLogCategoryItemByCategory(categoryId);
-            return list;
+            return await _activityLogRepository.GetAllActivityLogCategoryItemByCategory(categoryId);
         }
 
         public async Task<List<ActivityLog>> GetAllItemByActivityLogIdAndResidentId(int residentId, int activityLogId)
         {
-            var list = await _activityLogRepository.GetAllItemByActivityLogIdAndResidentId(residentId, activityLogId);
-            return list;
+            return await _activityLogRepository.GetAllItemByActivityLogIdAndResidentId(residentId, activityLogId);
         }
 
         public async Task<object> GetAllInsertToActivityLogList(int userId, int activityId, string newComment)
         {
-            var list = (await _activityLogRepository.GetAllInsertToActivityLogList(userId, activityId, newComment));
-            return list;
+            return await _activityLogRepository.GetAllInsertToActivityLogList(userId, activityId, newComment);
         }
 
         public async Task UpdateActivityIsDone(int userId, int activityId, bool isDone)
@@ -62,14 +55,12 @@ namespace JaldaRix.Core.Service
 
         public async Task<ObservableCollection<ActivityLog>> GetAllActivityForToday(int residentId, string status)
         {
-            var list = await _activityLogRepository.GetAllActivityForToday(residentId, status);
-            return list;
+            return await _activityLogRepository.GetAllActivityForToday(residentId, status);
         }
 
         public async Task<List<ActivityLog>> GetAllADLByResident(int residentId, int categoryId)
         {
-            var list = await _activityLogRepository.GetAllADLByResident(residentId, categoryId);
-            return list;
+            return await _activityLogRepository.GetAllADLByResident(residentId, categoryId);
         }
 
         public async Task<object> GetAllActivityUpdateProgress(int residentId,
@@ -81,14 +72,12 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<ActivityLog>> GetAllActivityByActivityId(int activityLogId)
         {
-            var item = _activityLogRepository.GetAllActivityByActivityId(activityLogId);
-            return await item;
+            return await _activityLogRepository.GetAllActivityByActivityId(activityLogId);
         }
 
         public async Task<object> GetAllDeleteProgress(int activityLogId, int userId)
         {
-            var item = _activityLogRepository.GetAllDeleteProgress(activityLogId, userId);
-            return await item;
+            return await _activityLogRepository.GetAllDeleteProgress(activityLogId, userId);
         }
 
 

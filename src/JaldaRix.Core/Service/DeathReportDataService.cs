@@ -11,8 +11,7 @@ namespace JaldaRix.Core.Service
 
         public async Task<DeathReport> GetByResidentId(int residentId)
         {
-            DeathReport f = await _deathReportRepository.GetByResidentId(residentId);
-            return f;
+            return await _deathReportRepository.GetByResidentId(residentId);
         }
         public async Task<string> PostSave(DeathReport model)
         {

@@ -13,8 +13,7 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<FacilityDailyActivity>> GetAllByFacility(int facilityId, int day)
         {
-            var list = await _FacilityDailyActivityRepository.GetAllByFacility(facilityId, day);
-            return list;
+            return await _FacilityDailyActivityRepository.GetAllByFacility(facilityId, day);
 
         }
     }

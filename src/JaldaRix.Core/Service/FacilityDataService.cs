@@ -13,30 +13,25 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<Facility>> GetAllByUser(int userId)
         {
-            var list = await _facilityRepository.GetAllByUser(userId);
-            return list;
+            return await _facilityRepository.GetAllByUser(userId);
 
         }
         public async Task<List<FacilityRoom>> GetAllRooms(int facilityId)
         {
-            var list = await _facilityRepository.GetAllRooms(facilityId);
-            return list;
+            return await _facilityRepository.GetAllRooms(facilityId);
 
         }
         public async Task<List<GenericPersonnel>> GetAllPhysician()
         {
-            var list = await _facilityRepository.GetAllPhysician();
-            return list;
+            return await _facilityRepository.GetAllPhysician();
         }
         public async Task<List<State>> GetAllStates()
         {
-            var list = await _facilityRepository.GetAllStates();
-            return list;
+            return await _facilityRepository.GetAllStates();
         }
         public async Task<string> SetDefaultFacility(int facilityId, int userId)
         {
-            string s = await _facilityRepository.SetDefaultFacility(facilityId, userId);
-            return s;
+            return await _facilityRepository.SetDefaultFacility(facilityId, userId);
         }
     }
 }

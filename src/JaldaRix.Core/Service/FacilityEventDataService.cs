@@ -12,32 +12,27 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<FacilityEvent>> GetAllEvents(int userId, int facilityId)
         {
-            var list = await _facilityEventRepository.GetAllEvents(userId, facilityId);
-            return list;
+            return await _facilityEventRepository.GetAllEvents(userId, facilityId);
         }
         
         public async Task<List<FacilityEvent>> GetAllEventsOnChange(int userId, int facilityId, string start, string end)
         {
-            var list = await _facilityEventRepository.GetAllEventsOnChange(userId, facilityId, start, end);
-            return list;
+            return await _facilityEventRepository.GetAllEventsOnChange(userId, facilityId, start, end);
         }
 
         public async Task<List<FacilityEvent>> GetAllByFacilityId(int page, int pageSize, int facilityId, bool isToday)
         {
-            var list = await _facilityEventRepository.GetAllByFacilityId(page, pageSize, facilityId, isToday);
-            return list;
+            return await _facilityEventRepository.GetAllByFacilityId(page, pageSize, facilityId, isToday);
         }
 
         public async Task<string> Save(FacilityEvent f)
         {
-            string s = await _facilityEventRepository.Save(f);
-            return s;
+            return await _facilityEventRepository.Save(f);
         }
 
         public async Task<string> Delete(int facilityResidentAppointmentId, int updatedById)
         {
-            string s = await _facilityEventRepository.Delete(facilityResidentAppointmentId, updatedById);
-            return s;
+            return await _facilityEventRepository.Delete(facilityResidentAppointmentId, updatedById);
         }
     }
 }

@@ -12,18 +12,15 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<FacilityPersonnelCriminalRecordStatement>> GetAllByPersonnel(int facilityPersonnelId)
         {
-            var list = await _FacilityPersonnelCriminalRecordStatement.GetAllByPersonnel(facilityPersonnelId);
-            return list;
+            return await _FacilityPersonnelCriminalRecordStatement.GetAllByPersonnel(facilityPersonnelId);
         }
         public async Task<FacilityPersonnelCriminalRecordStatement> GetById(int facilityPersonnelCriminalRecordStatementId, int facilityPersonnelId)
         {
-            FacilityPersonnelCriminalRecordStatement f = await _FacilityPersonnelCriminalRecordStatement.GetById(facilityPersonnelCriminalRecordStatementId, facilityPersonnelId);
-            return f;
+            return await _FacilityPersonnelCriminalRecordStatement.GetById(facilityPersonnelCriminalRecordStatementId, facilityPersonnelId);
         }
         public async Task<string> Delete(int facilityPersonnelCriminalRecordStatementId, int updatedById)
         {
-            string s = await _FacilityPersonnelCriminalRecordStatement.Delete(facilityPersonnelCriminalRecordStatementId, updatedById);
-            return s;
+            return await _FacilityPersonnelCriminalRecordStatement.Delete(facilityPersonnelCriminalRecordStatementId, updatedById);
         }
         public async Task<string> GetDownload(int facilityPersonnelCriminalRecordStatementId)
         {

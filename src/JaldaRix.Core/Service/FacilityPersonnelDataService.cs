@@ -12,25 +12,21 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<FacilityPersonnel>> GetAllFacilityPersonnelByFacilityId(int facilityId)
         {
-            var list = await _facilityPersonnelRepository.GetAllFacilityPersonnelByFacilityId(facilityId);
-            return list;
+            return await _facilityPersonnelRepository.GetAllFacilityPersonnelByFacilityId(facilityId);
 
         }
         public async Task<GenericPersonnel> GetGenericPersonnelByFacilityPersonnelId(int facilityPersonnelId)
         {
-            GenericPersonnel f = await _facilityPersonnelRepository.GetGenericPersonnelByFacilityPersonnelId(facilityPersonnelId);
-            return f;
+            return await _facilityPersonnelRepository.GetGenericPersonnelByFacilityPersonnelId(facilityPersonnelId);
         }
         public async Task<List<GenericPersonnelPosition>> GetAllPositions()
         {
-            var list = await _facilityPersonnelRepository.GetAllPositions();
-            return list;
+            return await _facilityPersonnelRepository.GetAllPositions();
         }
 
         public async Task<FacilityPersonnel> GetFacilityPersonnelFacilityInfo(int facilityPersonnelId)
         {
-            FacilityPersonnel f = await _facilityPersonnelRepository.GetFacilityPersonnelFacilityInfo(facilityPersonnelId);
-            return f;
+            return await _facilityPersonnelRepository.GetFacilityPersonnelFacilityInfo(facilityPersonnelId);
         }
 
     }

@@ -12,21 +12,18 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<FacilityPersonnelHealthScreening>> GetAllByPersonnelId(int page, int pageSize, int personnelId)
         {
-            var list = await _repository.GetAllByPersonnelId(page, pageSize, personnelId);
-            return list;
+            return await _repository.GetAllByPersonnelId(page, pageSize, personnelId);
 
         }
 
         public async Task<string> Save(FacilityPersonnelHealthScreening f)
         {
-            string s = await _repository.Save(f);
-            return s;
+            return await _repository.Save(f);
         }
 
         public async Task<string> Delete(int facilityPersonnelHealthScreeningId, int updatedById)
         {
-            string s = await _repository.Delete(facilityPersonnelHealthScreeningId, updatedById);
-            return s;
+            return await _repository.Delete(facilityPersonnelHealthScreeningId, updatedById);
         }
 
         public async Task<string> GetDownload(int facilityPersonnelHealthScreeningId)

@@ -12,20 +12,17 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<FacilityResidentAppointment>> GetAllByFacilityId(int page, int pageSize, int facilityId, bool isToday)
         {
-            var list = await _repository.GetAllByFacilityId(page, pageSize, facilityId, isToday);
-            return list;
+            return await _repository.GetAllByFacilityId(page, pageSize, facilityId, isToday);
         }
 
         public async Task<string> Save(FacilityResidentAppointment f)
         {
-            string s = await _repository.Save(f);
-            return s;
+            return await _repository.Save(f);
         }
 
         public async Task<string> Delete(int facilityResidentAppointmentId, int updatedById)
         {
-            string s = await _repository.Delete(facilityResidentAppointmentId, updatedById);
-            return s;
+            return await _repository.Delete(facilityResidentAppointmentId, updatedById);
         }
     }
 }

@@ -15,130 +15,110 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<FacilityResidentPharmacyList>> GetAllPharma()
         {
-            var list = await _facilityResidentPharmacyListRepository.GetAll();
-            return list;
+            return await _facilityResidentPharmacyListRepository.GetAll();
 
         }
 
         public async Task<List<FacilityResident>> GetAllFacilityResidentByFacilityId(int facilityId, int userId)
         {
-            var list = await _facilityResidentRepository.GetAllFacilityResidentByFacilityId(facilityId, userId);
-            return list;
+            return await _facilityResidentRepository.GetAllFacilityResidentByFacilityId(facilityId, userId);
 
         }
 
         public async Task<List<FacilityResident>> GetAllActiveFacilityResidentByFacilityId(int facilityId, int userId)
         {
-            var list = await _facilityResidentRepository.GetAllActiveFacilityResidentByFacilityId(facilityId, userId);
-            return list;
+            return await _facilityResidentRepository.GetAllActiveFacilityResidentByFacilityId(facilityId, userId);
 
         }
 
 
         public async Task<string> SendDocuSign(int facilityResidentDocumentId, int facilityResidentDocNameId, int facilityResidentId, int userId)
         {
-            var item = _facilityResidentRepository.SendDocuSign(facilityResidentDocumentId, facilityResidentDocNameId, facilityResidentId, userId);
-            return await item;
+            return await _facilityResidentRepository.SendDocuSign(facilityResidentDocumentId, facilityResidentDocNameId, facilityResidentId, userId);
         }
 
 
 
         public async Task<List<FacilityResidentDocument>> GetAllRequiredDocByResidentId(int facilityresidentId)
         {
-            var list = await _facilityResidentRepository.GetAllRequiredDocByResidentId(facilityresidentId);
-            return list;
+            return await _facilityResidentRepository.GetAllRequiredDocByResidentId(facilityresidentId);
         }
 
         public async Task<string> PostUpdateResidentProfile(FacilityResident m)
         {
-            var item = _facilityResidentRepository.PostUpdateResidentProfile(m);
-            return await item;
+            return await _facilityResidentRepository.PostUpdateResidentProfile(m);
         }
 
         public async Task<string> PostUpdateResidentProfileWithImage(FacilityResident m, Stream image)
         {
-            var item = _facilityResidentRepository.UpdateResidentProfileWithImage(m, image);
-            return await item;
+            return await _facilityResidentRepository.UpdateResidentProfileWithImage(m, image);
         }
         
         public async Task<string> PostAddResidentProfile(FacilityResident m)
         {
-            var item = _facilityResidentRepository.PostAddResidentProfile(m);
-            return await item;
+            return await _facilityResidentRepository.PostAddResidentProfile(m);
         }
 
        
         
         public async Task<string> PostRequiredDoc(int residentId, int residentDocumentNameId, int userId, string fileName, Stream fileStream)
         {
-            var item = _facilityResidentRepository.PostRequiredDoc(residentId, residentDocumentNameId, userId, fileName, fileStream);
-            return await item;
+            return await _facilityResidentRepository.PostRequiredDoc(residentId, residentDocumentNameId, userId, fileName, fileStream);
         }
 
         public async Task<string> PostUpdateResidentFacility(FacilityResident m)
         {
-            var item = _facilityResidentRepository.PostUpdateResidentFacility(m);
-            return await item;
+            return await _facilityResidentRepository.PostUpdateResidentFacility(m);
         }
         public async Task<string> PostUpdateResidentBilling(FacilityResident m)
         {
-            var item = _facilityResidentRepository.PostUpdateResidentBilling(m);
-            return await item;
+            return await _facilityResidentRepository.PostUpdateResidentBilling(m);
         }
 
         public async Task<string> PostUpdateResidentMedical(FacilityResident m)
         {
-            var item = _facilityResidentRepository.PostUpdateResidentMedical(m);
-            return await item;
+            return await _facilityResidentRepository.PostUpdateResidentMedical(m);
         }
 
         public async Task<string> PostUpdateResidentPiorAddress(FacilityResident m)
         {
-            var item = _facilityResidentRepository.PostUpdateResidentPiorAddress(m);
-            return await item;
+            return await _facilityResidentRepository.PostUpdateResidentPiorAddress(m);
         }
 
         public async Task<string> PostUpdateResidentOthers(FacilityResident m)
         {
-            var item = _facilityResidentRepository.PostUpdateResidentOthers(m);
-            return await item;
+            return await _facilityResidentRepository.PostUpdateResidentOthers(m);
         }
 
         public async Task<string> PostUpdateResidentContact1(FacilityResident m)
         {
-            var item = _facilityResidentRepository.PostUpdateResidentContact1(m);
-            return await item;
+            return await _facilityResidentRepository.PostUpdateResidentContact1(m);
         }
 
         public async Task<string> PostUpdateResidentContact2(FacilityResident m)
         {
-            var item = _facilityResidentRepository.PostUpdateResidentContact2(m);
-            return await item;
+            return await _facilityResidentRepository.PostUpdateResidentContact2(m);
         }
 
         public async Task<string> PostUpdateResidentInsurance(FacilityResident m)
         {
-            var item = _facilityResidentRepository.PostUpdateResidentInsurance(m);
-            return await item;
+            return await _facilityResidentRepository.PostUpdateResidentInsurance(m);
         }
 
 
         public async Task<ObservableCollection<FacilityResident>> GetAllByFacilityId(int facilityId)
         {
-            var list = await _facilityResidentRepository.GetAllByFacilityId(facilityId);
-            return list;
+            return await _facilityResidentRepository.GetAllByFacilityId(facilityId);
         }
 
         public async Task<ObservableCollection<FacilityResident>> GetAllActiveByFacilityId(int facilityId)
         {
-            var list = await _facilityResidentRepository.GetAllActiveByFacilityId(facilityId);
-            return list;
+            return await _facilityResidentRepository.GetAllActiveByFacilityId(facilityId);
         }
 
         public async Task<FacilityResident> GetResidentByResidentId(int residentId)
         {
-            FacilityResident f = await _facilityResidentRepository.GetResidentByResidentId(residentId);
-            return f;
+            return await _facilityResidentRepository.GetResidentByResidentId(residentId);
         }
 
         public async Task<string> GetDownloadEmergency(int residentId, int facilityId)
@@ -173,8 +153,7 @@ namespace JaldaRix.Core.Service
 
         public async Task<string> PostRemoveUploadedFile(int facilityResidentDocumentId, int userId)
         {
-            var item = _facilityResidentRepository.PostRemoveUploadedFile(facilityResidentDocumentId, userId);
-            return await item;
+            return await _facilityResidentRepository.PostRemoveUploadedFile(facilityResidentDocumentId, userId);
         }
 
     }

@@ -12,21 +12,18 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<FacilityResidentDischarge>> GetAllByResidentId(int page, int pageSize, int residentId)
         {
-            var list = await _repository.GetAllByResidentId(page, pageSize, residentId);
-            return list;
+            return await _repository.GetAllByResidentId(page, pageSize, residentId);
 
         }
 
         public async Task<string> Save(FacilityResidentDischarge f)
         {
-            string s = await _repository.Save(f);
-            return s;
+            return await _repository.Save(f);
         }
 
         public async Task<string> Delete(int facilityResidentDischargeId, int updatedById)
         {
-            string s = await _repository.Delete(facilityResidentDischargeId, updatedById);
-            return s;
+            return await _repository.Delete(facilityResidentDischargeId, updatedById);
         }
 
         public async Task<string> GetDownload(int facilityResidentDischargeId)

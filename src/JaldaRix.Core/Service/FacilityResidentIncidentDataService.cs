@@ -13,8 +13,7 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<FacilityResidentIncident>> GetAllByFacility(int facilityId)
         {
-            var list = await _facilityResidentIncidentRepository.GetAllByFacility(facilityId);
-            return list;
+            return await _facilityResidentIncidentRepository.GetAllByFacility(facilityId);
 
         }
 
@@ -26,8 +25,7 @@ namespace JaldaRix.Core.Service
         }
         public async Task<FacilityResidentIncident> GetById(int facilityResidentIncidentId)
         {
-            FacilityResidentIncident f = await _facilityResidentIncidentRepository.GetById(facilityResidentIncidentId);
-            return f;
+            return await _facilityResidentIncidentRepository.GetById(facilityResidentIncidentId);
         }
         public async Task<string> GetDownload(int facilityResidentIncidentId)
         {
@@ -35,8 +33,7 @@ namespace JaldaRix.Core.Service
         }
         public async Task<string> Delete(int facilityResidentIncidentId, int updatedById)
         {
-            string s = await _facilityResidentIncidentRepository.Delete(facilityResidentIncidentId, updatedById);
-            return s;
+            return await _facilityResidentIncidentRepository.Delete(facilityResidentIncidentId, updatedById);
         }
     }
 }

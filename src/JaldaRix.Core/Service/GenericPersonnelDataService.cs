@@ -13,19 +13,16 @@ namespace JaldaRix.Core.Service
               
         public async Task<List<GenericPersonnel>> GetAllCaregiverByFacility(int facilityId)
         {
-            var list = await _genericPersonnelRepository.GetAllCaregiverByFacility(facilityId);
-            return list;
+            return await _genericPersonnelRepository.GetAllCaregiverByFacility(facilityId);
         }
         public async Task<List<GenericPersonnel>> GetAllSpecialistByFacility(int facilityId)
         {
-            var list = await _genericPersonnelRepository.GetAllSpecialistByFacility(facilityId);
-            return list;
+            return await _genericPersonnelRepository.GetAllSpecialistByFacility(facilityId);
         }
 
         public async Task<List<GenericPersonnel>> GetCaregiverByUserId(int userId)
         {
-            var list = await _genericPersonnelRepository.GetCaregiverByUserId(userId);
-            return list;
+            return await _genericPersonnelRepository.GetCaregiverByUserId(userId);
         }
 
         public async Task<object> GetPersonnelIdByUserId(int userId)
@@ -35,34 +32,29 @@ namespace JaldaRix.Core.Service
 
         public async Task<GenericPersonnel> GetCaregiverDetails(int userId)
         {
-            GenericPersonnel list = await _genericPersonnelRepository.GetCaregiverDetails(userId);
-            return list;
+            return await _genericPersonnelRepository.GetCaregiverDetails(userId);
         }
 
 
         public async Task<string> PostUpdateGenericPersonnel(GenericPersonnel m)
         {
-            var item = _genericPersonnelRepository.PostUpdateGenericPersonnel(m);
-            return await item;
+            return await _genericPersonnelRepository.PostUpdateGenericPersonnel(m);
         }
 
         public async Task<string> PostUpdateGenericPersonnelWithImage(GenericPersonnel m, Stream image)
         {
-            var item = _genericPersonnelRepository.PostUpdateGenericPersonnelWithImage(m, image);
-            return await item;
+            return await _genericPersonnelRepository.PostUpdateGenericPersonnelWithImage(m, image);
         }
 
         public async Task<string> PostUpdateGenericPersonnelOtherInfo(GenericPersonnel m)
         {
-            var item = _genericPersonnelRepository.PostUpdateGenericPersonnelOtherInfo(m);
-            return await item;
+            return await _genericPersonnelRepository.PostUpdateGenericPersonnelOtherInfo(m);
         }
 
 
         public async Task<List<GenericPersonnelDocument>> GetAllRequiredDocByPersonnelId(int personnelId)
         {
-            var list = await _genericPersonnelRepository.GetAllRequiredDocByPersonnelId(personnelId);
-            return list;
+            return await _genericPersonnelRepository.GetAllRequiredDocByPersonnelId(personnelId);
         }
 
 
@@ -70,8 +62,7 @@ namespace JaldaRix.Core.Service
 
         public async Task<string> PostRequiredDoc(int genericPersonnelId, int genericPersonnelDocumentNameId, int userId, string fileName, Stream fileStream)
         {
-            var item = _genericPersonnelRepository.PostRequiredDoc(genericPersonnelId, genericPersonnelDocumentNameId, userId, fileName, fileStream);
-            return await item;
+            return await _genericPersonnelRepository.PostRequiredDoc(genericPersonnelId, genericPersonnelDocumentNameId, userId, fileName, fileStream);
         }
 
         public async Task<string> GetDownloadUploadedRequiredDoc(int genericPersonnelDocumentId)
@@ -86,15 +77,13 @@ namespace JaldaRix.Core.Service
 
         public async Task<string> PostRemoveUploadedFile(int genericPersonnelDocumentId, int userId)
         {
-            var item = _genericPersonnelRepository.PostRemoveUploadedFile(genericPersonnelDocumentId, userId);
-            return await item;
+            return await _genericPersonnelRepository.PostRemoveUploadedFile(genericPersonnelDocumentId, userId);
         }
 
 
         public async Task<string> SendDocuSign(int genericPersonnelDocumentId, int genericPersonnelDocumentNameId, int genericPersonnelId, int userId)
         {
-            var item = _genericPersonnelRepository.SendDocuSign(genericPersonnelDocumentId, genericPersonnelDocumentNameId, genericPersonnelId, userId);
-            return await item;
+            return await _genericPersonnelRepository.SendDocuSign(genericPersonnelDocumentId, genericPersonnelDocumentNameId, genericPersonnelId, userId);
         }
 
 

@@ -12,27 +12,23 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<Holiday>> GetAllHoliday(int page, int pageSize, int facilityId)
         {
-            var list = await _repository.GetAllHoliday(page, pageSize, facilityId);
-            return list;
+            return await _repository.GetAllHoliday(page, pageSize, facilityId);
 
         }
 
         public async Task<Holiday> GetById(int holidayId)
         {
-            Holiday f = await _repository.GetById(holidayId);
-            return f;
+            return await _repository.GetById(holidayId);
         }
 
         public async Task<string> Delete(int holidayId, int updatedById)
         {
-            string s = await _repository.Delete(holidayId, updatedById);
-            return s;
+            return await _repository.Delete(holidayId, updatedById);
         }
 
         public async Task<string> Save(Holiday f)
         {
-            string s = await _repository.Save(f);
-            return s; 
+            return await _repository.Save(f);
         }
     }
 }

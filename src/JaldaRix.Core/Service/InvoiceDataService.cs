@@ -12,45 +12,38 @@ namespace JaldaRix.Core.Service
 
         public async Task<List<Invoice>> GetAllInvoiceByFacilityIdAndResidentId(int facilityId, int residentId)
         {
-            var list = await _invoiceRepository.GetAllInvoiceByFacilityIdAndResidentId(facilityId, residentId);
-            return list;
+            return await _invoiceRepository.GetAllInvoiceByFacilityIdAndResidentId(facilityId, residentId);
         }
         public async Task<List<InvoiceDetail>> GetAllInvoiceDetails(int invoiceId)
         {
-            var list = await _invoiceRepository.GetAllInvoiceDetails(invoiceId);
-            return list;
+            return await _invoiceRepository.GetAllInvoiceDetails(invoiceId);
         }
 
         public async Task<Invoice> GetAddEditByFacilityIdAndResidentId(int invoiceId, int facilityId, int residentId, int userId)
         {
-            Invoice f = await _invoiceRepository.GetAddEditByFacilityIdAndResidentId(invoiceId, facilityId, residentId, userId);
-            return f;
+            return await _invoiceRepository.GetAddEditByFacilityIdAndResidentId(invoiceId, facilityId, residentId, userId);
         }
 
         public async Task<InvoiceDetail> GetInvoiceDetailById(int invoiceDetailsId)
         {
-            var item = _invoiceRepository.GetInvoiceDetailById(invoiceDetailsId);
-            return await item;
+            return await _invoiceRepository.GetInvoiceDetailById(invoiceDetailsId);
         }
 
         public async Task<List<InvoiceLevel>> GetAllInvoiceLevel()
         {
-            var list = await _invoiceRepository.GetAllInvoiceLevel();
-            return list;
+            return await _invoiceRepository.GetAllInvoiceLevel();
         }
 
         public async Task<string> PostAddEditInvoice(Invoice model)
         {
-            var item = _invoiceRepository.PostAddEditInvoice(model);
+            return await _invoiceRepository.PostAddEditInvoice(model);
 
-            return await item;
         }
 
         public async Task<string> PostAddEditInvoiceDetail(InvoiceDetail model)
         {
-            var item = _invoiceRepository.PostAddEditInvoiceDetail(model);
+            return await _invoiceRepository.PostAddEditInvoiceDetail(model);
 
-            return await item;
         }
 
         public async Task<string> GetDownloadInvoice(int invoiceId)
@@ -60,14 +53,12 @@ namespace JaldaRix.Core.Service
 
         public async Task<string> DeleteInvoice(int invoiceId, int userId)
         {
-            var item = _invoiceRepository.DeleteInvoice(invoiceId, userId);
-            return await item;
+            return await _invoiceRepository.DeleteInvoice(invoiceId, userId);
         }
 
         public async Task<string> DeleteInvoiceDetail(int invoiceDetailId, int userId)
         {
-            var item = _invoiceRepository.DeleteInvoiceDetail(invoiceDetailId, userId);
-            return await item;
+            return await _invoiceRepository.DeleteInvoiceDetail(invoiceDetailId, userId);
         }
 
 
