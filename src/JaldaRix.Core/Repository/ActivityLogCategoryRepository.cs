@@ -16,15 +16,15 @@ namespace JaldaRix.Core.Repository
 
         public async Task<List<ActivityLogCategory>> GetAllActivityLogCategory()
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityLogCategory/");
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (getResponseJobj.Contains("error"))
+            var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityLogCategory/");
+            var json = await response.Content.ReadAsStringAsync();
+            if (json.Contains("error"))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<ActivityLogCategory>>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<List<ActivityLogCategory>>(json);
                 return data;
             }
         }

@@ -17,58 +17,58 @@ namespace JaldaRix.Core.Repository
 
         public async Task<List<ActivityLog>> GetAllActivityLogByResidentId(int residentId)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityLogByResidentId/" + residentId);
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (!getResponseJobj.StartsWith("["))
+            var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityLogByResidentId/" + residentId);
+            var json = await response.Content.ReadAsStringAsync();
+            if (!json.StartsWith("["))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(json);
                 return data;
             }
         }
 
         public async Task<ActivityLog> GetByActivityId(int activityId)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetByActivityId/" + activityId);
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (RestClient.IsErrorRecord(getResponseString, getResponseJobj))
+            var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetByActivityId/" + activityId);
+            var json = await response.Content.ReadAsStringAsync();
+            if (RestClient.IsErrorRecord(response, json))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<ActivityLog>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<ActivityLog>(json);
                 return data;
             }
         }
         public async Task<List<ActivityLog>> GetAllActivityItemByResidentId(int residentId)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityItemByResidentId/" + residentId);
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (!getResponseJobj.StartsWith("["))
+            var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityItemByResidentId/" + residentId);
+            var json = await response.Content.ReadAsStringAsync();
+            if (!json.StartsWith("["))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(json);
                 return data;
             }
         }
         public async Task<List<DropDownList>> GetAllCategory()
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllCategory/");
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (getResponseJobj.Contains("error"))
+            var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllCategory/");
+            var json = await response.Content.ReadAsStringAsync();
+            if (json.Contains("error"))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<DropDownList>>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<List<DropDownList>>(json);
                 return data;
             }
 
@@ -78,10 +78,10 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityLogCategoryItemByCategory/" + categoryId);
-                var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-                var data = JsonConvert.DeserializeObject<List<DropDownList>>(getResponseJobj);
-                if (getResponseJobj.Contains("error"))
+                var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityLogCategoryItemByCategory/" + categoryId);
+                var json = await response.Content.ReadAsStringAsync();
+                var data = JsonConvert.DeserializeObject<List<DropDownList>>(json);
+                if (json.Contains("error"))
                 {
                     return null;
                 }
@@ -99,51 +99,51 @@ namespace JaldaRix.Core.Repository
         public async Task<List<ActivityLog>> GetAllItemByActivityLogIdAndResidentId(int residentId, int activityLogId)
         {
 
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllItemByActivityLogIdAndResidentId/" + residentId + "/" + activityLogId);
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (!getResponseJobj.StartsWith("["))
+            var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllItemByActivityLogIdAndResidentId/" + residentId + "/" + activityLogId);
+            var json = await response.Content.ReadAsStringAsync();
+            if (!json.StartsWith("["))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(json);
                 return data;
             }
         }
         public async Task<object> GetAllInsertToActivityLogList(int userId, int activityId, string newComment)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllInsertToActivityLogList/" + userId + "/" + activityId + "/" + Uri.EscapeDataString(newComment));
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (getResponseJobj.Contains("error"))
+            var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllInsertToActivityLogList/" + userId + "/" + activityId + "/" + Uri.EscapeDataString(newComment));
+            var json = await response.Content.ReadAsStringAsync();
+            if (json.Contains("error"))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<object>(json);
                 return data;
             }
         }
         public async Task UpdateActivityIsDone(int userId, int activityId, bool isDone)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/UpdateActivityLogIsDone/" + userId + "/" + activityId + "/" + isDone);
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (getResponseJobj.Contains("error"))
+            var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/UpdateActivityLogIsDone/" + userId + "/" + activityId + "/" + isDone);
+            var json = await response.Content.ReadAsStringAsync();
+            if (json.Contains("error"))
             {
                 throw new Exception("Unable to save, please contact system administrator");
             }
-            var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
+            var data = JsonConvert.DeserializeObject<object>(json);
         }
 
         public async Task<ObservableCollection<ActivityLog>> GetAllActivityForToday(int residentId, string status)
         {
             try
             {
-                var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityForToday/" + residentId + "/" + status + "/");
-                var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-                var data = JsonConvert.DeserializeObject<ObservableCollection<ActivityLog>>(getResponseJobj);
-                if (!getResponseJobj.StartsWith("["))
+                var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityForToday/" + residentId + "/" + status + "/");
+                var json = await response.Content.ReadAsStringAsync();
+                var data = JsonConvert.DeserializeObject<ObservableCollection<ActivityLog>>(json);
+                if (!json.StartsWith("["))
                 {
                     return null;
                 }
@@ -163,10 +163,10 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityByResident/" + residentId + "/" + categoryId + "/");
-                var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(getResponseJobj);
-                if (!getResponseJobj.StartsWith("["))
+                var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityByResident/" + residentId + "/" + categoryId + "/");
+                var json = await response.Content.ReadAsStringAsync();
+                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(json);
+                if (!json.StartsWith("["))
                 {
                     return null;
                 }
@@ -184,43 +184,43 @@ namespace JaldaRix.Core.Repository
         }
         public async Task<object> GetAllActivityUpdateProgress(int residentId, int activityLogId, string newComment, string dateDone, string timeDone, int userId, string remarks)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityUpdateProgress/" + residentId + "/" + activityLogId + "/" + Uri.EscapeDataString(newComment) + "/" + dateDone + "/" + timeDone + "/" + userId + "/" + Uri.EscapeDataString(remarks) + "/");
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (getResponseJobj.Contains("error"))
+            var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityUpdateProgress/" + residentId + "/" + activityLogId + "/" + Uri.EscapeDataString(newComment) + "/" + dateDone + "/" + timeDone + "/" + userId + "/" + Uri.EscapeDataString(remarks) + "/");
+            var json = await response.Content.ReadAsStringAsync();
+            if (json.Contains("error"))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<object>(json);
                 return data;
             }
         }
         public async Task<List<ActivityLog>> GetAllActivityByActivityId(int activityLogId)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityByActivityId/" + activityLogId + "/");
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (!getResponseJobj.StartsWith("["))
+            var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllActivityByActivityId/" + activityLogId + "/");
+            var json = await response.Content.ReadAsStringAsync();
+            if (!json.StartsWith("["))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(json);
                 return data;
             }
         }
         public async Task<object> GetAllDeleteProgress(int activityLogId, int userId)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllDeleteProgress/" + activityLogId + "/" + userId + "/");
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (getResponseJobj.Contains("error"))
+            var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetAllDeleteProgress/" + activityLogId + "/" + userId + "/");
+            var json = await response.Content.ReadAsStringAsync();
+            if (json.Contains("error"))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<object>(json);
                 return data;
 
             }
@@ -228,26 +228,26 @@ namespace JaldaRix.Core.Repository
 
         public async Task<string> AddEditActivityLog(int residentId, int activityLogId, int activityLogCategoryItemId, string timeDone, bool isMonday, bool isTuesday, bool isWednesday, bool isThursday, bool isFriday, bool isSaturday, bool isSunday, int userId)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/AddEditActivityLog/" + residentId + "/" + activityLogId + "/" + activityLogCategoryItemId + "/" + timeDone + "/" + isMonday + "/" + isTuesday + "/" + isWednesday + "/" + isThursday + "/" + isFriday + "/" + isSaturday + "/" + isSunday + "/" + userId);
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (getResponseJobj.Contains("error"))
+            var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/AddEditActivityLog/" + residentId + "/" + activityLogId + "/" + activityLogCategoryItemId + "/" + timeDone + "/" + isMonday + "/" + isTuesday + "/" + isWednesday + "/" + isThursday + "/" + isFriday + "/" + isSaturday + "/" + isSunday + "/" + userId);
+            var json = await response.Content.ReadAsStringAsync();
+            if (json.Contains("error"))
             {
                 return "error";
             }
-            var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
+            var data = JsonConvert.DeserializeObject<object>(json);
 
             return string.Empty;
         }
 
         public async Task<string> DeleteActivityLog(int activityLogId, int userId)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetDeleteActivity/" + activityLogId + "/" + userId);
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (getResponseJobj.Contains("error"))
+            var response = await RestClient.GetClientInstance().GetAsync("api/ActivityLog/GetDeleteActivity/" + activityLogId + "/" + userId);
+            var json = await response.Content.ReadAsStringAsync();
+            if (json.Contains("error"))
             {
                 return "error";
             }
-            var data = JsonConvert.DeserializeObject<object>(getResponseJobj);
+            var data = JsonConvert.DeserializeObject<object>(json);
 
             return string.Empty;
         }

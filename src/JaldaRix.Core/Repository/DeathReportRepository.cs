@@ -13,15 +13,15 @@ namespace JaldaRix.Core.Repository
     {
         public async Task<DeathReport> GetByResidentId(int residentId)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/DeathReport/GetByResidentId/" + residentId);
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (RestClient.IsErrorRecord(getResponseString, getResponseJobj))
+            var response = await RestClient.GetClientInstance().GetAsync("api/DeathReport/GetByResidentId/" + residentId);
+            var json = await response.Content.ReadAsStringAsync();
+            if (RestClient.IsErrorRecord(response, json))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<DeathReport>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<DeathReport>(json);
                 return data;
             }
         }
@@ -30,9 +30,9 @@ namespace JaldaRix.Core.Repository
         {
             var json = JsonConvert.SerializeObject(deathReport);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
-            var postResponseString = await RestClient.GetClientInstance().PostAsync("api/DeathReport/PostSave/", content);
-            var postResponseJobj = await postResponseString.Content.ReadAsStringAsync();
-            if (postResponseJobj.Contains("error"))
+            var response = await RestClient.GetClientInstance().PostAsync("api/DeathReport/PostSave/", content);
+            var responseJson = await response.Content.ReadAsStringAsync();
+            if (responseJson.Contains("error"))
             {
                 return "error";
             }
@@ -45,10 +45,10 @@ namespace JaldaRix.Core.Repository
             try
             {
 
-                var getResponseString = await RestClient.GetClientInstance().GetAsync("api/DeathReport/GetDownload/" + facilityResidentDeathReportId);
-                var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-                var data = JsonConvert.DeserializeObject<string>(getResponseJobj);
-                if (getResponseJobj.Contains("error"))
+                var response = await RestClient.GetClientInstance().GetAsync("api/DeathReport/GetDownload/" + facilityResidentDeathReportId);
+                var json = await response.Content.ReadAsStringAsync();
+                var data = JsonConvert.DeserializeObject<string>(json);
+                if (json.Contains("error"))
                 {
                     return null;
                 }

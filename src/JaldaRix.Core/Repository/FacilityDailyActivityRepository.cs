@@ -12,15 +12,15 @@ namespace JaldaRix.Core.Repository
     {
         public async Task<List<FacilityDailyActivity>> GetAllByFacility(int facilityId, int day)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityActivity/GetAllByFacility/" + facilityId + "/" + day);
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (!getResponseJobj.StartsWith("["))
+            var response = await RestClient.GetClientInstance().GetAsync("api/FacilityActivity/GetAllByFacility/" + facilityId + "/" + day);
+            var json = await response.Content.ReadAsStringAsync();
+            if (!json.StartsWith("["))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<FacilityDailyActivity>>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<List<FacilityDailyActivity>>(json);
                 return data;
             }
         }

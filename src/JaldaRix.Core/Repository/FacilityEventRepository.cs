@@ -17,15 +17,15 @@ namespace JaldaRix.Core.Repository
         }
         public async Task<List<FacilityEvent>> GetAllEvents(int userId, int facilityId)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityEvent/GetAllEvents/" + userId + "/" + facilityId + "/");
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (!getResponseJobj.StartsWith("["))
+            var response = await RestClient.GetClientInstance().GetAsync("api/FacilityEvent/GetAllEvents/" + userId + "/" + facilityId + "/");
+            var json = await response.Content.ReadAsStringAsync();
+            if (!json.StartsWith("["))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<FacilityEvent>>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<List<FacilityEvent>>(json);
                 return data;
 
             }
@@ -34,15 +34,15 @@ namespace JaldaRix.Core.Repository
 
         public async Task<List<FacilityEvent>> GetAllEventsOnChange(int userId, int facilityId, string start, string end)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityEvent/GetAllEventsOnChange/" + userId + "/" + facilityId + "/" + start + "/" + end + "/");
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (!getResponseJobj.StartsWith("["))
+            var response = await RestClient.GetClientInstance().GetAsync("api/FacilityEvent/GetAllEventsOnChange/" + userId + "/" + facilityId + "/" + start + "/" + end + "/");
+            var json = await response.Content.ReadAsStringAsync();
+            if (!json.StartsWith("["))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<FacilityEvent>>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<List<FacilityEvent>>(json);
                 return data;
 
             }
@@ -54,10 +54,10 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityEvent/GetAllByFacilityId/" + page + "/" + pageSize + "/" + facilityId + "/" + isToday);
-                var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-                var data = JsonConvert.DeserializeObject<List<FacilityEvent>>(getResponseJobj);
-                if (!getResponseJobj.StartsWith("["))
+                var response = await RestClient.GetClientInstance().GetAsync("api/FacilityEvent/GetAllByFacilityId/" + page + "/" + pageSize + "/" + facilityId + "/" + isToday);
+                var json = await response.Content.ReadAsStringAsync();
+                var data = JsonConvert.DeserializeObject<List<FacilityEvent>>(json);
+                if (!json.StartsWith("["))
                 {
                     return null;
                 }
@@ -78,17 +78,17 @@ namespace JaldaRix.Core.Repository
         {
             var json = JsonConvert.SerializeObject(f);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
-            var postResponseString = await RestClient.GetClientInstance().PostAsync("api/FacilityEvent/Save/", content);
-            var postResponseJobj = await postResponseString.Content.ReadAsStringAsync();
-            var postResponseJsonObj = JsonConvert.DeserializeObject<string>(postResponseJobj);
+            var response = await RestClient.GetClientInstance().PostAsync("api/FacilityEvent/Save/", content);
+            var responseJson = await response.Content.ReadAsStringAsync();
+            var postResponseJsonObj = JsonConvert.DeserializeObject<string>(responseJson);
             return postResponseJsonObj;
         }
 
         public async Task<string> Delete(int facilityEventId, int updatedById)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityEvent/GetDelete/" + facilityEventId + "/" + updatedById);
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (getResponseJobj.Contains("error"))
+            var response = await RestClient.GetClientInstance().GetAsync("api/FacilityEvent/GetDelete/" + facilityEventId + "/" + updatedById);
+            var json = await response.Content.ReadAsStringAsync();
+            if (json.Contains("error"))
             {
                 return "error";
 

@@ -16,15 +16,15 @@ namespace JaldaRix.Core.Repository
 
         public async Task<List<FacilityPersonnelCriminalRecordStatement>> GetAllByPersonnel(int facilityPersonnelId)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelCriminalRecordStatement/GetAllByPersonnel/" + facilityPersonnelId);
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (!getResponseJobj.StartsWith("["))
+            var response = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelCriminalRecordStatement/GetAllByPersonnel/" + facilityPersonnelId);
+            var json = await response.Content.ReadAsStringAsync();
+            if (!json.StartsWith("["))
             {
                 return null;
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<FacilityPersonnelCriminalRecordStatement>>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<List<FacilityPersonnelCriminalRecordStatement>>(json);
                 return data.OrderByDescending(i => i.UpdatedDate).ToList();
 
             }
@@ -33,15 +33,15 @@ namespace JaldaRix.Core.Repository
 
         public async Task<FacilityPersonnelCriminalRecordStatement> GetById(int facilityPersonnelCriminalRecordStatementId, int facilityPersonnelId)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelCriminalRecordStatement/GetById/" + facilityPersonnelCriminalRecordStatementId);
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (RestClient.IsErrorRecord(getResponseString, getResponseJobj))
+            var response = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelCriminalRecordStatement/GetById/" + facilityPersonnelCriminalRecordStatementId);
+            var json = await response.Content.ReadAsStringAsync();
+            if (RestClient.IsErrorRecord(response, json))
             {
                 return new FacilityPersonnelCriminalRecordStatement() { FacilityPersonnelId = facilityPersonnelId };
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<FacilityPersonnelCriminalRecordStatement>(getResponseJobj);
+                var data = JsonConvert.DeserializeObject<FacilityPersonnelCriminalRecordStatement>(json);
                 return data;
 
             }
@@ -49,9 +49,9 @@ namespace JaldaRix.Core.Repository
 
         public async Task<string> Delete(int facilityPersonnelCriminalRecordStatementId, int updatedById)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelCriminalRecordStatement/Delete/" + facilityPersonnelCriminalRecordStatementId + "/" + updatedById);
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (getResponseJobj.Contains("error"))
+            var response = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelCriminalRecordStatement/Delete/" + facilityPersonnelCriminalRecordStatementId + "/" + updatedById);
+            var json = await response.Content.ReadAsStringAsync();
+            if (json.Contains("error"))
             {
                 return  "error";
                
@@ -67,10 +67,10 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelCriminalRecordStatement/GetDownload/" + facilityPersonnelCriminalRecordStatementId);
-                var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-                var data = JsonConvert.DeserializeObject<string>(getResponseJobj);
-                if (getResponseJobj.Contains("error"))
+                var response = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelCriminalRecordStatement/GetDownload/" + facilityPersonnelCriminalRecordStatementId);
+                var json = await response.Content.ReadAsStringAsync();
+                var data = JsonConvert.DeserializeObject<string>(json);
+                if (json.Contains("error"))
                 {
                     return null;
                 }
@@ -90,9 +90,9 @@ namespace JaldaRix.Core.Repository
         {
             var json = JsonConvert.SerializeObject(f);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
-            var postResponseString = await RestClient.GetClientInstance().PostAsync("api/FacilityPersonnelCriminalRecordStatement/SaveCriminalRecord/", content);
-            var postResponseJobj = await postResponseString.Content.ReadAsStringAsync();
-            var postResponseJsonObj = JsonConvert.DeserializeObject<string>(postResponseJobj);
+            var response = await RestClient.GetClientInstance().PostAsync("api/FacilityPersonnelCriminalRecordStatement/SaveCriminalRecord/", content);
+            var responseJson = await response.Content.ReadAsStringAsync();
+            var postResponseJsonObj = JsonConvert.DeserializeObject<string>(responseJson);
             return postResponseJsonObj;
         }
 

@@ -16,10 +16,10 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelHealthScreening/GetAllByPersonnelId/" + page + "/" + pageSize + "/" + personnelId);
-                var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-                var data = JsonConvert.DeserializeObject<List<FacilityPersonnelHealthScreening>>(getResponseJobj);
-                if (!getResponseJobj.StartsWith("["))
+                var response = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelHealthScreening/GetAllByPersonnelId/" + page + "/" + pageSize + "/" + personnelId);
+                var json = await response.Content.ReadAsStringAsync();
+                var data = JsonConvert.DeserializeObject<List<FacilityPersonnelHealthScreening>>(json);
+                if (!json.StartsWith("["))
                 {
                     return null;
                 }
@@ -38,17 +38,17 @@ namespace JaldaRix.Core.Repository
         {
             var json = JsonConvert.SerializeObject(f);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
-            var postResponseString = await RestClient.GetClientInstance().PostAsync("api/FacilityPersonnelHealthScreening/Save/", content);
-            var postResponseJobj = await postResponseString.Content.ReadAsStringAsync();
-            var postResponseJsonObj = JsonConvert.DeserializeObject<string>(postResponseJobj);
+            var response = await RestClient.GetClientInstance().PostAsync("api/FacilityPersonnelHealthScreening/Save/", content);
+            var responseJson = await response.Content.ReadAsStringAsync();
+            var postResponseJsonObj = JsonConvert.DeserializeObject<string>(responseJson);
             return postResponseJsonObj;
         }
 
         public async Task<string> Delete(int facilityPersonnelHealthScreeningId, int updatedById)
         {
-            var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelHealthScreening/GetDelete/" + facilityPersonnelHealthScreeningId + "/" + updatedById);
-            var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-            if (getResponseJobj.Contains("error"))
+            var response = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelHealthScreening/GetDelete/" + facilityPersonnelHealthScreeningId + "/" + updatedById);
+            var json = await response.Content.ReadAsStringAsync();
+            if (json.Contains("error"))
             {
                 return "error";
 
@@ -60,10 +60,10 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                var getResponseString = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelHealthScreening/GetDownload/" + facilityPersonnelHealthScreeningId);
-                var getResponseJobj = await getResponseString.Content.ReadAsStringAsync();
-                var data = JsonConvert.DeserializeObject<string>(getResponseJobj);
-                if (getResponseJobj.Contains("error"))
+                var response = await RestClient.GetClientInstance().GetAsync("api/FacilityPersonnelHealthScreening/GetDownload/" + facilityPersonnelHealthScreeningId);
+                var json = await response.Content.ReadAsStringAsync();
+                var data = JsonConvert.DeserializeObject<string>(json);
+                if (json.Contains("error"))
                 {
                     return null;
                 }
