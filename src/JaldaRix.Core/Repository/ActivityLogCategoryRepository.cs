@@ -24,8 +24,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<ActivityLogCategory>>(json);
-                return data;
+                return JsonConvert.DeserializeObject<List<ActivityLogCategory>>(json);
             }
         }
     }

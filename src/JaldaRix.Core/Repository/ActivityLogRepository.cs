@@ -25,8 +25,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(json);
-                return data;
+                return JsonConvert.DeserializeObject<List<ActivityLog>>(json);
             }
         }
 
@@ -40,8 +39,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<ActivityLog>(json);
-                return data;
+                return JsonConvert.DeserializeObject<ActivityLog>(json);
             }
         }
         public async Task<List<ActivityLog>> GetAllActivityItemByResidentId(int residentId)
@@ -54,8 +52,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(json);
-                return data;
+                return JsonConvert.DeserializeObject<List<ActivityLog>>(json);
             }
         }
         public async Task<List<DropDownList>> GetAllCategory()
@@ -68,8 +65,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<DropDownList>>(json);
-                return data;
+                return JsonConvert.DeserializeObject<List<DropDownList>>(json);
             }
 
         }
@@ -107,8 +103,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(json);
-                return data;
+                return JsonConvert.DeserializeObject<List<ActivityLog>>(json);
             }
         }
         public async Task<object> GetAllInsertToActivityLogList(int userId, int activityId, string newComment)
@@ -121,8 +116,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<object>(json);
-                return data;
+                return JsonConvert.DeserializeObject<object>(json);
             }
         }
         public async Task UpdateActivityIsDone(int userId, int activityId, bool isDone)
@@ -192,8 +186,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<object>(json);
-                return data;
+                return JsonConvert.DeserializeObject<object>(json);
             }
         }
         public async Task<List<ActivityLog>> GetAllActivityByActivityId(int activityLogId)
@@ -206,8 +199,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<ActivityLog>>(json);
-                return data;
+                return JsonConvert.DeserializeObject<List<ActivityLog>>(json);
             }
         }
         public async Task<object> GetAllDeleteProgress(int activityLogId, int userId)
@@ -220,8 +212,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<object>(json);
-                return data;
+                return JsonConvert.DeserializeObject<object>(json);
 
             }
         }

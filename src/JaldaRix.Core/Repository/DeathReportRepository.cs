@@ -21,8 +21,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<DeathReport>(json);
-                return data;
+                return JsonConvert.DeserializeObject<DeathReport>(json);
             }
         }
 

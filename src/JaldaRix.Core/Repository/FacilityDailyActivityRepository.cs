@@ -20,8 +20,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<FacilityDailyActivity>>(json);
-                return data;
+                return JsonConvert.DeserializeObject<List<FacilityDailyActivity>>(json);
             }
         }
     }

@@ -25,8 +25,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<FacilityEvent>>(json);
-                return data;
+                return JsonConvert.DeserializeObject<List<FacilityEvent>>(json);
 
             }
         }
@@ -42,8 +41,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<List<FacilityEvent>>(json);
-                return data;
+                return JsonConvert.DeserializeObject<List<FacilityEvent>>(json);
 
             }
         }
@@ -80,8 +78,7 @@ namespace JaldaRix.Core.Repository
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await RestClient.GetClientInstance().PostAsync("api/FacilityEvent/Save/", content);
             var responseJson = await response.Content.ReadAsStringAsync();
-            var postResponseJsonObj = JsonConvert.DeserializeObject<string>(responseJson);
-            return postResponseJsonObj;
+            return JsonConvert.DeserializeObject<string>(responseJson);
         }
 
         public async Task<string> Delete(int facilityEventId, int updatedById)

@@ -41,8 +41,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var data = JsonConvert.DeserializeObject<FacilityPersonnelCriminalRecordStatement>(json);
-                return data;
+                return JsonConvert.DeserializeObject<FacilityPersonnelCriminalRecordStatement>(json);
 
             }
         }
@@ -92,8 +91,7 @@ namespace JaldaRix.Core.Repository
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await RestClient.GetClientInstance().PostAsync("api/FacilityPersonnelCriminalRecordStatement/SaveCriminalRecord/", content);
             var responseJson = await response.Content.ReadAsStringAsync();
-            var postResponseJsonObj = JsonConvert.DeserializeObject<string>(responseJson);
-            return postResponseJsonObj;
+            return JsonConvert.DeserializeObject<string>(responseJson);
         }
 
     }

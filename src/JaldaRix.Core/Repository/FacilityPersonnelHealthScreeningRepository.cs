@@ -40,8 +40,7 @@ namespace JaldaRix.Core.Repository
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await RestClient.GetClientInstance().PostAsync("api/FacilityPersonnelHealthScreening/Save/", content);
             var responseJson = await response.Content.ReadAsStringAsync();
-            var postResponseJsonObj = JsonConvert.DeserializeObject<string>(responseJson);
-            return postResponseJsonObj;
+            return JsonConvert.DeserializeObject<string>(responseJson);
         }
 
         public async Task<string> Delete(int facilityPersonnelHealthScreeningId, int updatedById)

@@ -49,8 +49,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var facilityPersonnel = JsonConvert.DeserializeObject<FacilityPersonnel>(json);
-                return facilityPersonnel;
+                return JsonConvert.DeserializeObject<FacilityPersonnel>(json);
             }
         }
 
@@ -67,8 +66,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var current_user = JsonConvert.DeserializeObject<GenericPersonnel>(json);
-                return current_user;
+                return JsonConvert.DeserializeObject<GenericPersonnel>(json);
             }
         }
 
@@ -84,8 +82,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var facilityPersonnel = JsonConvert.DeserializeObject<List<GenericPersonnelPosition>>(json);
-                return facilityPersonnel;
+                return JsonConvert.DeserializeObject<List<GenericPersonnelPosition>>(json);
             }
         }
     }

@@ -25,8 +25,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var facility = JsonConvert.DeserializeObject<List<Facility>>(json);
-                return facility;
+                return JsonConvert.DeserializeObject<List<Facility>>(json);
             }
         }
         public async Task<List<FacilityRoom>> GetAllRooms(int facilityId)
@@ -42,8 +41,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var facilityroom = JsonConvert.DeserializeObject<List<FacilityRoom>>(json);
-                return facilityroom;
+                return JsonConvert.DeserializeObject<List<FacilityRoom>>(json);
             }
         }
 
@@ -60,8 +58,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var physician = JsonConvert.DeserializeObject<List<GenericPersonnel>>(json);
-                return physician;
+                return JsonConvert.DeserializeObject<List<GenericPersonnel>>(json);
             }
         }
 
@@ -78,16 +75,14 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var states = JsonConvert.DeserializeObject<List<State>>(json);
-                return states;
+                return JsonConvert.DeserializeObject<List<State>>(json);
             }
         }
 
         public async Task<string> SetDefaultFacility(int facilityId, int userId)
         {
             System.Net.Http.HttpResponseMessage response = await RestClient.GetClientInstance().GetAsync($"api/Facility/SetDefaultFacility/{facilityId}/{userId}");
-            string json = await response.Content.ReadAsStringAsync();
-            return json;
+            return await response.Content.ReadAsStringAsync();
         }
     }
 }

@@ -47,8 +47,7 @@ namespace JaldaRix.Core.Repository
                                         "application/json");
             response = await RestClient.GetClientInstance().PostAsync("api/FacilityResidentAppointment/Save/", serializedContent);
             string json = await response.Content.ReadAsStringAsync();
-            var res = JsonConvert.DeserializeObject<string>(json);
-            return res;
+            return JsonConvert.DeserializeObject<string>(json);
         }
 
         public async Task<string> Delete(int facilityResidentAppointmentId, int updatedById)

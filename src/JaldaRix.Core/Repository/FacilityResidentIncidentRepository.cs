@@ -41,8 +41,7 @@ namespace JaldaRix.Core.Repository
 
             response = await RestClient.GetClientInstance().PostAsync("api/FacilityResidentIncident/SaveIncident/", serializedContent);
             string json = await response.Content.ReadAsStringAsync();
-            var res = JsonConvert.DeserializeObject<string>(json);
-            return res;
+            return JsonConvert.DeserializeObject<string>(json);
         }
 
         public async Task<FacilityResidentIncident> GetById(int facilityResidentIncidentId)
@@ -57,8 +56,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var incident = JsonConvert.DeserializeObject<FacilityResidentIncident>(json);
-                return incident;
+                return JsonConvert.DeserializeObject<FacilityResidentIncident>(json);
             }
         }
 

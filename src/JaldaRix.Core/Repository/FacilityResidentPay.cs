@@ -68,9 +68,8 @@ namespace JaldaRix.Core.Repository
                 {
                     return null;
                 }
-                var result = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(json);
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<string>(json);
 
-                return result;
             }
         }
     }

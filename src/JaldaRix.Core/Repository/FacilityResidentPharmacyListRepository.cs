@@ -23,8 +23,7 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var physician = JsonConvert.DeserializeObject<List<FacilityResidentPharmacyList>>(json);
-                return physician;
+                return JsonConvert.DeserializeObject<List<FacilityResidentPharmacyList>>(json);
             }
         }
     }

@@ -412,9 +412,8 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            ObservableCollection<FacilityResident> s = JsonConvert.DeserializeObject<ObservableCollection<FacilityResident>>(rs);
+            return JsonConvert.DeserializeObject<ObservableCollection<FacilityResident>>(rs);
 
-            return s;
         }
 
         public async Task<ObservableCollection<FacilityResident>> GetAllActiveByFacilityId(int facilityId)
@@ -428,9 +427,8 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            ObservableCollection<FacilityResident> s = JsonConvert.DeserializeObject<ObservableCollection<FacilityResident>>(rs);
+            return JsonConvert.DeserializeObject<ObservableCollection<FacilityResident>>(rs);
 
-            return s;
         }
 
         public async Task<FacilityResident> GetResidentByResidentId(int residentId)
@@ -443,9 +441,8 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            FacilityResident s = JsonConvert.DeserializeObject<FacilityResident>(rs);
+            return JsonConvert.DeserializeObject<FacilityResident>(rs);
 
-            return s;
         }
 
         public async Task<string> GetDownloadEmergency(int residentId, int facilityId)
@@ -524,9 +521,8 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            string s = JsonConvert.DeserializeObject<string>(rs);
+            return JsonConvert.DeserializeObject<string>(rs);
 
-            return s;
         }
 
         public async Task<string> GetDownloadUploadedRequiredDoc(int facilityResidentDocumentId)
@@ -538,9 +534,8 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            string s = JsonConvert.DeserializeObject<string>(rs);
+            return JsonConvert.DeserializeObject<string>(rs);
 
-            return s;
         }
 
         public async Task<string> PostRemoveUploadedFile(int facilityResidentDocumentId, int userId)
@@ -568,9 +563,8 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            string s = JsonConvert.DeserializeObject<string>(rs);
+            return JsonConvert.DeserializeObject<string>(rs);
 
-            return s;
         }
 
         public async Task<string> SendDocuSign(int facilityResidentDocumentId,int facilityResidentDocNameId,int facilityResidentId, int userId)
@@ -588,9 +582,8 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            string s = JsonConvert.DeserializeObject<string>(rs);
+            return JsonConvert.DeserializeObject<string>(rs);
 
-            return s;
         }
 
 

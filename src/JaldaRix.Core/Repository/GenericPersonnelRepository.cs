@@ -26,8 +26,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<GenericPersonnel>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<GenericPersonnel>>(jsonString);
         }
 
         public async Task<List<GenericPersonnel>> GetAllSpecialistByFacility(int facilityId)
@@ -42,8 +41,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<GenericPersonnel> >(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<GenericPersonnel> >(jsonString);
         }
 
 
@@ -60,8 +58,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<GenericPersonnel>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<GenericPersonnel>>(jsonString);
         }
 
         public async Task<object> GetPersonnelByUserId(int userId)
@@ -76,8 +73,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<object>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<object>(jsonString);
         }
 
         public async Task<object> GetPersonnelIdByUserId(int userId)
@@ -92,8 +88,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<object>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<object>(jsonString);
         }
 
 
@@ -111,8 +106,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<GenericPersonnel>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<GenericPersonnel>(jsonString);
         }
 
 
@@ -172,9 +166,8 @@ namespace JaldaRix.Core.Repository
 
             var response = await RestClient.GetClientInstance().PostAsync(url, content);
 
-            string temp = await response.Content.ReadAsStringAsync();
+            return await response.Content.ReadAsStringAsync();
 
-            return temp;
 
         }
 
@@ -209,9 +202,8 @@ namespace JaldaRix.Core.Repository
             var response = await RestClient.GetClientInstance().PostAsync(url, content);
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            string result = JsonConvert.DeserializeObject<String>(jsonString);
+            return JsonConvert.DeserializeObject<String>(jsonString);
 
-            return result;
         }
 
         public async Task<string> PostUpdateGenericPersonnelOtherInfo(GenericPersonnel m)
@@ -232,9 +224,8 @@ namespace JaldaRix.Core.Repository
             var response = await RestClient.GetClientInstance().PostAsync(url, content);
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            string result = JsonConvert.DeserializeObject<String>(jsonString);
+            return JsonConvert.DeserializeObject<String>(jsonString);
 
-            return result;
         }
 
         //Documentation Checklist
@@ -285,9 +276,8 @@ namespace JaldaRix.Core.Repository
             
             var url = $"api/FacilityPersonnel/PostRequiredDoc/{genericPersonnelId.ToString()}/{genericPersonnelDocumentNameId.ToString()}/{userId.ToString()}";
             var response = await RestClient.GetClientInstance().PostAsync(url, content);
-            string temp = await response.Content.ReadAsStringAsync();
+            return await response.Content.ReadAsStringAsync();
 
-            return temp;
         }
 
         public async Task<string> GetDownloadUploadedRequiredDoc(int genericPersonnelDocumentId)
@@ -303,8 +293,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<string>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<string>(jsonString);
         }
 
 
@@ -375,8 +364,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<string>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<string>(jsonString);
         }
 
     }

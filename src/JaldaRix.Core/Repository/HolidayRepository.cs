@@ -48,8 +48,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<Holiday>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<Holiday>(jsonString);
         }
 
 
@@ -60,9 +59,8 @@ namespace JaldaRix.Core.Repository
             var response = await RestClient.GetClientInstance().PostAsync(url, content);
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            string result = JsonConvert.DeserializeObject<String>(jsonString);
+            return JsonConvert.DeserializeObject<String>(jsonString);
 
-            return result;
         }
 
         public async Task<string> Delete(int holidayId, int updatedById)

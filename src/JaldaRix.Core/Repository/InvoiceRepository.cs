@@ -23,8 +23,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<Invoice>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<Invoice>>(jsonString);
         }
 
         //GetAllInvoiceDetails
@@ -40,8 +39,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<InvoiceDetail>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<InvoiceDetail>>(jsonString);
         }
 
 
@@ -58,8 +56,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<Invoice>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<Invoice>(jsonString);
         }
 
 
@@ -76,8 +73,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<InvoiceDetail>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<InvoiceDetail>(jsonString);
         }
 
         public async Task<List<InvoiceLevel>> GetAllInvoiceLevel()
@@ -92,8 +88,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<InvoiceLevel>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<InvoiceLevel>>(jsonString);
         }
 
 

@@ -26,8 +26,7 @@ namespace JaldaRix.Core.Repository
                 {
                     return null;
                 }
-            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
 
         }
 
@@ -46,8 +45,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
 
         }
 
@@ -66,8 +64,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
 
         }
 
@@ -84,8 +81,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
 
         }
 
@@ -114,10 +110,9 @@ namespace JaldaRix.Core.Repository
             var url = $"api/ProgressNote/PostAddProgressNoteByResidentId/";
             response = await RestClient.GetClientInstance().PostAsync(url, content);
 
-            var result = await response.Content.ReadAsStringAsync();
+            return await response.Content.ReadAsStringAsync();
 
 
-            return result;
         }
 
 
@@ -144,10 +139,9 @@ namespace JaldaRix.Core.Repository
             var url = $"api/ProgressNote/PostDeleteProgressNote/";
             response = await RestClient.GetClientInstance().PostAsync(url, content);
 
-            var result = await response.Content.ReadAsStringAsync();
+            return await response.Content.ReadAsStringAsync();
 
 
-            return result;
         }
     }
 }
