@@ -11,7 +11,7 @@ namespace JaldaRix.Core.Model
     public class FacilityResidentIncident : System.ComponentModel.INotifyPropertyChanged
     {
         private Service.FacilityResidentIncidentDataService webAPIService;
-        private ObservableCollection<FacilityResidentIncident> _facilityResidents;
+        private ObservableCollection<FacilityResidentIncident> _incidents;
         public event PropertyChangedEventHandler PropertyChanged;
 
         private int _facilityId { get; set; }
@@ -90,7 +90,7 @@ namespace JaldaRix.Core.Model
         public FacilityResidentIncident(int id)
         {            
             webAPIService = new Service.FacilityResidentIncidentDataService();
-            _facilityResidents = new ObservableCollection<FacilityResidentIncident>();      
+            _incidents = new ObservableCollection<FacilityResidentIncident>();      
             _facilityId = id;
             GetAll();  
         }

@@ -21,7 +21,7 @@ namespace JaldaRix.Core.Repository
 
                 response = await RestClient.GetClientInstance().GetAsync($"api/FacilityResidentAppointment/GetAllByFacilityId/{page}/{pageSize}/{facilityId}/{isToday}");
                 string json = await response.Content.ReadAsStringAsync();
-                var facililty_appointment = JsonConvert.DeserializeObject<List<FacilityResidentAppointment>>(json);
+                var appointments = JsonConvert.DeserializeObject<List<FacilityResidentAppointment>>(json);
 
                 if (!json.StartsWith("["))
                 {
@@ -29,7 +29,7 @@ namespace JaldaRix.Core.Repository
                 }
                 else
                 {
-                    return facililty_appointment;
+                    return appointments;
                 }
             }
             catch (Exception e)

@@ -12,15 +12,15 @@ namespace JaldaRix.Core.Repository
 {
     public class FacilityResidentDischargeRepository
     {
-        public async Task<List<FacilityResidentDischarge>> GetAllByResidentId(int page, int pageSize, int personnelId)
+        public async Task<List<FacilityResidentDischarge>> GetAllByResidentId(int page, int pageSize, int residentId)
         {
             try
             {
                 System.Net.Http.HttpResponseMessage response = new System.Net.Http.HttpResponseMessage();
 
-                response = await RestClient.GetClientInstance().GetAsync($"api/FacilityResidentDischarge/GetAllByResidentId/{page}/{pageSize}/{personnelId}");
+                response = await RestClient.GetClientInstance().GetAsync($"api/FacilityResidentDischarge/GetAllByResidentId/{page}/{pageSize}/{residentId}");
                 string json = await response.Content.ReadAsStringAsync();
-                var facililty_discharge = JsonConvert.DeserializeObject<List<FacilityResidentDischarge>>(json);
+                var discharges = JsonConvert.DeserializeObject<List<FacilityResidentDischarge>>(json);
 
                 if (!json.StartsWith("["))
                 {
@@ -28,7 +28,7 @@ namespace JaldaRix.Core.Repository
                 }
                 else
                 {
-                    return facililty_discharge;
+                    return discharges;
                 }
             }
             catch (Exception e)
@@ -73,7 +73,7 @@ namespace JaldaRix.Core.Repository
 
                 response = await RestClient.GetClientInstance().GetAsync($"api/FacilityResidentDischarge/GetDownload/{facilityResidentDischargeId}");
                 string json = await response.Content.ReadAsStringAsync();
-                var facililty_discharge = JsonConvert.DeserializeObject<string>(json);
+                var url = JsonConvert.DeserializeObject<string>(json);
 
                 if (json.Contains("error"))
                 {
@@ -81,7 +81,7 @@ namespace JaldaRix.Core.Repository
                 }
                 else
                 {
-                    return facililty_discharge;
+                    return url;
                 }
             }
             catch (Exception e)

@@ -25,8 +25,8 @@ namespace JaldaRix.Core.Repository
             }
             else
             {
-                var appointment_requests = JsonConvert.DeserializeObject<List<FacilityResidentIncident>>(json);
-                return appointment_requests.OrderByDescending(i => i.UpdatedDate).ToList(); ;
+                var incidents = JsonConvert.DeserializeObject<List<FacilityResidentIncident>>(json);
+                return incidents.OrderByDescending(i => i.UpdatedDate).ToList();
             }
 
 
