@@ -232,7 +232,7 @@ namespace JaldaRix.Core.Repository
         }
 
 
-        public async Task<string> PostUpdateResidentPiorAddress(FacilityResident m)
+        public async Task<string> PostUpdateResidentPriorAddress(FacilityResident m)
         {
             FacilityResident obj =
                        new FacilityResident()

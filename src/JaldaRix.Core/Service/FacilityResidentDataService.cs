@@ -80,9 +80,9 @@ namespace JaldaRix.Core.Service
             return await _facilityResidentRepository.PostUpdateResidentMedical(m);
         }
 
-        public async Task<string> PostUpdateResidentPiorAddress(FacilityResident m)
+        public async Task<string> PostUpdateResidentPriorAddress(FacilityResident m)
         {
-            return await _facilityResidentRepository.PostUpdateResidentPiorAddress(m);
+            return await _facilityResidentRepository.PostUpdateResidentPriorAddress(m);
         }
 
         public async Task<string> PostUpdateResidentOthers(FacilityResident m)

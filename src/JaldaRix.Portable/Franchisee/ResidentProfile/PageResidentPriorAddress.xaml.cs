@@ -76,7 +76,7 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
             resident.ReasonForLeavingFacility = TxtReason.Text;
             resident.AddressPriorToAdmission = TxtAddressPrior.Text;
 
-            var result = await _dataService.PostUpdateResidentPiorAddress(resident);
+            var result = await _dataService.PostUpdateResidentPriorAddress(resident);
             if (result.Any())
             {
                 await DisplayAlert("Error!", "Error updating profile - prior address", "Ok");
