@@ -363,7 +363,6 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                HttpResponseMessage httpResponse = new HttpResponseMessage();
                 var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllFacilityResidentByFacilityId/{facilityId}/{userId}");
                 var rs = await r.Content.ReadAsStringAsync();
                 List<FacilityResident> s = JsonConvert.DeserializeObject<List<FacilityResident>>(rs);
@@ -384,7 +383,6 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                HttpResponseMessage httpResponse = new HttpResponseMessage();
                 var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllActiveResidentsByFacilityId/{facilityId}/{userId}");
                 var rs = await r.Content.ReadAsStringAsync();
                 List<FacilityResident> s = JsonConvert.DeserializeObject<List<FacilityResident>>(rs);
@@ -403,7 +401,6 @@ namespace JaldaRix.Core.Repository
 
         public async Task<ObservableCollection<FacilityResident>> GetAllByFacilityId(int facilityId)
         {
-            HttpResponseMessage httpResponse = new HttpResponseMessage();
 
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllFacilityResidentByFacilityId/{facilityId}");
             var rs = await r.Content.ReadAsStringAsync();
@@ -418,7 +415,6 @@ namespace JaldaRix.Core.Repository
 
         public async Task<ObservableCollection<FacilityResident>> GetAllActiveByFacilityId(int facilityId)
         {
-            HttpResponseMessage httpResponse = new HttpResponseMessage();
 
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllActiveResidentsByFacilityId/{facilityId}");
             var rs = await r.Content.ReadAsStringAsync();
@@ -433,7 +429,6 @@ namespace JaldaRix.Core.Repository
 
         public async Task<FacilityResident> GetResidentByResidentId(int residentId)
         {
-            HttpResponseMessage httpResponse = new HttpResponseMessage();
 
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetResidentByResidentId/{residentId}");
             var rs = await r.Content.ReadAsStringAsync();
@@ -449,7 +444,6 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                HttpResponseMessage httpResponse = new HttpResponseMessage();
                 var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetDownloadEmergency/{residentId}/{facilityId}");
                 var rs = await r.Content.ReadAsStringAsync();
                 string s = JsonConvert.DeserializeObject<string>(rs);
@@ -470,7 +464,6 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                HttpResponseMessage httpResponse = new HttpResponseMessage();
                 CryptoEngine cryptoEngine = new CryptoEngine();
                 datefrom = cryptoEngine.EncryptQueryString(datefrom);
                 dateTo = cryptoEngine.EncryptQueryString(dateTo);
@@ -493,7 +486,6 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                HttpResponseMessage httpResponse = new HttpResponseMessage();
                 CryptoEngine cryptoEngine = new CryptoEngine();
                 datefrom = cryptoEngine.EncryptQueryString(datefrom);
                 dateTo = cryptoEngine.EncryptQueryString(dateTo);
@@ -514,7 +506,6 @@ namespace JaldaRix.Core.Repository
 
         public async Task<string> GetDownloadFacesheet(int residentId)
         {
-            HttpResponseMessage httpResponse = new HttpResponseMessage();
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetDownloadFacesheet/{residentId}");
             var rs = await r.Content.ReadAsStringAsync();
             if (rs.Contains("error"))
@@ -527,7 +518,6 @@ namespace JaldaRix.Core.Repository
 
         public async Task<string> GetDownloadUploadedRequiredDoc(int facilityResidentDocumentId)
         {//FOR UPLOADED REQUIRED FILE
-            HttpResponseMessage httpResponse = new HttpResponseMessage();
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetDownloadUploadedRequiredDoc/{facilityResidentDocumentId}");
             var rs = await r.Content.ReadAsStringAsync();
             if (rs.Contains("error"))
@@ -540,7 +530,6 @@ namespace JaldaRix.Core.Repository
 
         public async Task<string> PostRemoveUploadedFile(int facilityResidentDocumentId, int userId)
         {//FOR UPLOADED REQUIRED FILE
-            HttpResponseMessage httpResponse = new HttpResponseMessage();
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetRemoveUploadedFile/{facilityResidentDocumentId}/{userId}");
             var rs = await r.Content.ReadAsStringAsync();
             if (rs.Contains("error"))
@@ -591,7 +580,6 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                HttpResponseMessage httpResponse = new HttpResponseMessage();
                 var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllRequiredDocByResidentId/{residentId}");
                 var rs = await r.Content.ReadAsStringAsync();
                 List<FacilityResidentDocument> s = JsonConvert.DeserializeObject<List<FacilityResidentDocument>>(rs);
