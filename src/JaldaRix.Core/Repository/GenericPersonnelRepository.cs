@@ -173,30 +173,30 @@ namespace JaldaRix.Core.Repository
 
         public async Task<string> PostUpdateGenericPersonnel(GenericPersonnel m)
         {
-            var queryString = new JaldaRix.Core.Model.GenericPersonnel();
+            var personnel = new JaldaRix.Core.Model.GenericPersonnel();
 
-            queryString.GenericPersonnelId = m.GenericPersonnelId;
-            queryString.FirstName = m.FirstName;
-            queryString.MiddleName = m.MiddleName;
-            queryString.LastName = m.LastName;
-            queryString.BirthDate = m.BirthDate;
-            queryString.Email = m.Email;
-            queryString.CellPhone = m.CellPhone;
-            queryString.Address = m.Address;
-            queryString.City = m.City;
-            queryString.State = m.State;
-            queryString.ZipCode = m.ZipCode;
-            queryString.GenericPersonnelPositionId = m.GenericPersonnelPositionId;
-            queryString.IsSubjectToCriminalRecordCheck = m.IsSubjectToCriminalRecordCheck;
-            queryString.SSSNo = m.SSSNo;
-            queryString.Tin = m.Tin;
-            queryString.DriversLicenseNo = m.DriversLicenseNo;
-            queryString.OtherIdNo = m.OtherIdNo;
-            queryString.PhysicalExamDate = m.PhysicalExamDate;
-            queryString.TBTestDate = m.TBTestDate;
-            queryString.UpdatedById = m.UpdatedById;
+            personnel.GenericPersonnelId = m.GenericPersonnelId;
+            personnel.FirstName = m.FirstName;
+            personnel.MiddleName = m.MiddleName;
+            personnel.LastName = m.LastName;
+            personnel.BirthDate = m.BirthDate;
+            personnel.Email = m.Email;
+            personnel.CellPhone = m.CellPhone;
+            personnel.Address = m.Address;
+            personnel.City = m.City;
+            personnel.State = m.State;
+            personnel.ZipCode = m.ZipCode;
+            personnel.GenericPersonnelPositionId = m.GenericPersonnelPositionId;
+            personnel.IsSubjectToCriminalRecordCheck = m.IsSubjectToCriminalRecordCheck;
+            personnel.SSSNo = m.SSSNo;
+            personnel.Tin = m.Tin;
+            personnel.DriversLicenseNo = m.DriversLicenseNo;
+            personnel.OtherIdNo = m.OtherIdNo;
+            personnel.PhysicalExamDate = m.PhysicalExamDate;
+            personnel.TBTestDate = m.TBTestDate;
+            personnel.UpdatedById = m.UpdatedById;
 
-            var content = new StringContent(JsonConvert.SerializeObject(queryString), Encoding.UTF8, "application/json");
+            var content = new StringContent(JsonConvert.SerializeObject(personnel), Encoding.UTF8, "application/json");
 
             var url = $"api/FacilityPersonnel/PostUpdateGenericPersonnel/";
             var response = await RestClient.GetClientInstance().PostAsync(url, content);
@@ -208,17 +208,17 @@ namespace JaldaRix.Core.Repository
 
         public async Task<string> PostUpdateGenericPersonnelOtherInfo(GenericPersonnel m)
         {
-            var queryString = new JaldaRix.Core.Model.GenericPersonnel();
-            queryString.GenericPersonnelId = m.GenericPersonnelId;
-            queryString.IsEmployedUnderhDifferentName = m.IsEmployedUnderhDifferentName;
-            queryString.HasValidCaliforniaDriverLicense = m.HasValidCaliforniaDriverLicense;
-            queryString.IsDriverLicenseRevoked = m.IsDriverLicenseRevoked;
-            queryString.EmployedUnderDifferentNames = m.EmployedUnderDifferentNames;
-            queryString.CDLNo = m.CDLNo;
-            queryString.DriverLicenseRevokedReason = m.DriverLicenseRevokedReason;
-            queryString.UpdatedById = m.UpdatedById;
+            var personnel = new JaldaRix.Core.Model.GenericPersonnel();
+            personnel.GenericPersonnelId = m.GenericPersonnelId;
+            personnel.IsEmployedUnderhDifferentName = m.IsEmployedUnderhDifferentName;
+            personnel.HasValidCaliforniaDriverLicense = m.HasValidCaliforniaDriverLicense;
+            personnel.IsDriverLicenseRevoked = m.IsDriverLicenseRevoked;
+            personnel.EmployedUnderDifferentNames = m.EmployedUnderDifferentNames;
+            personnel.CDLNo = m.CDLNo;
+            personnel.DriverLicenseRevokedReason = m.DriverLicenseRevokedReason;
+            personnel.UpdatedById = m.UpdatedById;
        
-            var content = new StringContent(JsonConvert.SerializeObject(queryString), Encoding.UTF8, "application/json");
+            var content = new StringContent(JsonConvert.SerializeObject(personnel), Encoding.UTF8, "application/json");
 
             var url = $"api/FacilityPersonnel/PostUpdateGenericPersonnelOther/";
             var response = await RestClient.GetClientInstance().PostAsync(url, content);

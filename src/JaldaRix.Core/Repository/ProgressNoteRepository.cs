@@ -93,7 +93,7 @@ namespace JaldaRix.Core.Repository
 
             HttpResponseMessage response = new HttpResponseMessage();
 
-            var queryString = new JaldaRix.Core.Model.FacilityResidentProgressNote
+            var progressNote = new JaldaRix.Core.Model.FacilityResidentProgressNote
             {
                 FacilityResidentProgressNoteId = facilityResidentProgressNoteId,
                 UpdatedById = userId,
@@ -105,7 +105,7 @@ namespace JaldaRix.Core.Repository
             };
 
 
-            var content = new StringContent(JsonConvert.SerializeObject(queryString), Encoding.UTF8, "application/json");
+            var content = new StringContent(JsonConvert.SerializeObject(progressNote), Encoding.UTF8, "application/json");
 
             var url = $"api/ProgressNote/PostAddProgressNoteByResidentId/";
             response = await RestClient.GetClientInstance().PostAsync(url, content);
@@ -122,7 +122,7 @@ namespace JaldaRix.Core.Repository
 
             HttpResponseMessage response = new HttpResponseMessage();
 
-            var queryString = new JaldaRix.Core.Model.FacilityResidentProgressNote
+            var progressNote = new JaldaRix.Core.Model.FacilityResidentProgressNote
             {
                 FacilityResidentProgressNoteId = facilityResidentProgressNoteId,
                 UpdatedById = userId,
@@ -134,7 +134,7 @@ namespace JaldaRix.Core.Repository
             };
 
 
-            var content = new StringContent(JsonConvert.SerializeObject(queryString), Encoding.UTF8, "application/json");
+            var content = new StringContent(JsonConvert.SerializeObject(progressNote), Encoding.UTF8, "application/json");
 
             var url = $"api/ProgressNote/PostDeleteProgressNote/";
             response = await RestClient.GetClientInstance().PostAsync(url, content);
