@@ -232,7 +232,7 @@ namespace JaldaRix.Core.Repository
         }
 
 
-        public async Task<string> PostUpdateResidentPiorAddress(FacilityResident m)
+        public async Task<string> PostUpdateResidentPriorAddress(FacilityResident m)
         {
             FacilityResident obj =
                        new FacilityResident()
@@ -363,7 +363,6 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                HttpResponseMessage httpResponse = new HttpResponseMessage();
                 var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllFacilityResidentByFacilityId/{facilityId}/{userId}");
                 var rs = await r.Content.ReadAsStringAsync();
                 List<FacilityResident> s = JsonConvert.DeserializeObject<List<FacilityResident>>(rs);
@@ -384,7 +383,6 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                HttpResponseMessage httpResponse = new HttpResponseMessage();
                 var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllActiveResidentsByFacilityId/{facilityId}/{userId}");
                 var rs = await r.Content.ReadAsStringAsync();
                 List<FacilityResident> s = JsonConvert.DeserializeObject<List<FacilityResident>>(rs);
@@ -403,7 +401,6 @@ namespace JaldaRix.Core.Repository
 
         public async Task<ObservableCollection<FacilityResident>> GetAllByFacilityId(int facilityId)
         {
-            HttpResponseMessage httpResponse = new HttpResponseMessage();
 
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllFacilityResidentByFacilityId/{facilityId}");
             var rs = await r.Content.ReadAsStringAsync();
@@ -412,14 +409,12 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            ObservableCollection<FacilityResident> s = JsonConvert.DeserializeObject<ObservableCollection<FacilityResident>>(rs);
+            return JsonConvert.DeserializeObject<ObservableCollection<FacilityResident>>(rs);
 
-            return s;
         }
 
         public async Task<ObservableCollection<FacilityResident>> GetAllActiveByFacilityId(int facilityId)
         {
-            HttpResponseMessage httpResponse = new HttpResponseMessage();
 
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllActiveResidentsByFacilityId/{facilityId}");
             var rs = await r.Content.ReadAsStringAsync();
@@ -428,14 +423,12 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            ObservableCollection<FacilityResident> s = JsonConvert.DeserializeObject<ObservableCollection<FacilityResident>>(rs);
+            return JsonConvert.DeserializeObject<ObservableCollection<FacilityResident>>(rs);
 
-            return s;
         }
 
         public async Task<FacilityResident> GetResidentByResidentId(int residentId)
         {
-            HttpResponseMessage httpResponse = new HttpResponseMessage();
 
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetResidentByResidentId/{residentId}");
             var rs = await r.Content.ReadAsStringAsync();
@@ -443,16 +436,14 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            FacilityResident s = JsonConvert.DeserializeObject<FacilityResident>(rs);
+            return JsonConvert.DeserializeObject<FacilityResident>(rs);
 
-            return s;
         }
 
         public async Task<string> GetDownloadEmergency(int residentId, int facilityId)
         {
             try
             {
-                HttpResponseMessage httpResponse = new HttpResponseMessage();
                 var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetDownloadEmergency/{residentId}/{facilityId}");
                 var rs = await r.Content.ReadAsStringAsync();
                 string s = JsonConvert.DeserializeObject<string>(rs);
@@ -473,7 +464,6 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                HttpResponseMessage httpResponse = new HttpResponseMessage();
                 CryptoEngine cryptoEngine = new CryptoEngine();
                 datefrom = cryptoEngine.EncryptQueryString(datefrom);
                 dateTo = cryptoEngine.EncryptQueryString(dateTo);
@@ -496,7 +486,6 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                HttpResponseMessage httpResponse = new HttpResponseMessage();
                 CryptoEngine cryptoEngine = new CryptoEngine();
                 datefrom = cryptoEngine.EncryptQueryString(datefrom);
                 dateTo = cryptoEngine.EncryptQueryString(dateTo);
@@ -517,35 +506,30 @@ namespace JaldaRix.Core.Repository
 
         public async Task<string> GetDownloadFacesheet(int residentId)
         {
-            HttpResponseMessage httpResponse = new HttpResponseMessage();
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetDownloadFacesheet/{residentId}");
             var rs = await r.Content.ReadAsStringAsync();
             if (rs.Contains("error"))
             {
                 return null;
             }
-            string s = JsonConvert.DeserializeObject<string>(rs);
+            return JsonConvert.DeserializeObject<string>(rs);
 
-            return s;
         }
 
         public async Task<string> GetDownloadUploadedRequiredDoc(int facilityResidentDocumentId)
         {//FOR UPLOADED REQUIRED FILE
-            HttpResponseMessage httpResponse = new HttpResponseMessage();
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetDownloadUploadedRequiredDoc/{facilityResidentDocumentId}");
             var rs = await r.Content.ReadAsStringAsync();
             if (rs.Contains("error"))
             {
                 return null;
             }
-            string s = JsonConvert.DeserializeObject<string>(rs);
+            return JsonConvert.DeserializeObject<string>(rs);
 
-            return s;
         }
 
         public async Task<string> PostRemoveUploadedFile(int facilityResidentDocumentId, int userId)
         {//FOR UPLOADED REQUIRED FILE
-            HttpResponseMessage httpResponse = new HttpResponseMessage();
             var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetRemoveUploadedFile/{facilityResidentDocumentId}/{userId}");
             var rs = await r.Content.ReadAsStringAsync();
             if (rs.Contains("error"))
@@ -568,9 +552,8 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            string s = JsonConvert.DeserializeObject<string>(rs);
+            return JsonConvert.DeserializeObject<string>(rs);
 
-            return s;
         }
 
         public async Task<string> SendDocuSign(int facilityResidentDocumentId,int facilityResidentDocNameId,int facilityResidentId, int userId)
@@ -588,9 +571,8 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            string s = JsonConvert.DeserializeObject<string>(rs);
+            return JsonConvert.DeserializeObject<string>(rs);
 
-            return s;
         }
 
 
@@ -598,7 +580,6 @@ namespace JaldaRix.Core.Repository
         {
             try
             {
-                HttpResponseMessage httpResponse = new HttpResponseMessage();
                 var r = await RestClient.GetClientInstance().GetAsync($"api/FacilityResident/GetAllRequiredDocByResidentId/{residentId}");
                 var rs = await r.Content.ReadAsStringAsync();
                 List<FacilityResidentDocument> s = JsonConvert.DeserializeObject<List<FacilityResidentDocument>>(rs);

@@ -26,8 +26,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<GenericPersonnel>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<GenericPersonnel>>(jsonString);
         }
 
         public async Task<List<GenericPersonnel>> GetAllSpecialistByFacility(int facilityId)
@@ -42,8 +41,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<GenericPersonnel> >(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<GenericPersonnel> >(jsonString);
         }
 
 
@@ -60,8 +58,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<GenericPersonnel>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<GenericPersonnel>>(jsonString);
         }
 
         public async Task<object> GetPersonnelByUserId(int userId)
@@ -76,8 +73,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<object>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<object>(jsonString);
         }
 
         public async Task<object> GetPersonnelIdByUserId(int userId)
@@ -92,8 +88,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<object>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<object>(jsonString);
         }
 
 
@@ -111,8 +106,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<GenericPersonnel>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<GenericPersonnel>(jsonString);
         }
 
 
@@ -172,69 +166,66 @@ namespace JaldaRix.Core.Repository
 
             var response = await RestClient.GetClientInstance().PostAsync(url, content);
 
-            string temp = await response.Content.ReadAsStringAsync();
+            return await response.Content.ReadAsStringAsync();
 
-            return temp;
 
         }
 
         public async Task<string> PostUpdateGenericPersonnel(GenericPersonnel m)
         {
-            var queryString = new JaldaRix.Core.Model.GenericPersonnel();
+            var personnel = new JaldaRix.Core.Model.GenericPersonnel();
 
-            queryString.GenericPersonnelId = m.GenericPersonnelId;
-            queryString.FirstName = m.FirstName;
-            queryString.MiddleName = m.MiddleName;
-            queryString.LastName = m.LastName;
-            queryString.BirthDate = m.BirthDate;
-            queryString.Email = m.Email;
-            queryString.CellPhone = m.CellPhone;
-            queryString.Address = m.Address;
-            queryString.City = m.City;
-            queryString.State = m.State;
-            queryString.ZipCode = m.ZipCode;
-            queryString.GenericPersonnelPositionId = m.GenericPersonnelPositionId;
-            queryString.IsSubjectToCriminalRecordCheck = m.IsSubjectToCriminalRecordCheck;
-            queryString.SSSNo = m.SSSNo;
-            queryString.Tin = m.Tin;
-            queryString.DriversLicenseNo = m.DriversLicenseNo;
-            queryString.OtherIdNo = m.OtherIdNo;
-            queryString.PhysicalExamDate = m.PhysicalExamDate;
-            queryString.TBTestDate = m.TBTestDate;
-            queryString.UpdatedById = m.UpdatedById;
+            personnel.GenericPersonnelId = m.GenericPersonnelId;
+            personnel.FirstName = m.FirstName;
+            personnel.MiddleName = m.MiddleName;
+            personnel.LastName = m.LastName;
+            personnel.BirthDate = m.BirthDate;
+            personnel.Email = m.Email;
+            personnel.CellPhone = m.CellPhone;
+            personnel.Address = m.Address;
+            personnel.City = m.City;
+            personnel.State = m.State;
+            personnel.ZipCode = m.ZipCode;
+            personnel.GenericPersonnelPositionId = m.GenericPersonnelPositionId;
+            personnel.IsSubjectToCriminalRecordCheck = m.IsSubjectToCriminalRecordCheck;
+            personnel.SSSNo = m.SSSNo;
+            personnel.Tin = m.Tin;
+            personnel.DriversLicenseNo = m.DriversLicenseNo;
+            personnel.OtherIdNo = m.OtherIdNo;
+            personnel.PhysicalExamDate = m.PhysicalExamDate;
+            personnel.TBTestDate = m.TBTestDate;
+            personnel.UpdatedById = m.UpdatedById;
 
-            var content = new StringContent(JsonConvert.SerializeObject(queryString), Encoding.UTF8, "application/json");
+            var content = new StringContent(JsonConvert.SerializeObject(personnel), Encoding.UTF8, "application/json");
 
             var url = $"api/FacilityPersonnel/PostUpdateGenericPersonnel/";
             var response = await RestClient.GetClientInstance().PostAsync(url, content);
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            string result = JsonConvert.DeserializeObject<String>(jsonString);
+            return JsonConvert.DeserializeObject<String>(jsonString);
 
-            return result;
         }
 
         public async Task<string> PostUpdateGenericPersonnelOtherInfo(GenericPersonnel m)
         {
-            var queryString = new JaldaRix.Core.Model.GenericPersonnel();
-            queryString.GenericPersonnelId = m.GenericPersonnelId;
-            queryString.IsEmployedUnderhDifferentName = m.IsEmployedUnderhDifferentName;
-            queryString.HasValidCaliforniaDriverLicense = m.HasValidCaliforniaDriverLicense;
-            queryString.IsDriverLicenseRevoked = m.IsDriverLicenseRevoked;
-            queryString.EmployedUnderDifferentNames = m.EmployedUnderDifferentNames;
-            queryString.CDLNo = m.CDLNo;
-            queryString.DriverLicenseRevokedReason = m.DriverLicenseRevokedReason;
-            queryString.UpdatedById = m.UpdatedById;
+            var personnel = new JaldaRix.Core.Model.GenericPersonnel();
+            personnel.GenericPersonnelId = m.GenericPersonnelId;
+            personnel.IsEmployedUnderhDifferentName = m.IsEmployedUnderhDifferentName;
+            personnel.HasValidCaliforniaDriverLicense = m.HasValidCaliforniaDriverLicense;
+            personnel.IsDriverLicenseRevoked = m.IsDriverLicenseRevoked;
+            personnel.EmployedUnderDifferentNames = m.EmployedUnderDifferentNames;
+            personnel.CDLNo = m.CDLNo;
+            personnel.DriverLicenseRevokedReason = m.DriverLicenseRevokedReason;
+            personnel.UpdatedById = m.UpdatedById;
        
-            var content = new StringContent(JsonConvert.SerializeObject(queryString), Encoding.UTF8, "application/json");
+            var content = new StringContent(JsonConvert.SerializeObject(personnel), Encoding.UTF8, "application/json");
 
             var url = $"api/FacilityPersonnel/PostUpdateGenericPersonnelOther/";
             var response = await RestClient.GetClientInstance().PostAsync(url, content);
 
             var jsonString = await response.Content.ReadAsStringAsync();
-            string result = JsonConvert.DeserializeObject<String>(jsonString);
+            return JsonConvert.DeserializeObject<String>(jsonString);
 
-            return result;
         }
 
         //Documentation Checklist
@@ -285,9 +276,8 @@ namespace JaldaRix.Core.Repository
             
             var url = $"api/FacilityPersonnel/PostRequiredDoc/{genericPersonnelId.ToString()}/{genericPersonnelDocumentNameId.ToString()}/{userId.ToString()}";
             var response = await RestClient.GetClientInstance().PostAsync(url, content);
-            string temp = await response.Content.ReadAsStringAsync();
+            return await response.Content.ReadAsStringAsync();
 
-            return temp;
         }
 
         public async Task<string> GetDownloadUploadedRequiredDoc(int genericPersonnelDocumentId)
@@ -303,8 +293,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<string>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<string>(jsonString);
         }
 
 
@@ -375,8 +364,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<string>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<string>(jsonString);
         }
 
     }

@@ -26,8 +26,7 @@ namespace JaldaRix.Core.Repository
                 {
                     return null;
                 }
-            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
 
         }
 
@@ -46,8 +45,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
 
         }
 
@@ -66,8 +64,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
 
         }
 
@@ -84,8 +81,7 @@ namespace JaldaRix.Core.Repository
             {
                 return null;
             }
-            var result = JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<ProgressNote>>(jsonString);
 
         }
 
@@ -97,7 +93,7 @@ namespace JaldaRix.Core.Repository
 
             HttpResponseMessage response = new HttpResponseMessage();
 
-            var queryString = new JaldaRix.Core.Model.FacilityResidentProgressNote
+            var progressNote = new JaldaRix.Core.Model.FacilityResidentProgressNote
             {
                 FacilityResidentProgressNoteId = facilityResidentProgressNoteId,
                 UpdatedById = userId,
@@ -109,15 +105,14 @@ namespace JaldaRix.Core.Repository
             };
 
 
-            var content = new StringContent(JsonConvert.SerializeObject(queryString), Encoding.UTF8, "application/json");
+            var content = new StringContent(JsonConvert.SerializeObject(progressNote), Encoding.UTF8, "application/json");
 
             var url = $"api/ProgressNote/PostAddProgressNoteByResidentId/";
             response = await RestClient.GetClientInstance().PostAsync(url, content);
 
-            var result = await response.Content.ReadAsStringAsync();
+            return await response.Content.ReadAsStringAsync();
 
 
-            return result;
         }
 
 
@@ -127,7 +122,7 @@ namespace JaldaRix.Core.Repository
 
             HttpResponseMessage response = new HttpResponseMessage();
 
-            var queryString = new JaldaRix.Core.Model.FacilityResidentProgressNote
+            var progressNote = new JaldaRix.Core.Model.FacilityResidentProgressNote
             {
                 FacilityResidentProgressNoteId = facilityResidentProgressNoteId,
                 UpdatedById = userId,
@@ -139,15 +134,14 @@ namespace JaldaRix.Core.Repository
             };
 
 
-            var content = new StringContent(JsonConvert.SerializeObject(queryString), Encoding.UTF8, "application/json");
+            var content = new StringContent(JsonConvert.SerializeObject(progressNote), Encoding.UTF8, "application/json");
 
             var url = $"api/ProgressNote/PostDeleteProgressNote/";
             response = await RestClient.GetClientInstance().PostAsync(url, content);
 
-            var result = await response.Content.ReadAsStringAsync();
+            return await response.Content.ReadAsStringAsync();
 
 
-            return result;
         }
     }
 }
