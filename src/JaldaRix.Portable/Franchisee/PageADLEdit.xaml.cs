@@ -90,7 +90,7 @@ namespace JaldaRix.Portable.Franchisee
                 DdlCategory.SelectedItem = categories.SingleOrDefault(i => i.Value == _ActivityLog.ActivityLogCategoryId.ToString())?.Text;
 
                 var date = DateTime.Now;
-                lblActualTime.Date = new DateTime(date.Year, date.Month, date.Day, _ActivityLog.Time.Hours, _ActivityLog.Time.Minutes, _ActivityLog.Time.Seconds);
+                dtpActualTime.Date = new DateTime(date.Year, date.Month, date.Day, _ActivityLog.Time.Hours, _ActivityLog.Time.Minutes, _ActivityLog.Time.Seconds);
 
                 SwitchMonday.IsToggled = _ActivityLog.IsMonday;
                 SwitchTuesday.IsToggled = _ActivityLog.IsTuesday;
@@ -124,7 +124,7 @@ namespace JaldaRix.Portable.Franchisee
                 return;
             }
 
-            if (lblActualTime.Date.HasValue == false)
+            if (dtpActualTime.Date.HasValue == false)
             {
                 await DisplayAlert("", "Please set time", "OK");
                 BusyIndicator.IsBusy = false;
@@ -140,7 +140,7 @@ namespace JaldaRix.Portable.Franchisee
                 return;
             }
 
-            var ticks = lblActualTime.Date.Value.Ticks.ToString();
+            var ticks = dtpActualTime.Date.Value.Ticks.ToString();
             var itemId = _CategoryItems[DdlItem.SelectedIndex].Value;
 
             var error = await _service.AddEditActivityLog(_residentId, _activityLogId,Convert.ToInt32(itemId), ticks, SwitchMonday.IsToggled, SwitchTuesday.IsToggled, SwitchWednesday.IsToggled, SwitchThursday.IsToggled, SwitchFriday.IsToggled, SwitchSaturday.IsToggled, SwitchSunday.IsToggled, Convert.ToInt32(Application.Current.Properties["UserId"]));

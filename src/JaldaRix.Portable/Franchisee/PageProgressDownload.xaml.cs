@@ -18,8 +18,8 @@ namespace JaldaRix.Portable.Franchisee
         {
             InitializeComponent();
             lblName.Text = residentName;
-            lblDateFrom.Date = DateTime.Now;
-            lblDateTo.Date = DateTime.Now;
+            dtpDateFrom.Date = DateTime.Now;
+            dtpDateTo.Date = DateTime.Now;
             _residentId = residentId;
         }
 
@@ -27,8 +27,8 @@ namespace JaldaRix.Portable.Franchisee
         {
             BusyIndicator.IsBusy = true;
 
-            string lblFrom = lblDateFrom.Date.Value.ToString("d") + " 12:00 AM";
-            string lblTo = lblDateTo.Date.Value.ToString("d") + " 11:59 PM";
+            string lblFrom = dtpDateFrom.Date.Value.ToString("d") + " 12:00 AM";
+            string lblTo = dtpDateTo.Date.Value.ToString("d") + " 11:59 PM";
             string url = await Task.Run(() => GetDownload(_residentId, lblFrom, lblTo, Convert.ToInt32(Application.Current.Properties["FacilityId"])));
 
             if (url == null)

@@ -235,7 +235,7 @@ namespace JaldaRix.Tests.Pages
 
             Report(profile, "DOWNLOAD ADL");
             var adl = await Phone.ShownAs<PageADLDownload>();
-            adl.Named<RadDateTimePicker>("lblDateFrom").Date = DateTime.Today.AddDays(-1);
+            adl.Named<RadDateTimePicker>("dtpDateFrom").Date = DateTime.Today.AddDays(-1);
             adl.Named<RadButton>("BtnDownload").SendClicked();
             var pdf = await Phone.ShownAs<PDFViewer>();
             Assert.Contains("MEALS - BREAKFAST: Yes", await http.GetStringAsync(pdf._pdfUrl));
@@ -244,7 +244,7 @@ namespace JaldaRix.Tests.Pages
 
             Report(profile, "DOWNLOAD PROGRESS NOTES");
             var notes = await Phone.ShownAs<PageProgressDownload>();
-            notes.Named<RadDateTimePicker>("lblDateFrom").Date = DateTime.Today.AddDays(-7);
+            notes.Named<RadDateTimePicker>("dtpDateFrom").Date = DateTime.Today.AddDays(-7);
             notes.Named<RadButton>("BtnDownload").SendClicked();
             pdf = await Phone.ShownAs<PDFViewer>();
             Assert.Contains("Visited by his daughter", await http.GetStringAsync(pdf._pdfUrl));

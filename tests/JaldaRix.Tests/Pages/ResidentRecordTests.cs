@@ -48,7 +48,7 @@ namespace JaldaRix.Tests.Pages
             add.Named<Picker>("DdlCategory").SelectedItem = "Mobility";
             await Phone.Settled();
             add.Named<Picker>("DdlItem").SelectedItem = "Walk assistance";
-            add.Named<RadDateTimePicker>("lblActualTime").Date = DateTime.Today.AddHours(14.5);
+            add.Named<RadDateTimePicker>("dtpActualTime").Date = DateTime.Today.AddHours(14.5);
             add.Named<Switch>("SwitchSaturday").IsToggled = false;
             add.Named<Switch>("SwitchSunday").IsToggled = false;
             add.Named<RadButton>("BtnSave").SendClicked();
@@ -66,7 +66,7 @@ namespace JaldaRix.Tests.Pages
             await Phone.Until(() => edit.Named<Picker>("DdlItem").SelectedItem != null, "the entry's item");
             Assert.Equal("Mobility", edit.Named<Picker>("DdlCategory").SelectedItem);
             Assert.Equal("Walk assistance", edit.Named<Picker>("DdlItem").SelectedItem);
-            Assert.Equal(new TimeSpan(14, 30, 0), edit.Named<RadDateTimePicker>("lblActualTime").Date.Value.TimeOfDay);
+            Assert.Equal(new TimeSpan(14, 30, 0), edit.Named<RadDateTimePicker>("dtpActualTime").Date.Value.TimeOfDay);
             Assert.False(edit.Named<Switch>("SwitchSunday").IsToggled);
             edit.Named<Switch>("SwitchSunday").IsToggled = true;
             edit.Named<Picker>("DdlCategory").SelectedItem = "Meals";
@@ -90,7 +90,7 @@ namespace JaldaRix.Tests.Pages
             await OpenHub("John Carter");
             (await OpenTile<PageFranADL>("Activities of Daily Living")).Named<Image>("imgAddAction").Tap();
             var add = await Phone.ShownAs<PageADLEdit>();
-            add.Named<RadDateTimePicker>("lblActualTime").Date = DateTime.Today.AddHours(7);
+            add.Named<RadDateTimePicker>("dtpActualTime").Date = DateTime.Today.AddHours(7);
             var days = new[] { "Monday", "Tuesday", "Wednesday", "Thursday", "Friday", "Saturday", "Sunday" }.Select(d => add.Named<Switch>("Switch" + d)).ToList();
             days.ForEach(d => d.IsToggled = false);
 
@@ -272,7 +272,7 @@ namespace JaldaRix.Tests.Pages
             Assert.Equal(("Update Invoice", "Valley Agency"), (edit.Title, edit.Named<RadEntry>("TxtCommunityCareAgency").Text));
             Assert.Equal("Level 3", ((InvoiceLevel)edit.Named<Picker>("ddlInvoice").SelectedItem).LevelName);
             edit.Named<RadEntry>("TxtTerms").Text = "Net 15";
-            edit.Named<DatePicker>("LblDueDate").Date = DateTime.Today.AddDays(15);
+            edit.Named<DatePicker>("DtpDueDate").Date = DateTime.Today.AddDays(15);
             edit.Named<RadEntry>("TxtRemarks").Text = "First month";
             edit.Named<RadButton>("BtnUpdate").SendClicked();
             Assert.Equal("Invoice saved", (await Phone.AlertAfter(1)).Message);
@@ -303,8 +303,8 @@ namespace JaldaRix.Tests.Pages
             invoice.Named<Image>("imgAddAction").Tap();
             var add = await Phone.ShownAs<PageInvoiceDetailAddEdit>();
             Assert.Equal(("Add", false), (add.Named<RadButton>("BtnUpdate").Text, add.Named<RadButton>("BtnDelete").IsVisible));
-            add.Named<DatePicker>("LblDateFrom").Date = new DateTime(2025, 6, 1);
-            add.Named<DatePicker>("LblDateTo").Date = new DateTime(2025, 6, 3);
+            add.Named<DatePicker>("DtpDateFrom").Date = new DateTime(2025, 6, 1);
+            add.Named<DatePicker>("DtpDateTo").Date = new DateTime(2025, 6, 3);
             add.Named<RadNumericInput>("TxtQuantity").Value = 3;
             add.Named<RadNumericInput>("TxtRate").Value = 150;
             Assert.Equal(450, add.Named<RadNumericInput>("TxtTotalAmount").Value);
@@ -427,7 +427,7 @@ namespace JaldaRix.Tests.Pages
         // Downloads the report from that day to today and reads the PDF shown.
         private static async Task<string> Report(PageProgressDownload download, DateTime from)
         {
-            download.Named<RadDateTimePicker>("lblDateFrom").Date = from;
+            download.Named<RadDateTimePicker>("dtpDateFrom").Date = from;
             download.Named<RadButton>("BtnDownload").SendClicked();
             return await ShownPdf();
         }

@@ -32,8 +32,8 @@ namespace JaldaRix.Portable.Franchisee.Invoice {
 
             if (_invoiceDetail.InvoiceDetailId > 0)
             {
-                LblDateFrom.Date        = _invoiceDetail.DateFrom.Value;
-                LblDateTo.Date      = _invoiceDetail.DateTo.Value;
+                DtpDateFrom.Date        = _invoiceDetail.DateFrom.Value;
+                DtpDateTo.Date      = _invoiceDetail.DateTo.Value;
                 TxtQuantity.Value       = _invoiceDetail.Quantity;
                 TxtRate.Value           = Convert.ToDouble(_invoiceDetail.Rate);
                 TxtTotalAmount.Value    = Convert.ToDouble(_invoiceDetail.Quantity * _invoiceDetail.Rate);
@@ -56,8 +56,8 @@ namespace JaldaRix.Portable.Franchisee.Invoice {
 
             _invoiceDetail.UpdatedById      = Convert.ToInt32(Application.Current.Properties["UserId"]);
             _invoiceDetail.UpdateRemarks    = TxtRemarks.Text;
-            _invoiceDetail.DateFrom         = LblDateFrom.Date;
-            _invoiceDetail.DateTo           = LblDateTo.Date;
+            _invoiceDetail.DateFrom         = DtpDateFrom.Date;
+            _invoiceDetail.DateTo           = DtpDateTo.Date;
 
             if (TxtQuantity.Value.HasValue)
             {

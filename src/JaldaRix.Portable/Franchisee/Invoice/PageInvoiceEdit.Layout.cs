@@ -20,8 +20,8 @@ namespace JaldaRix.Portable.Franchisee.Invoice
         private RadEntry TxtBillCity;
         private RadEntry TxtBillState;
         private RadEntry TxtBillEmail;
-        private DatePicker LblInvoiceDate;
-        private DatePicker LblDueDate;
+        private DatePicker DtpInvoiceDate;
+        private DatePicker DtpDueDate;
         private RadEntry TxtTerms;
         private RadEntry TxtBalance;
         private RadEntry TxtBillingFacilityName;
@@ -140,8 +140,8 @@ namespace JaldaRix.Portable.Franchisee.Invoice
             TxtBillCity = new RadEntry { WidthRequest = 300 };
             TxtBillState = new RadEntry { WidthRequest = 300 };
             TxtBillEmail = new RadEntry { WidthRequest = 300 };
-            LblInvoiceDate = new DatePicker { Format = "MM/dd/yyyy" };
-            LblDueDate = new DatePicker { Format = "MM/dd/yyyy" };
+            DtpInvoiceDate = new DatePicker { Format = "MM/dd/yyyy" };
+            DtpDueDate = new DatePicker { Format = "MM/dd/yyyy" };
             TxtTerms = new RadEntry { WidthRequest = 300 };
             TxtBalance = new RadEntry { WidthRequest = 300 };
             TxtBillingFacilityName = new RadEntry { WidthRequest = 300 };
@@ -205,9 +205,9 @@ namespace JaldaRix.Portable.Franchisee.Invoice
                     CreateFieldLabel("Bill Email:", 14),
                     TxtBillEmail,
                     CreateFieldLabel("Invoice Date:", 14),
-                    LblInvoiceDate,
+                    DtpInvoiceDate,
                     CreateFieldLabel("Due Date:", 14),
-                    LblDueDate,
+                    DtpDueDate,
                     CreateFieldLabel("Terms:", 14),
                     TxtTerms,
                     CreateFieldLabel("Balance Due:", 14),

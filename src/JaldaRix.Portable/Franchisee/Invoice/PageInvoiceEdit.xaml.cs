@@ -78,8 +78,8 @@ namespace JaldaRix.Portable.Franchisee.Invoice
             TxtBillCity.Text = _invoice.BillCity;
             TxtBillState.Text = _invoice.BillCountry;
             TxtBillEmail.Text = _invoice.BillEmailAddress;
-            LblInvoiceDate.Date = _invoice.InvoiceDate;
-            LblDueDate.Date = _invoice.DueDate;
+            DtpInvoiceDate.Date = _invoice.InvoiceDate;
+            DtpDueDate.Date = _invoice.DueDate;
             TxtTerms.Text = _invoice.Terms;
             TxtBalance.Text = _invoice.StrBalanceDue;
             TxtBillingFacilityName.Text = _invoice.BillingFacilityName;
@@ -144,8 +144,8 @@ namespace JaldaRix.Portable.Franchisee.Invoice
                 BillCity = TxtBillCity.Text,
                 BillCountry = TxtBillState.Text,
                 BillEmailAddress = TxtBillEmail.Text,
-                InvoiceDate = LblInvoiceDate.Date,
-                DueDate = LblDueDate.Date,
+                InvoiceDate = DtpInvoiceDate.Date,
+                DueDate = DtpDueDate.Date,
                 Terms = TxtTerms.Text,
                 BalanceDue = Convert.ToDecimal(TxtBalance.Text),
                 BillingFacilityName = TxtBillingFacilityName.Text,
