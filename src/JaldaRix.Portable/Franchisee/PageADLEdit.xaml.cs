@@ -164,9 +164,9 @@ namespace JaldaRix.Portable.Franchisee
             var activityLogCategoryId = Convert.ToInt32(_Categories[DdlCategory.SelectedIndex].Value);
             _CategoryItems = await Task.Run(() => _service.GetAllActivityLogCategoryItemByCategory(activityLogCategoryId));
 
-            foreach (var category in _CategoryItems)
+            foreach (var categoryItem in _CategoryItems)
             {
-                DdlItem.Items.Add(category.Text);
+                DdlItem.Items.Add(categoryItem.Text);
             }
 
             if (_firstLoad == true) { }

@@ -115,9 +115,9 @@ namespace JaldaRix.Portable.Franchisee
         private async void imgDownload_OnClicked(object sender, EventArgs e)
         {
             var page = Application.Current.MainPage;
-            PageADLDownload addEditactivity = new PageADLDownload(_residentId, _residentName);
-            addEditactivity.OperationCompleted += AddEditActivity_OperationCompleted;
-            await this.Navigation.PushAsync(addEditactivity, true);
+            PageADLDownload downloadPage = new PageADLDownload(_residentId, _residentName);
+            downloadPage.OperationCompleted += AddEditActivity_OperationCompleted;
+            await this.Navigation.PushAsync(downloadPage, true);
         }
 
 

@@ -54,12 +54,12 @@ namespace JaldaRix.Portable.Franchisee
 
             try
             {
-                Facility franchisee = e.Item as Facility;
-                Application.Current.Properties["FacilityName"] = franchisee.FacilityName;
-                Application.Current.Properties["FacilityId"] = franchisee.FacilityId;
+                Facility facility = e.Item as Facility;
+                Application.Current.Properties["FacilityName"] = facility.FacilityName;
+                Application.Current.Properties["FacilityId"] = facility.FacilityId;
 			
 				
-                await Task.Run(() => _service.SetDefaultFacility(franchisee.FacilityId, Convert.ToInt32(Application.Current.Properties["UserId"])));
+                await Task.Run(() => _service.SetDefaultFacility(facility.FacilityId, Convert.ToInt32(Application.Current.Properties["UserId"])));
 
                 Application.Current.MainPage = new MstrPageFranchisee();
             }

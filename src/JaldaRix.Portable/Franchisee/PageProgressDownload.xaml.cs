@@ -27,9 +27,9 @@ namespace JaldaRix.Portable.Franchisee
         {
             BusyIndicator.IsBusy = true;
 
-            string lblFrom = dtpDateFrom.Date.Value.ToString("d") + " 12:00 AM";
-            string lblTo = dtpDateTo.Date.Value.ToString("d") + " 11:59 PM";
-            string url = await Task.Run(() => GetDownload(_residentId, lblFrom, lblTo, Convert.ToInt32(Application.Current.Properties["FacilityId"])));
+            string dateFrom = dtpDateFrom.Date.Value.ToString("d") + " 12:00 AM";
+            string dateTo = dtpDateTo.Date.Value.ToString("d") + " 11:59 PM";
+            string url = await Task.Run(() => GetDownload(_residentId, dateFrom, dateTo, Convert.ToInt32(Application.Current.Properties["FacilityId"])));
 
             if (url == null)
             {
