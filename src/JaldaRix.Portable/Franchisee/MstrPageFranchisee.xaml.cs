@@ -38,13 +38,11 @@ namespace JaldaRix.Portable.Franchisee
 
         List<MasterPageList> GetMasterPageLists()
         {
-            List<MasterPageList> navigationDrawerList = new List<MasterPageList>
+            return new List<MasterPageList>
             {
                 new MasterPageList() { Title = "Home", Icon = "users.png" },
                 new MasterPageList() { Title = "My Profile", Icon = "users.png" },
             };
-
-            return navigationDrawerList;
         }
     }
 }

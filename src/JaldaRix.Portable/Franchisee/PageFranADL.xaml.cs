@@ -97,7 +97,6 @@ namespace JaldaRix.Portable.Franchisee
 
             ActivityLog actdone = e.Item as ActivityLog;
 
-            var page = Application.Current.MainPage;
             PageADLEdit addEditactivity = new PageADLEdit(_residentId, _strBirthDate, _age, _strAdmittedDate, _publicImagePath, _residentName, actdone.ActivityLogId);
             addEditactivity.OperationCompleted += AddEditActivity_OperationCompleted;
             await this.Navigation.PushAsync(addEditactivity, true);
@@ -106,7 +105,6 @@ namespace JaldaRix.Portable.Franchisee
 
         private async void imgAddAction_OnClicked(object sender, EventArgs e)
         {
-            var page = Application.Current.MainPage;
             PageADLEdit addEditactivity = new PageADLEdit(_residentId, _strBirthDate, _age, _strAdmittedDate,_publicImagePath, _residentName);
             addEditactivity.OperationCompleted += AddEditActivity_OperationCompleted;
             await this.Navigation.PushAsync(addEditactivity, true);
@@ -114,7 +112,6 @@ namespace JaldaRix.Portable.Franchisee
 
         private async void imgDownload_OnClicked(object sender, EventArgs e)
         {
-            var page = Application.Current.MainPage;
             PageADLDownload downloadPage = new PageADLDownload(_residentId, _residentName);
             downloadPage.OperationCompleted += AddEditActivity_OperationCompleted;
             await this.Navigation.PushAsync(downloadPage, true);

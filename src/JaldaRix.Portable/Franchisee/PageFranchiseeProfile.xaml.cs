@@ -78,9 +78,7 @@ namespace JaldaRix.Portable.Franchisee
         {
             if (_userId > 0)
             {
-                var userId = _userId;
-
-                await (Application.Current.MainPage as MasterDetailPage).Detail.Navigation.PushAsync(new JaldaRix.Portable.Views.ChangePassword(userId));
+                await (Application.Current.MainPage as MasterDetailPage).Detail.Navigation.PushAsync(new JaldaRix.Portable.Views.ChangePassword(_userId));
             }
         }
     }

@@ -21,13 +21,9 @@ namespace JaldaRix.Portable.Franchisee.DeathReport
             BusyIndicator.IsVisible = true;
             BusyIndicator.IsBusy = true;
 
-            var deathReportGetTask = Task.Run(() => _deathReportDataService.GetByResidentId(_residentId));
+            _deathReport = await Task.Run(() => _deathReportDataService.GetByResidentId(_residentId));
 
-            _deathReport = await deathReportGetTask;
-
-            var physicianTask = Task.Run(() => _dataServiceFacility.GetAllPhysician());
-
-            var physicians = await physicianTask;
+            var physicians = await Task.Run(() => _dataServiceFacility.GetAllPhysician());
 
             DdlPhysician.ItemsSource = physicians;
             DdlPhysician.ItemDisplayBinding = new Binding("FullName");
