@@ -33,7 +33,7 @@ namespace JaldaRix.Portable.Franchisee {
         private async Task LoadData () {
             BusyIndicator.IsBusy = true;
 
-            List<FacilityResident> list = await Task.Run (() => _service.GetAllActiveFacilityResidentByFacilityId (Convert.ToInt32 (_facilityId), Convert.ToInt32 (Application.Current.Properties ["UserId"])));
+            List<FacilityResident> list = await Task.Run (() => _service.GetAllActiveFacilityResidentByFacilityId (_facilityId, Convert.ToInt32 (Application.Current.Properties ["UserId"])));
 
             if (list == null) {
                 Application.Current.MainPage = new Login ();

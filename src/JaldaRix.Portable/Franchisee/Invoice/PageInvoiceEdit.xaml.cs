@@ -187,7 +187,7 @@ namespace JaldaRix.Portable.Franchisee.Invoice
                 return;
             }
 
-            await ((FlyoutPage) (Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PDFViewer(result));
+            await (Application.Current.MainPage as MasterDetailPage).Detail.Navigation.PushAsync(new PDFViewer(result));
 
             BusyIndicator.IsBusy = false;
         }
@@ -216,7 +216,7 @@ namespace JaldaRix.Portable.Franchisee.Invoice
                 InvoiceId = _invoice.InvoiceId,
                 InvoiceActivityId = 1
             };
-            await ((FlyoutPage) (Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PageInvoiceDetailAddEdit(param, _strBirthDate, _age, _residentName));
+            await (Application.Current.MainPage as MasterDetailPage).Detail.Navigation.PushAsync(new PageInvoiceDetailAddEdit(param, _strBirthDate, _age, _residentName));
         }
 
         private async void ListView_ItemTapped(object sender, Telerik.XamarinForms.DataControls.ListView.ItemTapEventArgs e)
@@ -224,7 +224,7 @@ namespace JaldaRix.Portable.Franchisee.Invoice
             var invoiceDetail = e.Item as InvoiceDetail;
             invoiceDetail.InvoiceNo = _invoice.InvoiceNumber;
             invoiceDetail.InvoiceActivityId = 1;
-            await ((FlyoutPage) (Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PageInvoiceDetailAddEdit(invoiceDetail, _strBirthDate, _age, _residentName));
+            await (Application.Current.MainPage as MasterDetailPage).Detail.Navigation.PushAsync(new PageInvoiceDetailAddEdit(invoiceDetail, _strBirthDate, _age, _residentName));
         }
     }
 }
