@@ -1,3 +1,4 @@
+using FontAwesome;
 using JaldaRix.Core.Model;
 using Telerik.XamarinForms.DataControls;
 using Telerik.XamarinForms.Input;
@@ -156,7 +157,7 @@ namespace JaldaRix.Portable.Franchisee.Invoice
                 Source = new FontImageSource
                 {
                     FontFamily = iconFontFamily,
-                    Glyph = "\uF055",
+                    Glyph = FontAwesomeSolid.PlusCircle,
                     Color = Color.Green
                 }
             };
