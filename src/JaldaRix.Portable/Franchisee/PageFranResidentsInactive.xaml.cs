@@ -11,9 +11,9 @@ namespace JaldaRix.Portable.Franchisee
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PageFranResidentsInactive
     {
-        public System.Action<ContentPage> PushPage;
+        public Action<ContentPage> PushPage;
         private FacilityResidentDataService _service = new FacilityResidentDataService();
-        public System.Int32 _facilityId;
+        public int _facilityId;
 
         public PageFranResidentsInactive()
         {

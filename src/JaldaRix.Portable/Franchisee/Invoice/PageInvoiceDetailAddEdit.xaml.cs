@@ -1,20 +1,20 @@
-#pragma warning disable 108 // new keyword hiding
-#pragma warning disable 114 // new keyword hiding
 namespace JaldaRix.Portable.Franchisee.Invoice {
     using System;
     using System.Linq;
+    using JaldaRix.Core.Model;
+    using JaldaRix.Core.Service;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
     
     
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class PageInvoiceDetailAddEdit : global::Xamarin.Forms.ContentPage {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PageInvoiceDetailAddEdit : ContentPage {
         
-        private global::JaldaRix.Core.Model.InvoiceDetail _invoiceDetail;
+        private InvoiceDetail _invoiceDetail;
 
-        private global::JaldaRix.Core.Service.InvoiceDataService _invoiceDataService = new global::JaldaRix.Core.Service.InvoiceDataService();
+        private InvoiceDataService _invoiceDataService = new InvoiceDataService();
 
-        public PageInvoiceDetailAddEdit(global::JaldaRix.Core.Model.InvoiceDetail invoiceDetail, string strBirthDate, int age, string residentName)
+        public PageInvoiceDetailAddEdit(InvoiceDetail invoiceDetail, string strBirthDate, int age, string residentName)
 		{
 			this.InitializeComponent ();
 			lblName.Text = residentName.ToUpper();
