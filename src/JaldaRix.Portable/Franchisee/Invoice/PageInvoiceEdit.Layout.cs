@@ -1,3 +1,4 @@
+using FontAwesome;
 using JaldaRix.Core.Model;
 using Telerik.XamarinForms.DataControls;
 using Telerik.XamarinForms.Input;
@@ -20,8 +21,8 @@ namespace JaldaRix.Portable.Franchisee.Invoice
         private RadEntry TxtBillCity;
         private RadEntry TxtBillState;
         private RadEntry TxtBillEmail;
-        private DatePicker LblInvoiceDate;
-        private DatePicker LblDueDate;
+        private DatePicker DtpInvoiceDate;
+        private DatePicker DtpDueDate;
         private RadEntry TxtTerms;
         private RadEntry TxtBalance;
         private RadEntry TxtBillingFacilityName;
@@ -140,8 +141,8 @@ namespace JaldaRix.Portable.Franchisee.Invoice
             TxtBillCity = new RadEntry { WidthRequest = 300 };
             TxtBillState = new RadEntry { WidthRequest = 300 };
             TxtBillEmail = new RadEntry { WidthRequest = 300 };
-            LblInvoiceDate = new DatePicker { Format = "MM/dd/yyyy" };
-            LblDueDate = new DatePicker { Format = "MM/dd/yyyy" };
+            DtpInvoiceDate = new DatePicker { Format = "MM/dd/yyyy" };
+            DtpDueDate = new DatePicker { Format = "MM/dd/yyyy" };
             TxtTerms = new RadEntry { WidthRequest = 300 };
             TxtBalance = new RadEntry { WidthRequest = 300 };
             TxtBillingFacilityName = new RadEntry { WidthRequest = 300 };
@@ -156,7 +157,7 @@ namespace JaldaRix.Portable.Franchisee.Invoice
                 Source = new FontImageSource
                 {
                     FontFamily = iconFontFamily,
-                    Glyph = "\uF055",
+                    Glyph = FontAwesomeSolid.PlusCircle,
                     Color = Color.Green
                 }
             };
@@ -205,9 +206,9 @@ namespace JaldaRix.Portable.Franchisee.Invoice
                     CreateFieldLabel("Bill Email:", 14),
                     TxtBillEmail,
                     CreateFieldLabel("Invoice Date:", 14),
-                    LblInvoiceDate,
+                    DtpInvoiceDate,
                     CreateFieldLabel("Due Date:", 14),
-                    LblDueDate,
+                    DtpDueDate,
                     CreateFieldLabel("Terms:", 14),
                     TxtTerms,
                     CreateFieldLabel("Balance Due:", 14),

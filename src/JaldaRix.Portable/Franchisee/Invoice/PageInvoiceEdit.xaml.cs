@@ -78,8 +78,8 @@ namespace JaldaRix.Portable.Franchisee.Invoice
             TxtBillCity.Text = _invoice.BillCity;
             TxtBillState.Text = _invoice.BillCountry;
             TxtBillEmail.Text = _invoice.BillEmailAddress;
-            LblInvoiceDate.Date = _invoice.InvoiceDate;
-            LblDueDate.Date = _invoice.DueDate;
+            DtpInvoiceDate.Date = _invoice.InvoiceDate;
+            DtpDueDate.Date = _invoice.DueDate;
             TxtTerms.Text = _invoice.Terms;
             TxtBalance.Text = _invoice.StrBalanceDue;
             TxtBillingFacilityName.Text = _invoice.BillingFacilityName;
@@ -144,8 +144,8 @@ namespace JaldaRix.Portable.Franchisee.Invoice
                 BillCity = TxtBillCity.Text,
                 BillCountry = TxtBillState.Text,
                 BillEmailAddress = TxtBillEmail.Text,
-                InvoiceDate = LblInvoiceDate.Date,
-                DueDate = LblDueDate.Date,
+                InvoiceDate = DtpInvoiceDate.Date,
+                DueDate = DtpDueDate.Date,
                 Terms = TxtTerms.Text,
                 BalanceDue = Convert.ToDecimal(TxtBalance.Text),
                 BillingFacilityName = TxtBillingFacilityName.Text,
@@ -187,7 +187,7 @@ namespace JaldaRix.Portable.Franchisee.Invoice
                 return;
             }
 
-            await ((FlyoutPage) (Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PDFViewer(result));
+            await (Application.Current.MainPage as MasterDetailPage).Detail.Navigation.PushAsync(new PDFViewer(result));
 
             BusyIndicator.IsBusy = false;
         }
@@ -216,7 +216,7 @@ namespace JaldaRix.Portable.Franchisee.Invoice
                 InvoiceId = _invoice.InvoiceId,
                 InvoiceActivityId = 1
             };
-            await ((FlyoutPage) (Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PageInvoiceDetailAddEdit(param, _strBirthDate, _age, _residentName));
+            await (Application.Current.MainPage as MasterDetailPage).Detail.Navigation.PushAsync(new PageInvoiceDetailAddEdit(param, _strBirthDate, _age, _residentName));
         }
 
         private async void ListView_ItemTapped(object sender, Telerik.XamarinForms.DataControls.ListView.ItemTapEventArgs e)
@@ -224,7 +224,7 @@ namespace JaldaRix.Portable.Franchisee.Invoice
             var invoiceDetail = e.Item as InvoiceDetail;
             invoiceDetail.InvoiceNo = _invoice.InvoiceNumber;
             invoiceDetail.InvoiceActivityId = 1;
-            await ((FlyoutPage) (Application.Current.MainPage as MasterDetailPage)).Detail.Navigation.PushAsync(new PageInvoiceDetailAddEdit(invoiceDetail, _strBirthDate, _age, _residentName));
+            await (Application.Current.MainPage as MasterDetailPage).Detail.Navigation.PushAsync(new PageInvoiceDetailAddEdit(invoiceDetail, _strBirthDate, _age, _residentName));
         }
     }
 }
