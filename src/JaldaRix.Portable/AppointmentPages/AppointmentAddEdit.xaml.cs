@@ -68,7 +68,7 @@ namespace JaldaRix.Portable.AppointmentPages
 
         private async void LoadData()
         {
-            this.lblDate.DefaultHighlightedDate = DateTime.Now;
+            this.dtpDate.DefaultHighlightedDate = DateTime.Now;
 
             this._isLoading = true;
 

@@ -49,7 +49,7 @@ namespace JaldaRix.Portable.PersonnelHealthScreening
 
         private async void LoadData()
         {
-            lblDate.DefaultHighlightedDate = DateTime.Now;
+            dtpDate.DefaultHighlightedDate = DateTime.Now;
 
             _isLoading = true;
 

@@ -26,7 +26,7 @@ namespace JaldaRix.Portable.Views
             lblName.Text = residentName;
             lblActivityName.Text = fullActivityName;
             lblStartTime.Text = strTime;
-            lblActualTime.Date = new DateTime(serverTime.Year, serverTime.Month, serverTime.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            dtpActualTime.Date = new DateTime(serverTime.Year, serverTime.Month, serverTime.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
         }
 
         public event EventHandler<EventArgs> OperationCompleted;
@@ -39,8 +39,8 @@ namespace JaldaRix.Portable.Views
             {
                 RadButton btn = (RadButton)sender;
 
-                var dateDone = lblActualTime.Date.HasValue ? lblActualTime.Date.Value.ToString("MM-dd-yyyy") : string.Empty;
-                var timeDone = lblActualTime.Date.HasValue ? lblActualTime.Date.Value.Ticks.ToString() : string.Empty;
+                var dateDone = dtpActualTime.Date.HasValue ? dtpActualTime.Date.Value.ToString("MM-dd-yyyy") : string.Empty;
+                var timeDone = dtpActualTime.Date.HasValue ? dtpActualTime.Date.Value.Ticks.ToString() : string.Empty;
                 int _userId = Convert.ToInt32(Application.Current.Properties["UserId"]);
                 var remarks = string.IsNullOrEmpty(txtFreeText.Text) ? "none" : txtFreeText.Text.Trim();
                 await Task.Run(() =>

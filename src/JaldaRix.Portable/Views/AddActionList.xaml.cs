@@ -34,7 +34,7 @@ namespace JaldaRix.Portable.Views
 			DateTime dateTimeNow = selectedList[0].ServerTime;
 
 
-			lblActualTime.Date = new DateTime(dateTimeNow.Year,dateTimeNow.Month, dateTimeNow.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+			dtpActualTime.Date = new DateTime(dateTimeNow.Year,dateTimeNow.Month, dateTimeNow.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 			listTodo.ItemsSource = selectedList;
 
 
@@ -51,8 +51,8 @@ namespace JaldaRix.Portable.Views
 
 				RadButton btn = (RadButton)sender;
 
-				var dateDone = lblActualTime.Date != null ? lblActualTime.Date.Value.ToString("MM-dd-yyyy") : string.Empty;
-				var timeDone = lblActualTime.Date != null ? lblActualTime.Date.Value.Ticks.ToString() : string.Empty;
+				var dateDone = dtpActualTime.Date != null ? dtpActualTime.Date.Value.ToString("MM-dd-yyyy") : string.Empty;
+				var timeDone = dtpActualTime.Date != null ? dtpActualTime.Date.Value.Ticks.ToString() : string.Empty;
 				var _userId = Convert.ToInt32(Application.Current.Properties["UserId"]);
 
 				foreach (var activityLog in _selectedList)

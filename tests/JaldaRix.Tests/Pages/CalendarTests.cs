@@ -111,8 +111,8 @@ namespace JaldaRix.Tests.Pages
             list.Descendants().OfType<Button>().Single(b => b.Text == "Add").SendClicked();
 
             var edit = await Phone.ShownAs<AppointmentAddEdit>();
-            edit.Named<RadDateTimePicker>("lblDate").Date = null;
-            var steps = new Action[] { () => Choose(edit, "DdlSpecialist", "Dr. Omar Haddad"), () => Choose(edit, "DdlResident", "Mary Wilson"), () => edit.Named<RadDateTimePicker>("lblDate").Date = Today.AddHours(16.5) };
+            edit.Named<RadDateTimePicker>("dtpDate").Date = null;
+            var steps = new Action[] { () => Choose(edit, "DdlSpecialist", "Dr. Omar Haddad"), () => Choose(edit, "DdlResident", "Mary Wilson"), () => edit.Named<RadDateTimePicker>("dtpDate").Date = Today.AddHours(16.5) };
             var refusals = new[] { "Please select specialist", "Please select resident", "Please select appointment date and time" };
             for (var i = 0; i < 3; i++)
             {
@@ -167,7 +167,7 @@ namespace JaldaRix.Tests.Pages
             list.Named<RadListView>("listView").SendItemTapped(await Item<Holiday>(list, h => h.Description == "Juneteenth"));
             edit = await Phone.ShownAs<HolidayAddEdit>();
             edit.Descendants().OfType<Editor>().Single().Text = "Juneteenth (observed)";
-            edit.Named<DatePicker>("lblDate").Date = new DateTime(Today.Year, 6, 20);
+            edit.Named<DatePicker>("dtpDate").Date = new DateTime(Today.Year, 6, 20);
             Click(edit, "BtnUpdate");
             Assert.Equal("Successfully Updated", await Alert(2));
             var stored = api.Store.Holidays.Single(h => h.HolidayId == 961);

@@ -104,7 +104,7 @@ namespace JaldaRix.Tests.Pages
             var action = await Phone.ShownAs<AddAction>();
             Assert.Equal("09:00 AM", action.Named<Label>("lblStartTime").Text);
 
-            action.Named<RadDateTimePicker>("lblActualTime").Date = DateTime.Today.AddHours(9).AddMinutes(20);
+            action.Named<RadDateTimePicker>("dtpActualTime").Date = DateTime.Today.AddHours(9).AddMinutes(20);
             action.Named<Editor>("txtFreeText").Text = "Dizzy? BP 130/85 checked";
             Button(action, "Resident Refused").SendClicked();
 

@@ -74,7 +74,7 @@ namespace JaldaRix.Tests.Pages
             var physicians = step3.Named<Picker>("DdlPhysician");
             await Phone.Until(() => physicians.ItemsSource != null, "the physicians");
             physicians.SelectedItem = physicians.ItemsSource.Cast<GenericPersonnel>().Single(p => p.LastName == "Shah");
-            step3.Named<RadDateTimePicker>("txtReviewedDate").Date = DateTime.Today.AddDays(1);
+            step3.Named<RadDateTimePicker>("dtpReviewedDate").Date = DateTime.Today.AddDays(1);
             step3.Named<Image>("imgAddAction").Tap();
 
             var step4 = await Phone.ShownAs<IncidentAdd4>();
@@ -116,7 +116,7 @@ namespace JaldaRix.Tests.Pages
             {
                 Assert.Equal("Fall in the hallway", Field<Editor>(step3, "SHORT DESCRIPTION:").Text);
                 Assert.Equal("Grant", ((GenericPersonnel)step3.Named<Picker>("DdlPhysician").SelectedItem).LastName);
-                Assert.Equal(new DateTime(2025, 5, 21), step3.Named<RadDateTimePicker>("txtReviewedDate").Date);
+                Assert.Equal(new DateTime(2025, 5, 21), step3.Named<RadDateTimePicker>("dtpReviewedDate").Date);
             });
             Assert.Equal(("Edit Incident - Step 4 of 4", true, "Licensing office 559-555-0900"),
                 (step4.Title, Field<CheckBox>(step4, "Licensing").IsChecked, Field<Editor>(step4, "Licensing").Text));

@@ -109,7 +109,7 @@ namespace JaldaRix.Tests.Pages
                 new[] { "TxtSalary", "TxtHours", "TxtWorkDaysPerWeek", "TxtWorkHoursPerDay" }.Select(n => page.Named<RadNumericInput>(n).Value));
             Assert.Equal("Alice Kim", page.Named<RadEntry>("TxtSupervisor").Text);
             Assert.Equal("Daily care of residents, ADL and progress notes", page.Named<RadEntry>("TxtDutyStatement").Text);
-            Assert.Equal(new DateTime(2021, 2, 1), page.Named<RadDateTimePicker>("lblDateOfEmployment").Date);
+            Assert.Equal(new DateTime(2021, 2, 1), page.Named<RadDateTimePicker>("dtpDateOfEmployment").Date);
         }
 
         [Fact]
@@ -232,7 +232,7 @@ namespace JaldaRix.Tests.Pages
 
             list.Descendants().OfType<Button>().Single(b => b.Text == "Add New").SendClicked();
             var add = await Phone.ShownAs<HealthScreeningAddEdit>();
-            add.Named<RadDateTimePicker>("lblDate").Date = new DateTime(2025, 3, 4);
+            add.Named<RadDateTimePicker>("dtpDate").Date = new DateTime(2025, 3, 4);
             After<CheckBox>(add, "TB Test Positive?").IsChecked = true;
             var physicians = add.Named<Picker>("DdlPhysician");
             physicians.SelectedItem = physicians.ItemsSource.Cast<GenericPersonnel>().Single(p => p.FullName == "Dr. Meera Shah");

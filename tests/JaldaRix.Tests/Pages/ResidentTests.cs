@@ -82,7 +82,7 @@ namespace JaldaRix.Tests.Pages
 
             add.Named<RadEntry>("TxtFirstName").Text = "Nora";
             add.Named<RadEntry>("TxtLastName").Text = "Adams";
-            add.Named<DatePicker>("lblDateOfBirth").Date = new DateTime(1941, 4, 5);
+            add.Named<DatePicker>("dtpDateOfBirth").Date = new DateTime(1941, 4, 5);
             add.Named<Picker>("DdlMarital").SelectedItem = "single";
             add.Named<RadEntry>("TxtWeight").Text = "130 lb";
             pharmacies.SelectedIndex = pharmacies.Items.IndexOf("Valley Pharmacy");

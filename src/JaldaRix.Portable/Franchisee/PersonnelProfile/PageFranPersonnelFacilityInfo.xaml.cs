@@ -39,7 +39,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile {
             TxtWorkHoursPerDay.Value = (double) facilityPersonnel.WorkHoursPerDay;
             TxtSupervisor.Text = facilityPersonnel.SupervisorName;
             TxtDutyStatement.Text = facilityPersonnel.DutyStatement;
-            lblDateOfEmployment.Date = facilityPersonnel.EmploymentDate;
+            dtpDateOfEmployment.Date = facilityPersonnel.EmploymentDate;
             IsLoading(false);
         }
 

@@ -27,9 +27,9 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
         private RadEntry TxtTaxId;
         private RadEntry TxtDriverNo;
         private RadEntry TxtAnyIdNo;
-        private RadDateTimePicker lblDateOfBirth;
-        private RadDateTimePicker lblPhysicalDate;
-        private RadDateTimePicker lblTBTestDate;
+        private RadDateTimePicker dtpDateOfBirth;
+        private RadDateTimePicker dtpPhysicalDate;
+        private RadDateTimePicker dtpTBTestDate;
         private Switch SwitchCriminal;
         private RadButton BtnUpdate;
         private RadBusyIndicator BusyIndicator;
@@ -293,7 +293,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
                 Placeholder = "(select date)",
                 SpinnerFormat = "d",
             };
-            lblDateOfBirth = dateOfBirthPicker;
+            dtpDateOfBirth = dateOfBirthPicker;
 
             dobBorder.Content = dateOfBirthPicker;
 
@@ -481,7 +481,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
                 Placeholder = "(select date)",
                 SpinnerFormat = "d",
             };
-            lblPhysicalDate = physicalDate;
+            dtpPhysicalDate = physicalDate;
 
             dateTimeBorder.Content = physicalDate;
 
@@ -506,7 +506,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
                 Placeholder = "(select date)",
                 SpinnerFormat = "d",
             };
-            lblTBTestDate = tbDate;
+            dtpTBTestDate = tbDate;
 
             dateTimeBorder2.Content = tbDate;
 

@@ -25,7 +25,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
                 FirstName = TxtFirstName.Text?.Trim(),
                 MiddleName = TxtMiddleName.Text?.Trim(),
                 LastName = TxtLastName.Text?.Trim(),
-                BirthDate = lblDateOfBirth.Date,
+                BirthDate = dtpDateOfBirth.Date,
                 Email = TxtEmail.Text?.Trim(),
                 CellPhone = TxtCellPhoneNo.Text?.Trim(),
                 Address = TxtStreetAddress.Text?.Trim(),
@@ -39,8 +39,8 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
                 Tin = TxtTaxId.Text?.Trim(),
                 DriversLicenseNo = TxtDriverNo.Text?.Trim(),
                 OtherIdNo = TxtAnyIdNo.Text?.Trim(),
-                PhysicalExamDate = lblPhysicalDate.Date,
-                TBTestDate = lblTBTestDate.Date,
+                PhysicalExamDate = dtpPhysicalDate.Date,
+                TBTestDate = dtpTBTestDate.Date,
                 UpdatedById = Convert.ToInt32(Application.Current.Properties["UserId"])
             };
 

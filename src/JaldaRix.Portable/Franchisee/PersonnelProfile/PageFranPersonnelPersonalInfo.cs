@@ -56,7 +56,7 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
             TxtLastName.Text = personnel.LastName;
             TxtEmail.Text = personnel.Email;
             if (personnel.BirthDate != null)
-                lblDateOfBirth.Date = personnel.BirthDate.Value;
+                dtpDateOfBirth.Date = personnel.BirthDate.Value;
             TxtCellPhoneNo.Text = personnel.CellPhone;
             TxtStreetAddress.Text = personnel.Address;
             TxtCity.Text = personnel.City;
@@ -67,13 +67,13 @@ namespace JaldaRix.Portable.Franchisee.PersonnelProfile
             TxtDriverNo.Text = personnel.DriversLicenseNo;
             TxtAnyIdNo.Text = personnel.OtherIdNo;
 
-            lblPhysicalDate.DefaultHighlightedDate = DateTime.Now;
-            lblTBTestDate.DefaultHighlightedDate = DateTime.Now;
+            dtpPhysicalDate.DefaultHighlightedDate = DateTime.Now;
+            dtpTBTestDate.DefaultHighlightedDate = DateTime.Now;
 
             if (personnel.PhysicalExamDate != null)
-                lblPhysicalDate.Date = personnel.PhysicalExamDate.Value;
+                dtpPhysicalDate.Date = personnel.PhysicalExamDate.Value;
             if (personnel.TBTestDate != null)
-                lblTBTestDate.Date = personnel.TBTestDate.Value;
+                dtpTBTestDate.Date = personnel.TBTestDate.Value;
             
             // position
             var positions = await Task.Run(() => _dataService.GetAllPositions());

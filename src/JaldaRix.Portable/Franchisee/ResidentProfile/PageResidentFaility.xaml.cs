@@ -55,20 +55,20 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                     DllRoom.SelectedItem = rooms.SingleOrDefault(i => i.FacilityRoomId == resident.FacilityRoomId);
                     
 
-                TxtDateAdmitted.Date = resident.AdmittedDate;
+                DtpDateAdmitted.Date = resident.AdmittedDate;
 
                 if (resident.DateAdmmitedTime != null)
                 {
                     if (resident.AdmittedDate != null)
-                        TxtDateAdmitted.Date = resident.AdmittedDate.Value.Add((TimeSpan) resident.DateAdmmitedTime);
+                        DtpDateAdmitted.Date = resident.AdmittedDate.Value.Add((TimeSpan) resident.DateAdmmitedTime);
                 }
 
-                TxtDateDischarge.Date = resident.LeftDate;
+                DtpDateDischarge.Date = resident.LeftDate;
 
                 if (resident.LeftDateTime != null)
                 {
                     if (resident.LeftDate != null)
-                        TxtDateDischarge.Date = resident.LeftDate.Value.Add((TimeSpan) resident.LeftDateTime);
+                        DtpDateDischarge.Date = resident.LeftDate.Value.Add((TimeSpan) resident.LeftDateTime);
                 }
             }
             catch (Exception ex)
@@ -91,8 +91,8 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                     FacilityRoomId = DllRoom.SelectedItem == null
                         ? (int?) null
                         : ((FacilityRoom) DllRoom.SelectedItem).FacilityRoomId,
-                    AdmittedDate = TxtDateAdmitted.Date,
-                    LeftDate = TxtDateDischarge.Date,
+                    AdmittedDate = DtpDateAdmitted.Date,
+                    LeftDate = DtpDateDischarge.Date,
                 };
 
                 var validateResponse = await _dataService.PostUpdateResidentFacility(resident);

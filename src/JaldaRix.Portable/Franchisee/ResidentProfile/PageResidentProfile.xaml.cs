@@ -62,7 +62,7 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                 TxtFirstName.Text = info.FirstName;
                 TxtLastName.Text = info.LastName;
                 TxtMiddleName.Text = info.MiddleName;
-                lblDateOfBirth.Date = info.BirthDate;
+                dtpDateOfBirth.Date = info.BirthDate;
                 DdlMarital.SelectedItem = info.MaritalStatus.ToLower();
                 DdlSex.SelectedItem = info.IsMale ? "Male" : "Female";
                 TxtHeight.Text = info.Height;
@@ -177,7 +177,7 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                 model.FirstName = TxtFirstName.Text;
                 model.LastName = TxtLastName.Text;
                 model.MiddleName = TxtMiddleName.Text;
-                model.BirthDate = lblDateOfBirth.Date;
+                model.BirthDate = dtpDateOfBirth.Date;
                 model.MaritalStatus = DdlMarital.SelectedItem.ToString();
                 model.IsMale = DdlSex.SelectedItem.ToString() == "Male" ? true : false;
                 model.Height = TxtHeight.Text;
@@ -232,7 +232,7 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                 model.FirstName = TxtFirstName.Text;
                 model.LastName = TxtLastName.Text;
                 model.MiddleName = TxtMiddleName.Text;
-                model.BirthDate = lblDateOfBirth.Date;
+                model.BirthDate = dtpDateOfBirth.Date;
                 model.MaritalStatus = DdlMarital.SelectedItem.ToString();
                 model.IsMale = DdlSex.SelectedItem.ToString() == "Male" ? true : false;
                 model.Height = TxtHeight.Text;

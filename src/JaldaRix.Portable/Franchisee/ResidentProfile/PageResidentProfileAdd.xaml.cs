@@ -120,7 +120,7 @@ namespace JaldaRix.Portable.Franchisee.ResidentProfile
                 addModel.FirstName = TxtFirstName.Text;
                 addModel.LastName = TxtLastName.Text;
                 addModel.MiddleName = TxtMiddleName.Text;
-                addModel.BirthDate = lblDateOfBirth.Date;
+                addModel.BirthDate = dtpDateOfBirth.Date;
                 addModel.MaritalStatus = DdlMarital.SelectedIndex >= 0 ? DdlMarital.SelectedItem.ToString() : string.Empty;
                 addModel.IsMale = DdlSex.SelectedItem.ToString()== "Male";
                 addModel.Height = TxtHeight.Text;
