@@ -105,7 +105,7 @@ namespace JaldaRix.Portable.Views
             calendar.AppointmentsSource = _appointmentModel.AppointmentData;
         }
 
-        private async void OnBtnActionClicked(object sender, EventArgs args)
+        private async void OnBtnMonthClicked(object sender, EventArgs args)
         {
             calendar.ViewMode = CalendarViewMode.Month;
             BtnMonth.IsVisible = false;
